@@ -1,0 +1,83 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+using UnityEngine.SocialPlatforms.GameCenter;
+using UnityEngine.UI;
+using UnityEngine.Advertisements;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using PlayFab;
+
+/// <summary>
+/// Retries sign-in after a 10-second wait following a failed attempt.
+/// </summary>
+public class GooglePlayInit : Singleton<GooglePlayInit>
+{
+    private float _signInAttemptsTimeout = 10f;
+    public Button start;
+    public GameObject connect;
+    public Text debugConnection;
+    private bool _waitingToSignIn;
+    private float _lastSignInAttempt;
+    private bool _secondTry = false;
+    public GameObject noConnectionWindow;
+    public bool notFirstTime;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        SignIn();
+    }
+
+    /// <summary>
+    /// The no-connection window appears only on the first launch, two seconds after this coroutine
+    /// starts.
+    /// </summary>
+    private IEnumerator NoConnection()
+    {
+        yield return new WaitForSeconds(2f);
+        if (!notFirstTime)
+        {
+            noConnectionWindow.SetActive(true);
+        }
+    }
+
+    private void SignIn()
+    {
+    }
+
+    private void TryToSignInLater()
+    {
+        // Update measures the wait from this time.
+        _lastSignInAttempt = Time.time;
+        _waitingToSignIn = true;
+    }
+
+
+    public void ShowLeaderboardUI()
+    {
+        Social.ShowLeaderboardUI();
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+        if (!_waitingToSignIn)
+        {
+            return;
+        }
+
+        // Waits until the full timeout has passed since the last attempt.
+        if (Time.time - _lastSignInAttempt < _signInAttemptsTimeout)
+        {
+            return;
+        }
+
+
+        // The flag is cleared before SignIn, so a new failure has to call TryToSignInLater again.
+        _waitingToSignIn = false;
+
+        SignIn();
+    }
+}

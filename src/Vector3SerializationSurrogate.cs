@@ -1,0 +1,25 @@
+using System.Runtime.Serialization;
+using UnityEngine;
+
+public class Vector3SerializationSurrogate : ISerializationSurrogate
+{
+    public void GetObjectData(object obj, SerializationInfo info, StreamingContext context)
+    {
+        Vector3 v3 = (Vector3) obj;
+        info.AddValue("x", v3.x);
+        info.AddValue("y", v3.y);
+        info.AddValue("z", v3.z);
+    }
+
+    public object SetObjectData(object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector)
+    {
+        // Vector3 is a struct, so the cast yields a copy; the filled copy must be returned, since
+        // writing to it never updates the boxed obj passed in.
+        Vector3 v3 = (Vector3) obj;
+        v3.x = (float) info.GetValue("x", typeof(float));
+        v3.y = (float) info.GetValue("y", typeof(float));
+        v3.z = (float) info.GetValue("z", typeof(float));
+        obj = v3;
+        return obj;
+    }
+}
