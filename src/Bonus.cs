@@ -3,7 +3,6 @@ using UnityEngine;
 using ScottGarland;
 using TMPro;
 using I2.Loc;
-using DG.Tweening;
 using System.Collections;
 
 /// <summary>

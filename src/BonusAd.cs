@@ -4,7 +4,6 @@ using TMPro;
 using UnityEngine.Events;
 using System.Collections;
 using I2.Loc;
-using DG.Tweening;
 
 /// <summary>
 /// Doubles income for timeBonus seconds, which is 4 hours, after a rewarded ad. After

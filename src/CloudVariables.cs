@@ -1,5 +1,4 @@
 using UnityEngine;
-using EveryplayRandomAccessTypes;
 
 /// <summary>
 /// Static storage, shared across scenes, for cloud save strings.

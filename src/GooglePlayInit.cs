@@ -2,12 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
-using GooglePlayGames;
-using GooglePlayGames.BasicApi;
-using PlayFab;
 
 /// <summary>
 /// Retries sign-in after a 10-second wait following a failed attempt.

@@ -10,7 +10,7 @@ using UnityEngine.Events;
 /// </summary>
 public class InternetConnectionChecker : Singleton<InternetConnectionChecker>
 {
-    private const string _PING_ADDRESS = "8.8.8.8";
+    public static string pingAddress = "8.8.8.8";
     private const int _CONNECTION_CHECK_PERIOD_SEC = 10;
     private const int _CUSTOM_CHECK_PERIOD_SEC = 5;
     private const float _PING_TIMEOUT_SEC = 10;
@@ -133,7 +133,7 @@ public class InternetConnectionChecker : Singleton<InternetConnectionChecker>
             yield break;
         }
         
-        Ping ping = new Ping(_PING_ADDRESS);
+        Ping ping = new Ping(pingAddress);
         float pingStartTime = Time.time;
         
         bool timeIsUp = false;

@@ -43,7 +43,7 @@ class SignTapScript : TouchController
         }
     }
 
-    protected override void OnFirstTouchEnded()
+    protected void OnFirstTouchEnded()
     {
         AnimationSignPlay();
         sound.Play();

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using DG.Tweening;
 using I2.Loc;
-using UnityEngine.PlayerLoop;
 
 /// <summary>
 /// Applies an equipped card's bonus to the per-building or per-tap multiplier arrays, and restores

@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
-using GooglePlayGames;
-using GooglePlayGames.BasicApi;
-using PlayFab;
 
 public class StartScript : MonoBehaviour
 {

@@ -1,0 +1,147 @@
+// The host: points the game's settings at this machine, builds the scenes by name (Scenes), and carries out
+// the typed commands: click, tap, hold, wait, show, quit.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class Host
+{
+    /// <summary>Press and release handlers of hold buttons, wired as the scene's event triggers were.</summary>
+    public static readonly Dictionary<GameObject, (UnityAction down, UnityAction up)> Holds = new Dictionary<GameObject, (UnityAction, UnityAction)>();
+
+    private readonly NetworkTimeServer timeServer = new NetworkTimeServer();
+
+    public Host(string saveFolder)
+    {
+        Engine.Reset();
+        Holds.Clear();
+        Directory.CreateDirectory(saveFolder);
+        Application.persistentDataPath = saveFolder;
+        Resources.Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        SceneManager.SceneBuilder = Scenes.Build;
+        NetworkTime.server = "127.0.0.1";
+        NetworkTime.port = timeServer.Start();
+        InternetConnectionChecker.pingAddress = "127.0.0.1";
+    }
+
+    public void Start()
+    {
+        SceneManager.LoadScene("Start");
+        Engine.Run(0.5f);
+    }
+
+    public void Stop()
+    {
+        timeServer.Stop();
+    }
+
+    public string Command(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return "";
+        }
+        string arg = words.Length > 1 ? words[1] : null;
+        GameObject target = arg == null ? null : Engine.Find(arg);
+        switch (words[0])
+        {
+            case "click":
+                if (target == null) return Missing(arg);
+                Button button = target.GetComponent<Button>();
+                if (button == null) return "error: " + arg + " is not a button\n";
+                if (!target.activeInHierarchy || !button.interactable) return arg + " is not interactable\n";
+                button.onClick.Invoke();
+                Engine.Frame();
+                return Errors();
+            case "tap":
+                if (target == null) return Missing(arg);
+                Engine.Touch(target, TouchPhase.Began);
+                Engine.Frame();
+                Engine.Touch(target, TouchPhase.Ended);
+                Engine.Frame();
+                return Errors();
+            case "hold":
+                if (target == null) return Missing(arg);
+                float seconds = words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 1f;
+                Hold(target, seconds);
+                return Errors();
+            case "wait":
+                Wait(arg == null ? 1f : float.Parse(arg, CultureInfo.InvariantCulture));
+                return Errors();
+            case "show":
+                if (arg != null && target == null) return Missing(arg);
+                return Show(target);
+            case "quit":
+                Application.Quit();
+                return "bye\n";
+            default:
+                return "error: unknown command " + words[0] + "\n";
+        }
+    }
+
+    public static void Wait(float seconds)
+    {
+        Engine.Run(seconds, seconds > 600 ? 0.1f : 0.05f);
+    }
+
+    public static void Hold(GameObject target, float seconds)
+    {
+        Holds.TryGetValue(target, out var handlers);
+        handlers.down?.Invoke();
+        Engine.Touch(target, TouchPhase.Began);
+        Engine.Frame();
+        for (float t = 0; t < seconds; t += 0.05f)
+        {
+            Engine.Touch(target, TouchPhase.Stationary);
+            Engine.Frame(0.05f);
+        }
+        Engine.Touch(target, TouchPhase.Ended);
+        handlers.up?.Invoke();
+        Engine.Frame();
+    }
+
+    /// <summary>Every active Text and TextMeshPro text under the object (or the whole scene), one a line.</summary>
+    public static string Show(GameObject root)
+    {
+        StringBuilder sb = new StringBuilder();
+        IEnumerable<GameObject> roots = root != null ? new[] { root } : Engine.Roots;
+        foreach (GameObject go in roots)
+        {
+            ShowTree(go, sb);
+        }
+        return sb.ToString();
+    }
+
+    private static void ShowTree(GameObject go, StringBuilder sb)
+    {
+        if (!go.activeInHierarchy) return;
+        Text text = go.GetComponent<Text>();
+        if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.Append(Engine.PathOf(go)).Append(": ").Append(text.text).Append('\n');
+        TextMeshProUGUI tmp = go.GetComponent<TextMeshProUGUI>();
+        if (tmp != null && tmp.enabled && !string.IsNullOrEmpty(tmp.text)) sb.Append(Engine.PathOf(go)).Append(": ").Append(tmp.text).Append('\n');
+        foreach (Transform child in go.transform)
+        {
+            ShowTree(child.gameObject, sb);
+        }
+    }
+
+    private static string Missing(string path)
+    {
+        return "error: no object " + (path ?? "(none given)") + "\n";
+    }
+
+    private static string Errors()
+    {
+        return "";
+    }
+}

@@ -1,0 +1,93 @@
+using UnityEngine;
+
+/// <summary>
+/// The cards panel window: PopUp for the cards button, Hide for its close button. tutorialCard is set
+/// by TutorialScript while the tutorial runs; opening the panel then moves the cards step on.
+/// </summary>
+public class KartyPanelControll : MonoBehaviour
+{
+    public bool tutorialCard = false;
+    public GameObject blur;
+    private Animator anim;
+
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+    }
+
+    void MakeInvisible()
+    {
+        GetComponent<Canvas>().enabled = false;
+    }
+
+    public void PopUp()
+    {
+        CancelInvoke(nameof(MakeInvisible));
+        KartyController.instance.opened = true;
+        GM.instance.blockRay = true;
+        GM.instance.swipeAble = false;
+        if (GetComponent<Canvas>() != null)
+        {
+            GetComponent<Canvas>().enabled = true;
+        }
+        if (anim != null)
+        {
+            anim.SetTrigger("PopUp");
+        }
+        if (blur != null)
+        {
+            blur.SetActive(true);
+            if (blur.GetComponent<Animator>() != null)
+            {
+                blur.GetComponent<Animator>().SetTrigger("PopUp");
+            }
+        }
+        if (!OpenCards.firstPanelOpen)
+        {
+            OpenCards.firstPanelOpen = true;
+            AnalyticsController.CardsPanelEvent();
+        }
+        if (tutorialCard)
+        {
+            EventManager.TriggerEvent("showTutorial6b");
+        }
+    }
+
+    /// <summary>
+    /// Closing drops a card or slot left selected and applies the slotted cards at once.
+    /// </summary>
+    public void Hide()
+    {
+        KartyController karty = KartyController.instance;
+        karty.opened = false;
+        if (karty.selectedCard != null)
+        {
+            karty.selectedCard.GetComponent<TouchDrag>().selected = false;
+            karty.selectedCard = null;
+        }
+        if (karty.selectedSlot != -1)
+        {
+            karty.Slots[karty.selectedSlot].GetComponent<SlotController>().ramka.SetActive(false);
+            karty.selectedSlot = -1;
+        }
+        karty.UpdateCards();
+        GM.instance.blockRay = false;
+        GM.instance.swipeAble = true;
+        if (anim != null)
+        {
+            anim.SetTrigger("Hide");
+        }
+        if (blur != null)
+        {
+            if (blur.GetComponent<Animator>() != null)
+            {
+                blur.GetComponent<Animator>().SetTrigger("Hide");
+            }
+            blur.SetActive(false);
+        }
+        if (GetComponent<Canvas>() != null)
+        {
+            Invoke(nameof(MakeInvisible), 0.5f);
+        }
+    }
+}

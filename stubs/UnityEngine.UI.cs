@@ -1,0 +1,148 @@
+// Stand-in for Unity's UI system: UnityEngine.Events (UnityEvent, UnityAction), UnityEngine.EventSystems
+// (pointer/drag handler interfaces, PointerEventData) and UnityEngine.UI (Text, Image, Button, Scrollbar,
+// ScrollRect, GridLayoutGroup). State only: nothing is drawn; the host calls handlers and onClick itself.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public abstract class UnityEventBase
+    {
+        internal readonly List<Delegate> m_calls = new List<Delegate>();
+
+        protected void AddCall(Delegate d) { if (d != null) m_calls.Add(d); }
+        protected void RemoveCall(Delegate d) { int i = m_calls.IndexOf(d); if (i >= 0) m_calls.RemoveAt(i); }
+        protected Delegate[] Calls() { return m_calls.ToArray(); }
+
+        /// <summary>Runs one listener; an exception is reported (Engine.Errors) and the next listener still runs,
+        /// as Unity's event system logs a failing handler and goes on.</summary>
+        protected static void Run(Delegate d, Action call)
+        {
+            try { call(); }
+            catch (Exception e) { Engine.Report(d.Method.DeclaringType?.Name, d.Method.Name, e); }
+        }
+        public void RemoveAllListeners() { m_calls.Clear(); }
+
+        /// <summary>A copy for a cloned object: listeners whose target is in the cloned tree call the clone.</summary>
+        internal UnityEventBase CloneRemapped(Func<object, object> remap)
+        {
+            UnityEventBase e = (UnityEventBase)Activator.CreateInstance(GetType(), true);
+            foreach (Delegate d in m_calls)
+            {
+                object target = d.Target == null ? null : remap(d.Target);
+                e.m_calls.Add(target != null && target != d.Target ? Delegate.CreateDelegate(d.GetType(), target, d.Method) : d);
+            }
+            return e;
+        }
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) { AddCall(call); }
+        public void RemoveListener(UnityAction call) { RemoveCall(call); }
+        public void Invoke() { foreach (Delegate d in Calls()) Run(d, () => ((UnityAction)d)()); }
+    }
+
+    public abstract class UnityEvent<T0> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0> call) { AddCall(call); }
+        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
+        public void Invoke(T0 arg0) { foreach (Delegate d in Calls()) Run(d, () => ((UnityAction<T0>)d)(arg0)); }
+    }
+
+    public abstract class UnityEvent<T0, T1> : UnityEventBase
+    {
+        public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
+        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
+        public void Invoke(T0 arg0, T1 arg1) { foreach (Delegate d in Calls()) Run(d, () => ((UnityAction<T0, T1>)d)(arg0, arg1)); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
+
+    public abstract class UIBehaviour : MonoBehaviour { }
+
+    public class EventSystem : UIBehaviour { }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+    }
+
+    /// <summary>What the host fills in when it passes on a pointer or drag.</summary>
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public GameObject pointerDrag { get; set; }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+    using UnityEngine.EventSystems;
+
+    public abstract class Graphic : UIBehaviour
+    {
+        public virtual Color color { get; set; } = Color.white;
+    }
+
+    public abstract class MaskableGraphic : Graphic { }
+
+    public class Text : MaskableGraphic
+    {
+        string m_text = "";
+        public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite { get; set; }
+        public float fillAmount { get { return m_fill; } set { m_fill = Mathf.Clamp01(value); } }
+        float m_fill = 1f;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable { get; set; } = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+    }
+
+    public class Scrollbar : Selectable
+    {
+        public float value { get { return m_value; } set { m_value = Mathf.Clamp01(value); } }
+        float m_value;
+    }
+
+    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    {
+        public virtual void OnBeginDrag(PointerEventData eventData) { }
+        public virtual void OnDrag(PointerEventData eventData) { }
+        public virtual void OnEndDrag(PointerEventData eventData) { }
+    }
+
+    public abstract class LayoutGroup : UIBehaviour { }
+
+    public class GridLayoutGroup : LayoutGroup
+    {
+        public Vector2 spacing { get; set; }
+    }
+}
