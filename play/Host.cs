@@ -18,7 +18,8 @@ public class Host
     /// <summary>Press and release handlers of hold buttons, wired as the scene's event triggers were.</summary>
     public static readonly Dictionary<GameObject, (UnityAction down, UnityAction up)> Holds = new Dictionary<GameObject, (UnityAction, UnityAction)>();
 
-    private readonly NetworkTimeServer timeServer = new NetworkTimeServer();
+    /// <summary>The network-time server on loopback that NetworkTime asks.</summary>
+    public readonly NetworkTimeServer TimeServer = new NetworkTimeServer();
 
     public Host(string saveFolder)
     {
@@ -29,7 +30,7 @@ public class Host
         Resources.Root = Path.Combine(AppContext.BaseDirectory, "Resources");
         SceneManager.SceneBuilder = Scenes.Build;
         NetworkTime.server = "127.0.0.1";
-        NetworkTime.port = timeServer.Start();
+        NetworkTime.port = TimeServer.Start();
         InternetConnectionChecker.pingAddress = "127.0.0.1";
     }
 
@@ -41,7 +42,7 @@ public class Host
 
     public void Stop()
     {
-        timeServer.Stop();
+        TimeServer.Stop();
     }
 
     public string Command(string line)

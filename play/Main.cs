@@ -125,7 +125,7 @@ public static partial class Scenes
         KupPole buy = Add<KupPole>(Obj("Buy" + (id + 1), world));
         buy.gameObject.AddComponent<Button>().onClick.AddListener(buy.Kup);
         buy.cenaText = Label(buy.gameObject, "Price", "").GetComponent<Text>();
-        GameObject go = Obj("Obiekt" + (id + 1), world, false);
+        GameObject go = Obj("Obiekt" + (id + 1), world);
         go.AddComponent<AudioSource>();
         Obiekt_controll building = Add<Obiekt_controll>(go);
         buy.obiekt = building;

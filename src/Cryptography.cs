@@ -48,9 +48,13 @@ public static class Cryptography
             using (var cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
             {
                 // The buffer is as long as the ciphertext, so the result keeps zero bytes after
-                // the plaintext. A single Read may also return fewer bytes than that.
+                // the plaintext. A single Read may return fewer bytes, so it reads until the end.
                 var plainTextBytes = new byte[cipherTextBytes.Length];
-                cryptoStream.Read(plainTextBytes, 0, plainTextBytes.Length);
+                int read = 0, n;
+                while ((n = cryptoStream.Read(plainTextBytes, read, plainTextBytes.Length - read)) > 0)
+                {
+                    read += n;
+                }
                 return plainTextBytes;
             }
         }

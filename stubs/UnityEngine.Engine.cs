@@ -373,6 +373,22 @@ namespace UnityEngine
 
         // ---------- components and lifecycle ----------
 
+        /// <summary>As Unity's serializer does: an empty public/[SerializeField] field of a [Serializable] class,
+        /// a list or an array gets a new empty value, never null.</summary>
+        private static void InitSerialized(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t.Assembly != s_engineAsm; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) || f.IsInitOnly || f.GetValue(c) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft) && ft.IsSerializable
+                        && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
+                }
+        }
+
         internal static Component AddComponent(GameObject go, Type type, bool lifecycle)
         {
             if (go.m_destroyed) throw new InvalidOperationException("AddComponent on a destroyed GameObject");
@@ -389,6 +405,7 @@ namespace UnityEngine
                     foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                         if (req != null && go.GetComponent(req) == null) AddComponent(go, req, true);
             Component c = (Component)Activator.CreateInstance(type, true);
+            if (type.Assembly != s_engineAsm) InitSerialized(c);
             c.m_go = go;
             go.m_components.Add(c);
             MonoBehaviour mb = c as MonoBehaviour;
