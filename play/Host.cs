@@ -28,6 +28,7 @@ public class Host
         Directory.CreateDirectory(saveFolder);
         Application.persistentDataPath = saveFolder;
         Resources.Root = Path.Combine(AppContext.BaseDirectory, "Resources");
+        Resources.PrefabProvider = Scenes.Prefab;
         SceneManager.SceneBuilder = Scenes.Build;
         NetworkTime.server = "127.0.0.1";
         NetworkTime.port = TimeServer.Start();
@@ -60,7 +61,7 @@ public class Host
                 if (target == null) return Missing(arg);
                 Button button = target.GetComponent<Button>();
                 if (button == null) return "error: " + arg + " is not a button\n";
-                if (!target.activeInHierarchy || !button.interactable) return arg + " is not interactable\n";
+                if (!target.activeInHierarchy || !button.interactable || target.GetComponentInParent<Canvas>()?.enabled == false) return arg + " is not interactable\n";
                 button.onClick.Invoke();
                 Engine.Frame();
                 return Errors();
@@ -82,6 +83,11 @@ public class Host
             case "show":
                 if (arg != null && target == null) return Missing(arg);
                 return Show(target);
+            case "drag":
+                GameObject to = words.Length > 2 ? Engine.Find(words[2]) : null;
+                if (target == null || to == null) return Missing(target == null ? arg : words.Length > 2 ? words[2] : null);
+                Drag(target, to);
+                return Errors();
             case "quit":
                 Application.Quit();
                 return "bye\n";
@@ -93,6 +99,18 @@ public class Host
     public static void Wait(float seconds)
     {
         Engine.Run(seconds, seconds > 600 ? 0.1f : 0.05f);
+    }
+
+    /// <summary>A finger drags one object onto another: the drag and drop handlers in the event system's order.</summary>
+    public static void Drag(GameObject from, GameObject to)
+    {
+        PointerEventData data = new PointerEventData(null) { pointerDrag = from };
+        Engine.Touch(from, TouchPhase.Moved);
+        foreach (IBeginDragHandler h in from.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data);
+        foreach (IDragHandler h in from.GetComponents<IDragHandler>()) h.OnDrag(data);
+        foreach (IDropHandler h in to.GetComponents<IDropHandler>()) h.OnDrop(data);
+        foreach (IEndDragHandler h in from.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
+        Engine.Frame();
     }
 
     public static void Hold(GameObject target, float seconds)
@@ -125,7 +143,7 @@ public class Host
 
     private static void ShowTree(GameObject go, StringBuilder sb)
     {
-        if (!go.activeInHierarchy) return;
+        if (!go.activeInHierarchy || go.GetComponent<Canvas>()?.enabled == false) return; // a canvas switched off hides all it holds
         Text text = go.GetComponent<Text>();
         if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) sb.Append(Engine.PathOf(go)).Append(": ").Append(text.text).Append('\n');
         TextMeshProUGUI tmp = go.GetComponent<TextMeshProUGUI>();

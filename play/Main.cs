@@ -1,7 +1,7 @@
 // The Main scene as the host builds it: the game manager, the five worlds with their tap spots, buildings,
 // buy fields and lock overlays, the particle pools, and every window of the game (each area in its own
-// Main.<Area>.cs). Paths that the typed commands use: World1/Tap, World1/Obiekt1/Buy, World1/Obiekt1 (the
-// building, with Upgrade and UpgradeMilestone), World2/Unlock, UI/Next, UI/Previous, UI/Top.
+// Main.<Area>.cs). Paths that the typed commands use: World1/Tap, World1/Buy1..Buy4 (buy fields), World1/Obiekt1
+// (the building, with Upgrade and UpgradeMilestone, Level, Time, Income), World2/Unlock2, UI/Next, UI/Previous, UI/Top.
 using System.Collections.Generic;
 using ScottGarland;
 using TMPro;
@@ -42,6 +42,8 @@ public static partial class Scenes
         BuildOffline();
         BuildBonuses();
         BuildOther();
+        BuildProfileButton();
+        LinkTutorial();
     }
 
     private static void BuildParticles(GameObject managers)
@@ -89,10 +91,17 @@ public static partial class Scenes
             tap.moneyCritFloatCount = 3;
             tap.krysztalCount = 3;
             tap.parent = tapSpot.transform;
+            tap.audioTap = Obj("AudioTap", tapSpot);
+            tap.audioTap.AddComponent<AudioSource>();
+            tap.audioCritTap = Obj("AudioCritTap", tapSpot);
+            tap.audioCritTap.AddComponent<AudioSource>();
+            tap.audioKrysztalTap = Obj("AudioCrystal", tapSpot);
+            tap.audioKrysztalTap.AddComponent<AudioSource>();
             tap.moneyFloatText = Template<MoneyNormalTap>("MoneyFloat");
             tap.moneyCritFloatText = Template<MoneyPopUpScript>("MoneyCritFloat");
             tap.krysztal = Template<Transform>("Crystal");
             tap.treatPrefab = Template<TreatsScript>("Treat");
+            tap.treatPrefab.AddComponent<Animator>();
             gm.Tapowania.Add(tapSpot);
             List<Obiekt_controll> inWorld = new List<Obiekt_controll>();
             for (int id = worldStart[w - 1]; id < worldStart[w]; id++)
@@ -102,13 +111,20 @@ public static partial class Scenes
             tap.obiekt = inWorld.ToArray();
             if (w >= 2)
             {
-                Odblokuj unlock = Add<Odblokuj>(Obj("Unlock", world));
-                unlock.gameObject.AddComponent<Button>().onClick.AddListener(unlock.Unlock);
+                // Each lock has a name of its own: SaveLoad keeps the unlocked lands by it.
+                Odblokuj unlock = Add<Odblokuj>(Obj("Unlock" + w, world));
+                // The button also shows the land's tap spot and its pet holder, as the scene's onClick list did.
+                Button unlockButton = unlock.gameObject.AddComponent<Button>();
+                unlockButton.onClick.AddListener(unlock.Unlock);
+                unlockButton.onClick.AddListener(() => tapSpot.SetActive(true));
+                int holder = w - 2;
+                unlockButton.onClick.AddListener(() => PetController.instance.UnlockPetHolder(holder));
                 Label(unlock.gameObject, "Text", "");
                 unlock.worldType = w;
                 unlock.Tap = tapSpot;
                 unlock.World = world;
                 saveLoad.tapUnlocks.Add(unlock);
+                gm.unlockParticles[w - 2].GetComponent<UnlockParticlesScript>().unlock = unlock.gameObject;
             }
         }
         foreach (Obiekt_controll building in gm.buildings)

@@ -42,7 +42,7 @@ public static partial class Scenes
         StartScript start = Add<StartScript>(canvas);
         start.text = Label(canvas, "Resolution", "");
         start.connect = Obj("Connect", canvas, false);
-        GooglePlayInit signIn = Add<GooglePlayInit>(Obj("SignIn", canvas));
+        GooglePlayInit signIn = Add<GooglePlayInit>(Obj("SignIn"));
         signIn.connect = start.connect;
         signIn.start = Btn(canvas, "Play", "Play", start.LoadScene);
         signIn.noConnectionWindow = Obj("NoConnection", canvas, false);

@@ -324,6 +324,8 @@ public class PiniatOfflineController : MonoBehaviour
                     }
                     else
                     {
+                        // No offline window comes: the block set in Start is lifted (a daily reward sets its own).
+                        GM.instance.blockRay = false;
                         DailyLogin.instance.Initialize(false);
                         if (TutorialScript.instance.IsTutorialActive())
                         {

@@ -161,9 +161,13 @@ public class SaveLoad : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Leaving (quit or pause) also schedules the notification for when the offline hours are full.
+    /// </summary>
     public void PrepareToQuit()
     {
         SaveGameLocally(true);
+        PiniatOfflineController.instance.SetUpNotification();
     }
 
     /// <summary>
@@ -174,6 +178,7 @@ public class SaveLoad : MonoBehaviour
     {
         PlayerPrefs.SetString("KilledApkSave", "true");
         SaveGameLocally(true);
+        PiniatOfflineController.instance.SetUpNotification();
     }
 
     /// <summary>

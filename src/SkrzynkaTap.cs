@@ -48,6 +48,7 @@ public class SkrzynkaTap : TouchController
         // The 1.5 s Invoke delay in OpenCrate lets the Open animation play before rewards show and
         // the count drops.
         anim.SetTrigger(active ? "Idle" : "Reset");
+        GM.instance.openSkrzynka = false;
     }
     
 

@@ -99,7 +99,7 @@ public class SlotController : TouchController
     }
 
     /// <summary>
-    /// World 0 means every tap spot; otherwise only taps whose TapController.ID equals card.world.
+    /// World 0 means every tap spot; otherwise only the tap of card.world (TapController.ID is 0-4).
     /// The index i follows the order of Tapowania.
     /// </summary>
     void FindTap(KartaDane card)
@@ -111,7 +111,7 @@ public class SlotController : TouchController
             {
                 WhichTapBonus(card, i);
             }
-            else if (tap.GetComponent<TapController>().ID == card.world)
+            else if (tap.GetComponent<TapController>().ID + 1 == card.world)
             {
                 WhichTapBonus(card, i);
             }
@@ -129,7 +129,7 @@ public class SlotController : TouchController
             {
                 WhichTapBonusReset(card, i);
             }
-            else if (tap.GetComponent<TapController>().ID == card.world)
+            else if (tap.GetComponent<TapController>().ID + 1 == card.world)
             {
                 WhichTapBonusReset(card, i);
             }

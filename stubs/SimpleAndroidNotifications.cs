@@ -42,6 +42,7 @@ namespace Assets.SimpleAndroidNotifications
                 SmallIconColor = smallIconColor
             };
             Scheduled.Add(notification);
+            Console.Error.WriteLine("[Notification] in " + delay + ": " + title + " " + message);
             return notification.Id;
         }
 

@@ -174,8 +174,10 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int s_level;
-        public static void SetQualityLevel(int index) { s_level = index; }
+        // The player keeps the chosen level between runs in its PlayerPrefs, as Unity's player does.
+        const string LevelKey = "UnityGraphicsQuality";
+        public static void SetQualityLevel(int index) { PlayerPrefs.SetInt(LevelKey, index); }
+        public static int GetQualityLevel() { return PlayerPrefs.GetInt(LevelKey); }
         public static float resolutionScalingFixedDPIFactor { get; set; } = 1f;
     }
 

@@ -12,10 +12,12 @@ public sealed class GameDriver : IDisposable
     public readonly string SaveFolder;
     public readonly Host Host;
 
-    public GameDriver(string saveFolder = null)
+    /// <param name="beforeStart">Set up the host (e.g. its time server) before the game starts.</param>
+    public GameDriver(string saveFolder = null, Action<Host> beforeStart = null)
     {
         SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Host = new Host(SaveFolder);
+        beforeStart?.Invoke(Host);
         Host.Start();
     }
 
@@ -29,11 +31,11 @@ public sealed class GameDriver : IDisposable
     }
 
     /// <summary>Quits (which saves) and starts the program again on the same save folder.</summary>
-    public GameDriver Restart()
+    public GameDriver Restart(Action<Host> beforeStart = null)
     {
         Do("quit");
         Host.Stop();
-        GameDriver again = new GameDriver(SaveFolder);
+        GameDriver again = new GameDriver(SaveFolder, beforeStart);
         again.Do("wait 3");
         return again;
     }
