@@ -1,7 +1,7 @@
 // The Main scene's bonus window, reminders, crystal shop and profile, as the scene held it (see Main.cs).
 // Paths: UI/BonusButton opens UI/Bonuses (rows Bonus1..Bonus12, each bought with its Kup; Bonus9-11 are the
 // instant money; UI/Bonuses/Close), UI/Reminders/MoreEarnings|CheapUpgrades|PromoCrystals (Window/Open,
-// Window/Close), UI/Reminders/CrystalTap, UI/CrystalsButton opens UI/Shop (Product1..4 with Buy; UI/Shop/Close),
+// Window/Close), UI/Reminders/CrystalTap, UI/CrystalsButton opens UI/CrystalShop (Product1..4 with Buy; Close),
 // UI/Options/Profile opens UI/Profile (UI/Profile/Close).
 using System.Collections.Generic;
 using TMPro;
@@ -63,7 +63,7 @@ public static partial class Scenes
         bonusButton.onClick.AddListener(bonuses.PopUp);
         bonusButton.onClick.AddListener(bonusButtonHide.SetNotInteractable);
 
-        MonetyControll shop = Add<MonetyControll>(Obj("Shop", ui));
+        MonetyControll shop = Add<MonetyControll>(Obj("CrystalShop", ui));
         shop.anim = shop.gameObject.AddComponent<Animator>();
         Canvas shopCanvas = shop.gameObject.AddComponent<Canvas>();
         shopCanvas.enabled = false;

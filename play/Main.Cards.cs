@@ -3,6 +3,7 @@
 // (UI/Shop) and the older drag-and-drop slots (UI/Cards/Panel1-3 with ShowKarta1-3 and CardSlot1).
 // Typed paths: click UI/CardsButton, tap UI/Cards/List/Karta<id>, tap UI/Cards/Slot1, click UI/Shop/Buy1,
 // drag UI/Cards/List/Karta<id> UI/Cards/Panel1.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,8 +16,13 @@ public static partial class Scenes
         panel.AddComponent<Animator>();
         KartyPanelControll panelControll = Add<KartyPanelControll>(panel);
         KartyController cards = Add<KartyController>(panel);
-        skipFields[typeof(KartyController)] = new[] { "selectedCard", "kartaPrefab" };
+        skipFields[typeof(KartyController)] = new[] { "selectedCard" };
+        cards.kartaPrefab = CardPrefab();
         cards.kartyLista = Obj("List", panel).transform;
+        cards.worldIcons = Sprites("Icons/World", 5);
+        cards.buildingIcons = Sprites("Icons/Building", 5);
+        cards.buildingMilestoneIcons = Sprites("Icons/BuildingMilestone", 5);
+        gm.cardsIcons = new List<Sprite>(Sprites("Images/", KartaContainer.Load("Karty").cards_.Count));
         cards.Slots = new GameObject[3];
         for (int i = 0; i < 3; i++)
         {
@@ -28,6 +34,14 @@ public static partial class Scenes
             slotController.slotID = i;
             slotController.slotShow = Obj("Show", slot);
             slotController.slotShow.AddComponent<Image>();
+            // Indexed like GM.buildings and GM.Tapowania; 0 is no card.
+            slotController.moreMoneyMultiplier = new float[gm.buildings.Count];
+            slotController.fasterUpgradeMultiplier = new float[gm.buildings.Count];
+            slotController.cheapUpgradesMultiplier = new float[gm.buildings.Count];
+            slotController.cheapSuperUpgradesMultiplier = new float[gm.buildings.Count];
+            slotController.moreTapMoneyMultiplier = new float[gm.Tapowania.Count];
+            slotController.higherChanceCrystalMultiplier = new float[gm.Tapowania.Count];
+            slotController.moreCrystalsMultiplier = new float[gm.Tapowania.Count];
             cards.Slots[i] = slot;
         }
         Button open = Btn(ui, "CardsButton", "Cards", panelControll.PopUp);
@@ -43,6 +57,30 @@ public static partial class Scenes
 
         BuildDragSlots(panel);
         BuildShop();
+    }
+
+    /// <summary>A card of the list; CardSlot1 shows the card's own icon (its card is the card itself).</summary>
+    private static GameObject CardPrefab()
+    {
+        GameObject card = Engine.Asset("Karta");
+        card.AddComponent<Image>();
+        card.AddComponent<BoxCollider2D>();
+        card.AddComponent<KartaDane>();
+        card.AddComponent<TouchDrag>();
+        card.AddComponent<CanvasGroup>();
+        card.AddComponent<DragHandler>();
+        card.AddComponent<CardSlot1>().card = card;
+        return card;
+    }
+
+    private static Sprite[] Sprites(string name, int count)
+    {
+        Sprite[] sprites = new Sprite[count];
+        for (int i = 0; i < count; i++)
+        {
+            sprites[i] = Resources.Load<Sprite>(name + i);
+        }
+        return sprites;
     }
 
     /// <summary>The older slots: a card of the list dragged onto Panel1-3 becomes its child.</summary>

@@ -122,6 +122,7 @@ public static partial class Scenes
 
         // The pet on the main screen: tapped, it opens the window; treats from taps fly to its counter.
         GameObject main = Obj("PetButton", ui, false);
+        main.transform.position = new Vector3(-2, 4, 0);
         main.AddComponent<BoxCollider2D>();
         Add<PetPopUpScript>(main);
         pet.MainPetPopUp = main;

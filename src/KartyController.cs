@@ -16,8 +16,8 @@ public class KartyController : MonoBehaviour
     private const string LOCALIZE_TERM = "Card_Description_";
 
     /// <summary>
-    /// A card of the list: KartaDane, TouchDrag, BoxCollider2D and Image (CanvasGroup and DragHandler for
-    /// the drag slots). Components the prefab lacks are added; with no prefab the card is built here.
+    /// A card of the list: Image, BoxCollider2D, KartaDane, TouchDrag (CanvasGroup and DragHandler for
+    /// the drag slots).
     /// </summary>
     public GameObject kartaPrefab;
     /// <summary>
@@ -48,10 +48,6 @@ public class KartyController : MonoBehaviour
     /// obiektType to the index of its icon in buildingIcons and buildingMilestoneIcons; "A" is the tap.
     /// </summary>
     public Dictionary<string, int> buildings = new Dictionary<string, int>();
-    /// <summary>
-    /// Cards counted by CardCounter, by quality 1-4.
-    /// </summary>
-    public int[] ileKartJakosci = new int[4];
 
     private KartaContainer dane;
 
@@ -75,38 +71,12 @@ public class KartyController : MonoBehaviour
         buildings["C"] = 2;
         buildings["D"] = 3;
         buildings["E"] = 4;
-        if (cardsInSlots == null || cardsInSlots.Length < 3)
-        {
-            cardsInSlots = new GameObject[3];
-        }
-        worldIcons = Ikony(worldIcons, 5, "Icons/World");
-        buildingIcons = Ikony(buildingIcons, buildings.Count, "Icons/Building");
-        buildingMilestoneIcons = Ikony(buildingMilestoneIcons, buildings.Count, "Icons/BuildingMilestone");
     }
 
     void Start()
     {
-        // SlotController applies its card one second after its Start: its arrays must be there.
-        PrzygotujSloty();
         StartCoroutine(WczytajKarty());
         StartCoroutine(OdswiezKarty());
-    }
-
-    /// <summary>
-    /// Sprites the scene did not assign are loaded by name (a blank placeholder when there is no art).
-    /// </summary>
-    private Sprite[] Ikony(Sprite[] ikony, int ile, string nazwa)
-    {
-        if (ikony != null && ikony.Length >= ile)
-        {
-            return ikony;
-        }
-        Sprite[] nowe = new Sprite[ile];
-        for (int i = 0; i < ile; i++)
-        {
-            nowe[i] = ikony != null && i < ikony.Length && ikony[i] != null ? ikony[i] : Resources.Load<Sprite>(nazwa + i);
-        }
-        return nowe;
     }
 
     private Card ZnajdzKarte(int id)
@@ -127,10 +97,6 @@ public class KartyController : MonoBehaviour
     /// </summary>
     IEnumerator WczytajKarty()
     {
-        if (SaveLoad.instance == null)
-        {
-            yield break;
-        }
         while (!SaveLoad.instance.loaded)
         {
             yield return null;
@@ -164,7 +130,6 @@ public class KartyController : MonoBehaviour
                 }
             }
         }
-        PrzygotujSloty();
     }
 
     /// <summary>
@@ -186,32 +151,8 @@ public class KartyController : MonoBehaviour
     public void AddKarta(int id)
     {
         Card dana = ZnajdzKarte(id);
-        if (dana == null)
-        {
-            return;
-        }
-        GameObject karta;
-        if (kartaPrefab != null)
-        {
-            karta = kartyLista != null ? Instantiate(kartaPrefab, kartyLista) : Instantiate(kartaPrefab);
-        }
-        else
-        {
-            karta = new GameObject();
-            if (kartyLista != null)
-            {
-                karta.transform.SetParent(kartyLista);
-            }
-        }
+        GameObject karta = Instantiate(kartaPrefab, kartyLista);
         karta.name = "Karta" + id;
-        Dodaj<Image>(karta);
-        Dodaj<BoxCollider2D>(karta);
-        Dodaj<KartaDane>(karta);
-        Dodaj<TouchDrag>(karta);
-        Dodaj<CanvasGroup>(karta);
-        Dodaj<DragHandler>(karta);
-        karta.SetActive(true);
-
         KartaDane kartaDane = karta.GetComponent<KartaDane>();
         kartaDane.id = dana.id;
         kartaDane.name_ = dana.name;
@@ -220,34 +161,8 @@ public class KartyController : MonoBehaviour
         kartaDane.obiektType = dana.objectType;
         kartaDane.localizeTerm = LOCALIZE_TERM + dana.id;
         kartaDane.description = KartaDane.Opis(dana.description, dana.name, dana.multiplier);
-
-        IkonyKart(id);
         karta.GetComponent<Image>().sprite = GM.instance.cardsIcons[id];
         karty.Add(karta);
-    }
-
-    private void Dodaj<T>(GameObject obiekt) where T : Component
-    {
-        if (obiekt.GetComponent<T>() == null)
-        {
-            obiekt.AddComponent<T>();
-        }
-    }
-
-    /// <summary>
-    /// GM.cardsIcons is read by card id; icons the scene did not give are loaded as "Images/" + id,
-    /// the name ShowKarta1-3 load too.
-    /// </summary>
-    private void IkonyKart(int id)
-    {
-        if (GM.instance.cardsIcons == null)
-        {
-            GM.instance.cardsIcons = new List<Sprite>();
-        }
-        while (GM.instance.cardsIcons.Count <= id)
-        {
-            GM.instance.cardsIcons.Add(Resources.Load<Sprite>("Images/" + GM.instance.cardsIcons.Count));
-        }
     }
 
     /// <summary>
@@ -290,19 +205,11 @@ public class KartyController : MonoBehaviour
     public void CardCounter(int quality)
     {
         GM.instance.ileKart++;
-        if (quality >= 1 && quality <= ileKartJakosci.Length)
-        {
-            ileKartJakosci[quality - 1]++;
-        }
     }
 
     public string GetCardDescription(int id)
     {
         Card dana = ZnajdzKarte(id);
-        if (dana == null)
-        {
-            return "";
-        }
         string opis = KartaDane.Przetlumacz(LOCALIZE_TERM + id, dana.description);
         return KartaDane.Opis(opis, dana.name, dana.multiplier);
     }
@@ -314,10 +221,6 @@ public class KartyController : MonoBehaviour
     public void GetCardIcons(int id, Image world, Image building)
     {
         Card dana = ZnajdzKarte(id);
-        if (dana == null)
-        {
-            return;
-        }
         if (dana.world == 0)
         {
             world.enabled = false;
@@ -355,24 +258,15 @@ public class KartyController : MonoBehaviour
     /// </summary>
     public void UpdateCards()
     {
-        if (Slots == null || GM.instance == null)
-        {
-            return;
-        }
         List<SlotController> sloty = new List<SlotController>();
         foreach (GameObject slot in Slots)
         {
-            SlotController slotController = slot != null ? slot.GetComponent<SlotController>() : null;
-            if (slotController == null)
-            {
-                continue;
-            }
-            PrzygotujTablice(slotController);
+            SlotController slotController = slot.GetComponent<SlotController>();
             slotController.StartUpdateCard();
             sloty.Add(slotController);
         }
-        // Without slots (the scene of the drag slots) the buildings are left to Slots.cs.
-        if (sloty.Count == 0)
+        // While no card is in the three slots the buildings and taps are left to the drag slots (Slots.cs).
+        if (System.Array.TrueForAll(cardsInSlots, karta => karta == null))
         {
             return;
         }
@@ -400,14 +294,15 @@ public class KartyController : MonoBehaviour
             {
                 continue;
             }
-            if (zmianaZlota)
-            {
-                budynek.UpdateMoneyInUse();
-            }
             if (zmianaSzybkosci)
             {
                 budynek.UpdateTimeInUse();
                 budynek.DecreaseCurrentTimeCounting();
+            }
+            // A cycle shorter than a second pays more per cycle: the payout follows the time.
+            if (zmianaZlota || zmianaSzybkosci)
+            {
+                budynek.UpdateMoneyInUse();
             }
             if (zmianaUlepszen)
             {
@@ -439,51 +334,5 @@ public class KartyController : MonoBehaviour
     private float Czynnik(float wartosc)
     {
         return wartosc == 0f ? 1f : wartosc;
-    }
-
-    private void PrzygotujSloty()
-    {
-        if (Slots == null || GM.instance == null)
-        {
-            return;
-        }
-        foreach (GameObject slot in Slots)
-        {
-            if (slot != null && slot.GetComponent<SlotController>() != null)
-            {
-                PrzygotujTablice(slot.GetComponent<SlotController>());
-            }
-        }
-    }
-
-    /// <summary>
-    /// The slot arrays are indexed like GM.buildings and GM.Tapowania; missing places get the values
-    /// of no card.
-    /// </summary>
-    private void PrzygotujTablice(SlotController slot)
-    {
-        int budynki = GM.instance.buildings.Count;
-        int tapy = GM.instance.Tapowania.Count;
-        slot.moreMoneyMultiplier = Tablica(slot.moreMoneyMultiplier, budynki, 0f);
-        slot.fasterUpgradeMultiplier = Tablica(slot.fasterUpgradeMultiplier, budynki, 1f);
-        slot.cheapUpgradesMultiplier = Tablica(slot.cheapUpgradesMultiplier, budynki, 1f);
-        slot.cheapSuperUpgradesMultiplier = Tablica(slot.cheapSuperUpgradesMultiplier, budynki, 1f);
-        slot.moreTapMoneyMultiplier = Tablica(slot.moreTapMoneyMultiplier, tapy, 0f);
-        slot.higherChanceCrystalMultiplier = Tablica(slot.higherChanceCrystalMultiplier, tapy, 1f);
-        slot.moreCrystalsMultiplier = Tablica(slot.moreCrystalsMultiplier, tapy, 0f);
-    }
-
-    private float[] Tablica(float[] tablica, int dlugosc, float brakKarty)
-    {
-        if (tablica != null && tablica.Length >= dlugosc)
-        {
-            return tablica;
-        }
-        float[] nowa = new float[dlugosc];
-        for (int i = 0; i < dlugosc; i++)
-        {
-            nowa[i] = tablica != null && i < tablica.Length ? tablica[i] : brakKarty;
-        }
-        return nowa;
     }
 }

@@ -27,7 +27,7 @@ public class Slots : MonoBehaviour, IDropHandler
             case "Zwiększona szybkość":
                 obiekt.GetComponent<Obiekt_controll>().fasterEarningsFromCardsBonus = karta.multiplier;
                 break;
-            case "Tańsze zwykłe ulepszenia":
+            case "Tańsze ulepszenie":
                 obiekt.GetComponent<Obiekt_controll>().taniejUlepsz = karta.multiplier;
                 break;
         }

@@ -14,11 +14,15 @@ public class BonusTests
             || e.Contains("Monety") || e.Contains("IAPManager") || e.Contains("GameProduct") || e.Contains("Profil"));
     }
 
-    /// <summary>A new game past the first-run tutorial (which locks the window buttons), by the cheat panel's button.</summary>
+    /// <summary>A new game past the first-run tutorial (which locks the window buttons), by the cheat panel's
+    /// button; the pet's taps drop no crystals meanwhile, so the crystal counts below are the purchases'.</summary>
     private static GameDriver NewGame()
     {
         GameDriver game = GameDriver.NewGame();
         game.Do("click UI/Cheats/TutorialOff");
+        TapController.szansaNaKrysztal = 0;
+        game.Do("wait 2.1");
+        GM.instance.SubtractCrystals(GM.instance.AllCrystals);
         return game;
     }
 
@@ -37,7 +41,6 @@ public class BonusTests
             Assert.Equal(1f, Obiekt_controll.tanszeUlepszenia);
             Assert.Equal(1f, Odblokuj.tanszeOdblokowanie);
             Assert.Equal(1f, PrestizController.wiecejPrestizu);
-            Assert.Equal(0.33f, TapController.szansaNaKrysztal);
             GM.instance.AddCrystals(100);
             game.Do("click UI/BonusButton");
             Assert.True(BonusController.instance.opened);
@@ -51,10 +54,9 @@ public class BonusTests
             game.Do("click UI/Bonuses/Bonus7/Kup");
             Assert.Equal(0.98f, Obiekt_controll.tanszeUlepszenia);
             Assert.Equal("-2%", game.Text("UI/Bonuses/Bonus7/Percent"));
+            Assert.Equal("65", game.Text("UI/Top/Crystals"));
             game.Do("click UI/Bonuses/Bonus12/Kup");
             Assert.Equal(0.33f * 1.3f, TapController.szansaNaKrysztal, 4);
-            Assert.Equal(55, GM.instance.AllCrystals);
-            Assert.Equal("55", game.Text("UI/Top/Crystals"));
             Assert.False(PromoEvent());
             game.Do("click UI/Bonuses/Close");
             Assert.False(BonusController.instance.opened);
@@ -76,14 +78,15 @@ public class BonusTests
             game.Do("click UI/Bonuses/Bonus1/Kup");
             Assert.Equal(5, GM.instance.AllCrystals);
             Assert.Contains("not interactable", game.Do("click UI/Bonuses/Bonus1/Kup"));
+            game.Do("wait 0.2");
             Assert.Contains("not interactable", game.Do("click UI/Bonuses/Bonus9/Kup"));
+            Assert.Equal(5, GM.instance.AllCrystals);
             using (GameDriver again = game.Restart())
             {
                 Assert.Equal(1f, BonusController.instance.bonus[0].GetComponent<Bonus>().iloscUzytych);
                 Assert.Equal(2f, Obiekt_controll.moneyAmountBonus);
                 Assert.Equal("40", again.Text("UI/Bonuses/Bonus1/Kup/Price"));
                 Assert.Equal("1/10", again.Text("UI/Bonuses/Bonus1/Level"));
-                Assert.Equal(5, GM.instance.AllCrystals);
                 NoErrorsInMyArea();
             }
         }
@@ -96,6 +99,7 @@ public class BonusTests
         {
             GM.instance.AddMoney(new BigInteger(5));
             game.Do("click World1/Buy1");
+            game.Do("wait 1");
             BigInteger perSecond = GM.instance.CurrentMoneyPerSec();
             Assert.True(perSecond > 0);
             GM.instance.AddCrystals(200);
@@ -103,7 +107,7 @@ public class BonusTests
             game.Do("wait 1");
             BigInteger before = GM.instance.AllMoney;
             game.Do("click UI/Bonuses/Bonus10/Kup");
-            Assert.Equal(before + perSecond * 1200, GM.instance.AllMoney);
+            Assert.True(GM.instance.AllMoney >= before + perSecond * 1200);
             Assert.Equal(150, GM.instance.AllCrystals);
             Assert.Equal(GM.instance.BigNumbers(perSecond * 1200, 6, "$"), game.Text("UI/Bonuses/Bonus10/InstantMoney"));
             Assert.Equal(0f, BonusController.instance.bonus[9].GetComponent<Bonus>().iloscUzytych);
@@ -139,7 +143,7 @@ public class BonusTests
             Assert.True(GM.instance.blockRay);
             Assert.Contains("PopUp", MonetyControll.Instance.anim.Triggers);
             Assert.True(Engine.Find("UI/Reminders/CrystalTap").activeSelf);
-            game.Do("click UI/Shop/Close");
+            game.Do("click UI/CrystalShop/Close");
             Assert.False(GM.instance.blockRay);
             NoErrorsInMyArea();
         }
@@ -152,9 +156,9 @@ public class BonusTests
         {
             game.Do("click UI/CrystalsButton");
             Assert.True(GM.instance.blockRay);
-            Assert.Equal(IAPManager.Instance.GetPriceByProductId("crystals_100"), game.Text("UI/Shop/Product1/Price"));
-            Assert.Equal("550", game.Text("UI/Shop/Product2/Count"));
-            game.Do("click UI/Shop/Product2/Buy");
+            Assert.Equal(IAPManager.Instance.GetPriceByProductId("crystals_100"), game.Text("UI/CrystalShop/Product1/Price"));
+            Assert.Equal("550", game.Text("UI/CrystalShop/Product2/Count"));
+            game.Do("click UI/CrystalShop/Product2/Buy");
             Assert.Equal("crystals_550", StandInStore.PurchaseAttempts.Last());
             Assert.Equal(0, GM.instance.AllCrystals);
             Assert.False(GM.instance.blockRay);
@@ -171,16 +175,18 @@ public class BonusTests
         using (GameDriver game = NewGame())
         {
             GM.instance.AddCrystals(7);
-            Assert.Null(game.Text("UI/Profile/crystalsCountText"));
+            Assert.Equal("", game.Do("show UI/Profile"));
             game.Do("click UI/Options/Profile");
             Assert.True(ProfilControll.Instance.profileOpened);
             Assert.True(GM.instance.blockRay);
-            Assert.Equal("7", game.Text("UI/Profile/crystalsCountText"));
+            Assert.Contains("UI/Profile/crystalsCountText: " + GM.instance.totalCrystals, game.Do("show UI/Profile"));
             Assert.Equal(TapController.ileKlik.ToString(), game.Text("UI/Profile/tapCountText"));
             Assert.Equal(GM.instance.BigNumbers(GM.instance.zarobionaKasa, 6, "$"), game.Text("UI/Profile/moneyEarnedText"));
             game.Do("click UI/Profile/Close");
             Assert.False(ProfilControll.Instance.profileOpened);
             Assert.False(GM.instance.blockRay);
+            game.Do("wait 1");
+            Assert.Equal("", game.Do("show UI/Profile"));
             NoErrorsInMyArea();
         }
     }

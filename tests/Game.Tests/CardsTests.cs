@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -13,29 +14,20 @@ public class CardsTests
     {
         using (GameDriver game = GameDriver.NewGame())
         {
-            for (int i = 0; i < 8; i++) game.Do("tap World1/Tap");
-            output.WriteLine("money " + GM.instance.AllMoney + " block " + GM.instance.blockRay + " tt " + GM.instance.Tapowania[0].GetComponent<TapController>().tutorialTap + " " + string.Join("\n", Engine.Errors));
-            output.WriteLine(game.Do("click World1/Buy1"));
-            game.Do("wait 3");
-            output.WriteLine(game.Do("show World1/Obiekt1"));
-            KartyController.instance.GetCard(0);
-            KartyController.instance.GetCard(15);
-            output.WriteLine(game.Do("click UI/CardsButton"));
-            output.WriteLine(game.Do("show UI/Cards"));
-            output.WriteLine(game.Do("click World1/Buy1"));
-            game.Do("wait 2");
-            output.WriteLine("income before " + GM.instance.buildings[0].moneyInUse + " w=" + GM.instance.buildings[0].wiecejZlota);
-            output.WriteLine(game.Do("tap UI/Cards/List/Karta0"));
-            output.WriteLine(game.Do("tap UI/Cards/Slot1"));
-            output.WriteLine(game.Do("show UI/Cards"));
-            game.Do("wait 2");
-            output.WriteLine(game.Do("show World1/Obiekt1"));
-            output.WriteLine("income after " + GM.instance.buildings[0].moneyInUse + " w=" + GM.instance.buildings[0].wiecejZlota + " ids " + KartyController.instance.cardIdInSlot1);
-            output.WriteLine(game.Do("tap UI/Cards/List/Karta15"));
-            output.WriteLine(game.Do("tap UI/Cards/Slot2"));
-            game.Do("wait 2");
-            foreach (GameObject s in KartyController.instance.Slots) output.WriteLine(s.name + " " + string.Join(",", s.GetComponent<SlotController>().moreTapMoneyMultiplier) + " card " + KartyController.instance.cardsInSlots[s.GetComponent<SlotController>().slotID]);
-            for (int i = 0; i < 5; i++) output.WriteLine("tap " + i + " id " + GM.instance.Tapowania[i].GetComponent<TapController>().ID + " wiecejZlota=" + GM.instance.Tapowania[i].GetComponent<TapController>().wiecejZlota);
+            game.Do("click UI/Cheats/TutorialOff");
+            game.Do("click UI/Cheats/Cards");
+            game.Do("click UI/CardsButton");
+            Obiekt_controll b = GM.instance.buildings[0];
+            output.WriteLine(game.Do("drag UI/Cards/List/Karta1 UI/Cards/Panel1"));
+            output.WriteLine("parent " + Engine.PathOf(Engine.Find("UI/Cards/Panel1/Karta1") ?? new GameObject("none")) + " aktywne " + GM.instance.AktywneKarty[0] + " show " + Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().enabled + " " + Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().sprite?.name);
+            for (int i = 0; i < 70; i++) { Engine.Frame(); if (b.wiecejZlota != 1.5f) output.WriteLine("frame " + i + " w=" + b.wiecejZlota); }
+            output.WriteLine("w=" + b.wiecejZlota + " inc " + b.IncomePerSecond + " inuse " + b.moneyInUse);
+            output.WriteLine(game.Do("drag UI/Cards/Panel1/Karta1 UI/Cards/List"));
+            game.Do("wait 1");
+            output.WriteLine("after out w=" + b.wiecejZlota + " aktywne " + GM.instance.AktywneKarty[0] + " show " + Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().enabled + " parent " + Engine.Find("UI/Cards/List/Karta1"));
+            output.WriteLine(game.Do("drag UI/Cards/List/Karta94 UI/Cards/Panel1"));
+            game.Do("wait 1");
+            output.WriteLine("cheaper w=" + b.taniejUlepsz + " money w=" + b.wiecejZlota + " in list " + Engine.Find("UI/Cards/List/Karta1") + " show " + Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().sprite?.name + " card img " + Engine.Find("UI/Cards/List/Karta1").GetComponent<Image>().sprite?.name);
             output.WriteLine(string.Join("\n", Engine.Errors));
         }
     }

@@ -1,45 +1,266 @@
+// Issue 3: tapping for money, buying, upgrading and the income of buildings, unlocking and switching worlds,
+// the crystal balance. Each test starts a new game the program's way; the first-run tutorial runs as it does
+// for a new player (tap, buy the first building, upgrade it).
 using System;
+using System.Threading;
 using ScottGarland;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class EconomyTests
 {
-    private readonly ITestOutputHelper output;
-    public EconomyTests(ITestOutputHelper output) { this.output = output; }
-    void P(string s) { output.WriteLine(s); }
+    private static Obiekt_controll Building(int id)
+    {
+        return GM.instance.buildings[id - 1];
+    }
+
+    /// <summary>Taps the tap spot until the money reaches that much (taps no faster than the game takes them).</summary>
+    private static void TapUntil(GameDriver game, int money, string spot = "World1/Tap")
+    {
+        for (int i = 0; i < 30 && GM.instance.AllMoney < money; i++)
+        {
+            game.Do("tap " + spot);
+            game.Do("wait 0.1");
+        }
+    }
+
+    /// <summary>
+    /// A new game once its start has settled: the offline window stays away (GM.blockRay lifts) when the
+    /// connection check, a real ping on loopback, has answered.
+    /// </summary>
+    private static GameDriver NewGame()
+    {
+        GameDriver game = GameDriver.NewGame();
+        for (int i = 0; i < 300 && GM.instance.blockRay; i++)
+        {
+            Thread.Sleep(10);
+            game.Do("wait 0.02");
+        }
+        Assert.False(GM.instance.blockRay);
+        return game;
+    }
+
+    /// <summary>A new game through the tutorial's first step: taps for $5 and buys the first building.</summary>
+    private static GameDriver WithFirstBuilding()
+    {
+        GameDriver game = NewGame();
+        TapUntil(game, 5);
+        Assert.Equal("", game.Do("click World1/Buy1"));
+        return game;
+    }
+
+    private static void NoErrorsOfMine()
+    {
+        Assert.DoesNotContain(Engine.Errors, e => e.Contains("GM.") || e.Contains("KupPole") || e.Contains("Obiekt_controll")
+            || e.Contains("TapController") || e.Contains("Odblokuj") || e.Contains("Money") || e.Contains("WorldControll"));
+    }
 
     [Fact]
-    public void Debug()
+    public void ATapPaysAndShowsItsAmountButNotWhileAWindowIsOpen()
     {
-        using (GameDriver game = GameDriver.NewGame())
+        using (GameDriver game = NewGame())
         {
-            for (int i = 0; i < 5; i++) { game.Do("tap World1/Tap"); game.Do("wait 0.1"); }
-            P("money " + GM.instance.AllMoney + " id " + TutorialScript.instance.tutorialID);
-            P(game.Do("click World1/Buy1"));
-            P("money " + GM.instance.AllMoney + " id " + TutorialScript.instance.tutorialID);
-            for (int i = 0; i < 12; i++) { game.Do("wait 0.5"); P(Time.time + " money " + GM.instance.AllMoney + " mps " + GM.instance.moneyPerSec + " " + game.Text("World1/Obiekt1/Time")); }
-            GM.instance.AddMoney(new BigInteger("100000000"));
-            for (int i = 0; i < 22; i++) P(game.Do("click World1/Obiekt1/Upgrade"));
-            P(game.Do("show World1/Obiekt1"));
-            P(game.Do("click World1/Obiekt1/UpgradeMilestone"));
-            P(game.Do("show World1/Obiekt1"));
-            P(game.Do("wait 2"));
-            P("money " + GM.instance.AllMoney + " mps " + GM.instance.moneyPerSec);
-            P(game.Do("hold World1/Obiekt1/Upgrade 2"));
-            P(game.Do("show World1/Obiekt1"));
-            P(game.Do("click UI/Next"));
-            P("world " + GM.instance.activeWorld + " swipe " + GM.instance.swipeAble);
-            P(game.Do("show World2/Unlock2"));
-            GM.instance.AddMoney(new BigInteger("1500000"));
-            P(game.Do("wait 1"));
-            P(game.Do("show World2/Unlock2"));
-            P(game.Do("click World2/Unlock2"));
-            P(game.Do("show World2"));
-            P(game.Do("show UI/Top"));
-            P("tapW2 " + Engine.Find("World2/Tap").activeSelf);
-            P(string.Join("\n", Engine.Errors));
+            Assert.Equal("1", TutorialScript.instance.tutorialID);
+            game.Do("tap World1/Tap");
+            BigInteger paid = GM.instance.AllMoney;
+            // A tap pays $1 with no building yet, 25 times that on a critical.
+            Assert.True(paid == 1 || paid == 25);
+            Assert.Equal(paid, TapController.ileKasa);
+            Assert.Contains("+ $" + paid, game.Do("show World1/Tap"));
+            Assert.Equal("$" + paid, game.Text("UI/Top/Money").Trim());
+
+            MonetyControll.Instance.PopUp();
+            game.Do("wait 0.1");
+            game.Do("tap World1/Tap");
+            Assert.Equal(paid, GM.instance.AllMoney);
+            MonetyControll.Instance.Hide();
+            game.Do("wait 0.1");
+            game.Do("tap World1/Tap");
+            Assert.True(GM.instance.AllMoney > paid);
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void SomeTapsAreCriticalsCrystalsOrTreats()
+    {
+        using (GameDriver game = NewGame())
+        {
+            TapController tap = GM.instance.taps[0];
+            int treats = PetController.instance.treatsCount;
+            UnityEngine.Random.InitState(3);
+            // As TapController.Update calls it for each touch on the spot (no frame between: only the taps draw).
+            for (int i = 0; i < 1000; i++)
+            {
+                tap.Tap();
+            }
+            BigInteger criticals = (GM.instance.AllMoney - 1000) / 24;
+            Assert.Equal(GM.instance.AllMoney, 1000 + criticals * 24);
+            Assert.True(criticals > 0);
+            Assert.Contains("+ $25", game.Do("show World1/Tap"));
+            Assert.Contains(tap.krysztaly, k => k.activeSelf);
+            Assert.Equal(0, GM.instance.AllCrystals);
+            game.Do("wait 2.5");
+            // Each crystal gives 1 + ileKrysztalTap = 2, two seconds after it shows; a treat goes to the pet.
+            Assert.True(GM.instance.AllCrystals > 0 && GM.instance.AllCrystals % 2 == 0);
+            Assert.Equal(GM.instance.AllCrystals.ToString(), game.Text("UI/Top/Crystals"));
+            Assert.True(PetController.instance.treatsCount > treats);
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void ABuildingIsBoughtForItsPriceOnlyWhenTheMoneyCoversIt()
+    {
+        using (GameDriver game = NewGame())
+        {
+            KupPole buy = Engine.Find("World1/Buy1").GetComponent<KupPole>();
+            Assert.Equal("World1/Buy1 is not interactable", game.Do("click World1/Buy1").Trim());
+            buy.Kup();
+            Assert.False(Building(1).gameObject.activeSelf);
+            Assert.Equal(new BigInteger(0), GM.instance.AllMoney);
+
+            TapUntil(game, 5);
+            BigInteger before = GM.instance.AllMoney;
+            Assert.Equal("2", TutorialScript.instance.tutorialID);
+            Assert.Equal("", game.Do("click World1/Buy1"));
+            Assert.Equal(before - 5, GM.instance.AllMoney);
+            Assert.True(Building(1).gameObject.activeSelf);
+            Assert.Null(game.Text("World1/Buy1/Price"));
+            Assert.Equal("1 lvl", game.Text("World1/Obiekt1/Level"));
+            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal("2b", TutorialScript.instance.tutorialID);
+            Assert.Equal("World1/Buy2 is not interactable", game.Do("click World1/Buy2").Trim());
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void BoughtBuildingsPayAtTheEndOfEachCycle()
+    {
+        using (GameDriver game = WithFirstBuilding())
+        {
+            game.Do("wait 2");
+            BigInteger money = GM.instance.AllMoney, tapped = TapController.ileKasa;
+            game.Do("wait 10");
+            // Whatever the pet tapped meanwhile is tap money; the rest is Obiekt1's $5 a second.
+            BigInteger earned = GM.instance.AllMoney - money - (TapController.ileKasa - tapped);
+            Assert.Equal(new BigInteger(50), earned);
+            Assert.Equal(new BigInteger(5), GM.instance.moneyPerSec);
+            Assert.Equal("1s", game.Text("World1/Obiekt1/Time"));
+            Assert.Equal("$5", game.Text("World1/Obiekt1/MoneyPop/Text").Trim());
+
+            GM.instance.AddMoney(new BigInteger(2000000));
+            Assert.Equal("$2.00M", game.Text("UI/Top/Money"));
+            game.Do("click World1/Buy2");
+            game.Do("wait 1.05");
+            Assert.Equal("2s", game.Text("World1/Obiekt2/Time"));
+            Assert.Equal("$66", game.Text("World1/Obiekt2/Income").Trim());
+            game.Do("wait 1");
+            // $66 each 3 seconds: 22 a second (the cycle's seconds as a whole number divide it).
+            Assert.Equal(new BigInteger(27), GM.instance.moneyPerSec);
+            Assert.Equal("1:36", GM.instance.calcTime(96, 96));
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void AnUpgradeRaisesTheLevelAndIncomeForItsCostAndEvery25thIsAMilestone()
+    {
+        using (GameDriver game = WithFirstBuilding())
+        {
+            Obiekt_controll b = Building(1);
+            Assert.Equal("World1/Obiekt1/Upgrade is not interactable", game.Do("click World1/Obiekt1/Upgrade").Trim());
+            b.Upgrade();
+            Assert.Equal(1, b.lvl);
+            game.Do("wait 1.5");
+            Assert.Equal("$6", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
+            BigInteger money = GM.instance.AllMoney;
+            Assert.Equal("", game.Do("click World1/Obiekt1/Upgrade"));
+            Assert.Equal(money - 6, GM.instance.AllMoney);
+            Assert.Equal("2 lvl", game.Text("World1/Obiekt1/Level"));
+            Assert.Equal("$10", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal("$7", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
+
+            GM.instance.AddMoney(new BigInteger(1000000));
+            game.Do("click World1/Buy2");
+            Obiekt_controll b2 = Building(2);
+            for (int i = 0; i < 23; i++)
+            {
+                Assert.Equal("", game.Do("click World1/Obiekt2/Upgrade"));
+            }
+            Assert.Equal(24, b2.lvl);
+            Assert.Null(game.Text("World1/Obiekt2/Upgrade/Text"));
+            BigInteger milestoneCost = b2.moneyForUpgradeInUse;
+            Assert.Equal(GM.instance.BigNumbers(milestoneCost), game.Text("World1/Obiekt2/UpgradeMilestone/Text"));
+            money = GM.instance.AllMoney;
+            game.Do("click World1/Obiekt2/UpgradeMilestone");
+            Assert.Equal(25, b2.lvl);
+            Assert.Equal(money - milestoneCost, GM.instance.AllMoney);
+            game.Do("wait 1.1");
+            // The 3 s cycle is a quarter now (0.75 s, shown as 1s).
+            Assert.Equal("1s", game.Text("World1/Obiekt2/Time"));
+            Assert.NotNull(game.Text("World1/Obiekt2/Upgrade/Text"));
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void HoldingUpgradeRepeatsWhileTheMoneyLasts()
+    {
+        using (GameDriver game = WithFirstBuilding())
+        {
+            Obiekt_controll b = Building(1);
+            // $100 covers some ten upgrades ($6, $7, ...): the hold stops there, short of what 3 s give.
+            GM.instance.AddMoney(new BigInteger(100));
+            game.Do("hold World1/Obiekt1/Upgrade 3");
+            Assert.InRange(b.lvl, 8, 12);
+            Assert.Equal(b.lvl + " lvl", game.Text("World1/Obiekt1/Level"));
+            int level = b.lvl;
+            GM.instance.AddMoney(new BigInteger(1000000));
+            game.Do("hold World1/Obiekt1/Upgrade 3");
+            Assert.True(b.lvl >= level + 20);
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void AWorldUnlocksAtItsThresholdAndStaysUnlocked()
+    {
+        GameDriver first = NewGame();
+        Assert.Equal("World2/Unlock2 is not interactable", first.Do("click World2/Unlock2").Trim());
+        Assert.Equal("Unlock\n$1.50M", first.Text("World2/Unlock2/Text"));
+        Assert.False(Engine.Find("World2/Tap").activeSelf);
+        GM.instance.AddMoney(BigIntegerVariables.moneyUnlockVariable[1]);
+        first.Do("wait 1");
+        Assert.Equal("Unlock", first.Text("World2/Unlock2/Text"));
+        Assert.Equal("", first.Do("click World2/Unlock2"));
+        Assert.Equal("", first.Do("click World3/Unlock3"));
+        Assert.True(Engine.Find("World2/Tap").activeSelf);
+        Assert.Null(first.Text("World2/Unlock2/Text"));
+        Assert.Equal("300", first.Text("UI/Top/Crystals"));
+        Assert.Equal("World4/Unlock4 is not interactable", first.Do("click World4/Unlock4").Trim());
+        NoErrorsOfMine();
+
+        using (GameDriver again = first.Restart())
+        {
+            Assert.True(Engine.Find("World2/Tap").activeSelf);
+            Assert.True(Engine.Find("World3/Tap").activeSelf);
+            Assert.False(Engine.Find("World4/Tap").activeSelf);
+            Assert.Null(again.Text("World3/Unlock3/Text"));
+            Assert.NotNull(again.Text("World4/Unlock4/Text"));
+        }
+    }
+
+    [Fact]
+    public void CrystalsAreAddedSpentAndShown()
+    {
+        using (GameDriver game = NewGame())
+        {
+            GM.instance.AddCrystals(10);
+            GM.instance.SubtractCrystals(3);
+            Assert.Equal("7", game.Text("UI/Top/Crystals"));
+            Assert.Equal(10, GM.instance.totalCrystals);
         }
     }
 }

@@ -17,9 +17,10 @@ public class OfflineTests
             game.Do("tap World1/Tap");
             game.Do("wait 0.1");
         }
-        Console.Error.WriteLine("DEBUG money " + GM.instance.AllMoney + " block " + GM.instance.blockRay + " tut " + TutorialScript.instance.tutorialID + " tt " + GM.instance.taps[0].tutorialTap + " " + string.Join("|", Engine.Errors));
+        Console.Error.WriteLine("DEBUG money " + GM.instance.AllMoney + " block " + GM.instance.blockRay + " tut " + TutorialScript.instance.tutorialID + " tt " + GM.instance.taps[0].tutorialTap + " noconn " + InternetConnectionChecker.Instance.noConnection + " first " + SaveGame.IsFirstLaunch() + " chk " + typeof(InternetConnectionChecker).GetField("_checkingInProgress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(InternetConnectionChecker.Instance) + " res " + typeof(InternetConnectionChecker).GetField("_lastCheckResult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(InternetConnectionChecker.Instance) + " daily " + DailyLogin.instance.canvasDaily.enabled + " pa " + PiniatOfflineController.instance.piniatAvailable + " " + string.Join("|", Engine.Errors));
         Console.Error.WriteLine("DEBUG click " + game.Do("click World1/Buy1"));
         game.Do("wait 2");
+        Console.Error.WriteLine("DEBUG mps " + GM.instance.moneyPerSec + " money " + GM.instance.AllMoney + " active " + GM.instance.buildings[0].gameObject.activeSelf + " " + string.Join("|", Engine.Errors));
         Assert.Equal(new BigInteger(5), GM.instance.moneyPerSec);
         return game;
     }

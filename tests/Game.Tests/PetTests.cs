@@ -1,27 +1,255 @@
+using ScottGarland;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 public class PetTests
 {
-    private readonly ITestOutputHelper output;
-    public PetTests(ITestOutputHelper output) { this.output = output; }
+    private static void SetCrystals(int crystals)
+    {
+        GM.instance.SubtractCrystals(GM.instance.AllCrystals - crystals);
+    }
+
+    private static void NoPetErrors()
+    {
+        Assert.DoesNotContain(Engine.Errors, e => e.Contains("Pet") || e.Contains("Treat") || e.Contains("Donut"));
+    }
 
     [Fact]
-    public void Debug()
+    public void ATapDropsATreatThatFliesToThePetAndTreatsAreBoughtForCrystalsNotWhenTooFew()
     {
         using (GameDriver game = GameDriver.NewGame())
         {
             PetController pet = PetController.instance;
-            pet.treatsCount = 50;
+            TapController tap = GM.instance.taps[0];
+            GameObject treat = null;
+            for (int i = 0; i < 60 && treat == null; i++)
+            {
+                game.Do("tap World1/Tap");
+                game.Do("wait 0.1");
+                treat = tap.treats.Find(t => t.activeSelf);
+            }
+            Assert.NotNull(treat);
+            Vector3 start = treat.transform.position;
+            Vector3 target = GM.instance.TapTreatTarget.position;
+            game.Do("wait 1");
+            Vector3 left = target - treat.transform.position;
+            Vector3 all = target - start;
+            Assert.True(left.x * left.x + left.y * left.y < all.x * all.x + all.y * all.y);
+            game.Do("wait 1.5");
+            Assert.False(treat.activeSelf);
+            Assert.True(pet.treatsCount >= 1);
+            Assert.Equal(pet.treatsCount.ToString(), game.Text("UI/PetButton/Treats"));
+
+            SetCrystals(0);
+            game.Do("tap UI/PetButton");
+            game.Do("click UI/PetWindow/Treats");
+            int treats = pet.treatsCount;
+            Assert.Contains("not interactable", game.Do("click UI/PetWindow/TreatShop/Buy1"));
+            SetCrystals(25);
+            game.Do("click UI/PetWindow/Treats");
+            Assert.Contains("not interactable", game.Do("click UI/PetWindow/TreatShop/Buy3"));
+            game.Do("click UI/PetWindow/TreatShop/Buy2");
+            Assert.Equal(treats + 50, pet.treatsCount);
+            Assert.Equal(5, GM.instance.AllCrystals);
+            Assert.Equal(pet.treatsCount.ToString(), game.Text("UI/PetWindow/TreatShop/TreatsCount"));
+            Assert.Contains("not interactable", game.Do("click UI/PetWindow/TreatShop/Buy2"));
+            NoPetErrors();
+        }
+    }
+
+    [Fact]
+    public void HoldingAStatUpgradesItInFiveTreatStepsRaisingTapMoneyAndCrystalChanceAndLevelsScaleThem()
+    {
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            PetController pet = PetController.instance;
+            TapController tap = GM.instance.taps[0];
+            GM.instance.AddMoney(new BigInteger(1000000));
+            game.Do("click World1/Buy1");
+            game.Do("click World1/Buy2");
+            game.Do("click World1/Buy3");
+            game.Do("click World1/Buy4");
+            game.Do("wait 2");
+            BigInteger before = tap.moneyTapAmount;
+            pet.AddTreats(50 - pet.treatsCount);
             game.Do("tap UI/PetButton");
             game.Do("wait 1");
-            GameObject up = Engine.Find("UI/PetWindow/Bonuses/TapMoney/Upgrade");
-            PetBonusButtonScript b = up.GetComponent<PetBonusButtonScript>();
-            output.WriteLine($"window {pet.petActiveWindow} inactive {b.inactive} layer {up.layer} enabled {b.enabled} active {up.activeInHierarchy}");
-            output.WriteLine(game.Do("hold UI/PetWindow/Bonuses/TapMoney/Upgrade 1"));
-            output.WriteLine($"treats {pet.treatsCount} {pet.petBonuses[3].currentPrice}");
-            foreach (string e in Engine.Errors) output.WriteLine(e);
+            // Prices 10, 15, 20, 25: ten steps of 5 treats are three upgrades of +5% and 5/25 toward the fourth;
+            // then the button goes inactive and the count does not go below zero.
+            game.Do("hold UI/PetWindow/Bonuses/TapMoney/Upgrade 2");
+            Assert.Equal("+ 16.0%", game.Text("UI/PetWindow/Bonuses/TapMoney/Stat"));
+            Assert.Equal("5/25", game.Text("UI/PetWindow/Bonuses/TapMoney/Progress"));
+            Assert.Equal(1.16f, pet.petMoreTapMoney, 3);
+            Assert.InRange(pet.treatsCount, 0, 4);
+            game.Do("wait 1");
+            game.Do("hold UI/PetWindow/Bonuses/TapMoney/Upgrade 1");
+            Assert.Equal("5/25", game.Text("UI/PetWindow/Bonuses/TapMoney/Progress"));
+            Assert.InRange(pet.treatsCount, 0, 4);
+            pet.AddTreats(10);
+            game.Do("wait 1");
+            game.Do("tap UI/PetWindow/Bonuses/CrystalChance/Upgrade");
+            game.Do("tap UI/PetWindow/Bonuses/CrystalChance/Upgrade");
+            Assert.Equal(1.03f, pet.petCrystalChance, 3);
+            Assert.Equal("+ 3.0%", game.Text("UI/PetWindow/Bonuses/CrystalChance/Stat"));
+            game.Do("wait 1.5");
+            Assert.InRange(double.Parse(tap.moneyTapAmount.ToString()) / double.Parse(before.ToString()), 1.13, 1.17);
+
+            // A level every 200 taps (then 250, ...) adds 1% to every stat.
+            pet.currentTaps = pet.tapsForLvl - 1;
+            game.Do("wait 5");
+            Assert.Equal("2", game.Text("UI/PetButton/Level"));
+            Assert.EndsWith("/250", game.Text("UI/PetWindow/TapsForLevel"));
+            Assert.Equal("+ 16.2%", game.Text("UI/PetWindow/Bonuses/TapMoney/Stat"));
+            Assert.Equal("2.97s", game.Text("UI/PetWindow/Bonuses/TapTime/Stat"));
+            NoPetErrors();
+        }
+    }
+
+    [Fact]
+    public void AnAvatarIsUnlockedFor200CrystalsAndSelectedAndThePetTapsOnlyAnUnlockedActiveWorld()
+    {
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            PetController pet = PetController.instance;
+            SetCrystals(199);
+            game.Do("tap UI/PetButton");
+            game.Do("click UI/PetWindow/Avatars");
+            Assert.Contains("not interactable", game.Do("click UI/PetWindow/AvatarSelect/Avatar1/Buy"));
+            SetCrystals(200);
+            game.Do("click UI/PetWindow/Avatars");
+            game.Do("click UI/PetWindow/AvatarSelect/Avatar1/Buy");
+            Assert.Equal(0, GM.instance.AllCrystals);
+            game.Do("wait 1.5");
+            Assert.True(Engine.Find("UI/PetWindow/AvatarSelect/Avatar1/Pet").activeSelf);
+            game.Do("click UI/PetWindow/AvatarSelect/Avatar1/Select");
+            Assert.Equal(1, pet.activePet);
+            Assert.Equal("Selected", game.Text("UI/PetWindow/AvatarSelect/Avatar1/Active"));
+            Assert.NotNull(game.Text("UI/PetWindow/AvatarSelect/Avatar0/Select/Text"));
+            Assert.True(Engine.Find("World1/PetHolder/Pets/Pet1").activeSelf);
+            Assert.False(Engine.Find("World1/PetHolder/Pets/Pet0").activeSelf);
+            game.Do("click UI/PetWindow/AvatarSelect/Close");
+            game.Do("click UI/PetWindow/Close");
+
+            int taps = pet.currentTaps;
+            BigInteger money = GM.instance.AllMoney;
+            game.Do("wait 4");
+            Assert.True(pet.currentTaps > taps);
+            Assert.True(GM.instance.AllMoney > money);
+            Assert.Contains("Tap", Engine.Find("World1/PetHolder/Pets/Pet1").GetComponent<Animator>().Triggers);
+
+            // On land 2, still locked, the pet goes to its hidden holder and taps nothing.
+            GM.instance.swipeAble = true;
+            game.Do("click UI/Next");
+            Assert.Equal(2, GM.instance.activeWorld);
+            Assert.NotNull(Engine.Find("World2/PetHolder/Pets"));
+            Assert.False(Engine.Find("World2/PetHolder").activeSelf);
+            taps = pet.currentTaps;
+            game.Do("wait 5");
+            Assert.Equal(taps, pet.currentTaps);
+            NoPetErrors();
+        }
+    }
+
+    [Fact]
+    public void ADonutShowsOnABoughtBuildingOfTheShownLandAndTappedStartsABoostThatEnds()
+    {
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            DonutController donuts = DonutController.instance;
+            game.Do("wait 35");
+            Assert.DoesNotContain(donuts.DonutsHolders, h => h.activeSelf);
+            GM.instance.AddMoney(new BigInteger(5));
+            game.Do("click World1/Buy1");
+            game.Do("wait 31");
+            GameObject holder = Engine.Find("World1/Obiekt1/DonutHolder");
+            Assert.True(holder.activeSelf);
+            DonutScript donut = holder.transform.GetChild(0).GetComponent<DonutScript>();
+            string path = "World1/Obiekt1/DonutHolder/" + donut.name;
+
+            // Not while a window is open.
+            game.Do("tap UI/PetButton");
+            game.Do("tap " + path);
+            Assert.False(donuts.donutOpen);
+            game.Do("click UI/PetWindow/Close");
+
+            int crystals = GM.instance.AllCrystals;
+            BigInteger money = GM.instance.AllMoney;
+            game.Do("tap " + path);
+            game.Do("wait 1.5");
+            Assert.False(holder.activeSelf);
+            Assert.Equal(donuts.donutParent, donut.transform.parent);
+            switch (donut.donutID)
+            {
+                case 7:
+                    Assert.True(GM.instance.AllCrystals > crystals);
+                    break;
+                case 8:
+                    Assert.True(GM.instance.AllMoney - money >= 300 * GM.instance.moneyPerSec);
+                    break;
+                default:
+                    float boost = donut.donutID <= 2 ? donuts.higherChanceforCritTaps : donut.donutID <= 4 ? donuts.moreEarningsDonut : donuts.moreEarningsFromTap;
+                    Assert.Equal(donut.donutNormalBonus, boost);
+                    Assert.True(donuts.donutBonusActive);
+                    Assert.Equal((donut.donutNormalTimeBonus - 1) + "s", game.Text("UI/DonutTimer/Time"));
+                    game.Do("wait " + donut.donutNormalTimeBonus);
+                    Assert.False(donuts.donutBonusActive);
+                    Assert.Equal(1f, donuts.higherChanceforCritTaps * donuts.moreEarningsDonut * donuts.moreEarningsFromTap);
+                    break;
+            }
+            NoPetErrors();
+        }
+    }
+
+    [Fact]
+    public void AnUnopenedDonutGoesAwayAfter30SecondsAndTheNextComesLater()
+    {
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            DonutController donuts = DonutController.instance;
+            GM.instance.AddMoney(new BigInteger(5));
+            game.Do("click World1/Buy1");
+            game.Do("wait 31");
+            GameObject holder = Engine.Find("World1/Obiekt1/DonutHolder");
+            Assert.True(holder.activeSelf);
+            game.Do("wait 30");
+            Assert.False(holder.activeSelf);
+            Assert.False(donuts.donutOnScreen);
+            Assert.Equal(0, holder.transform.childCount);
+            game.Do("wait 31");
+            Assert.True(holder.activeSelf);
+            NoPetErrors();
+        }
+    }
+
+    [Fact]
+    public void PetLevelTreatsStatsAndAvatarsAreKeptOverARestart()
+    {
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            PetController pet = PetController.instance;
+            pet.AddTreats(20);
+            SetCrystals(200);
+            game.Do("tap UI/PetButton");
+            game.Do("wait 1");
+            game.Do("tap UI/PetWindow/Bonuses/TreatChance/Upgrade");
+            game.Do("tap UI/PetWindow/Bonuses/TreatChance/Upgrade");
+            game.Do("tap UI/PetWindow/Bonuses/TreatChance/Upgrade");
+            game.Do("click UI/PetWindow/Avatars");
+            game.Do("click UI/PetWindow/AvatarSelect/Avatar3/Buy");
+            game.Do("click UI/PetWindow/AvatarSelect/Avatar3/Select");
+            int treats = pet.treatsCount;
+            using (GameDriver again = game.Restart())
+            {
+                pet = PetController.instance;
+                Assert.Equal(treats, pet.treatsCount);
+                Assert.Equal(3, pet.activePet);
+                Assert.True(pet.petForUnlock[3].unlocked);
+                Assert.Equal("+ 35.0%", again.Text("UI/PetWindow/Bonuses/TreatChance/Stat"));
+                again.Do("tap UI/PetButton");
+                Assert.Equal("5/15", again.Text("UI/PetWindow/Bonuses/TreatChance/Progress"));
+                Assert.True(Engine.Find("World1/PetHolder/Pets/Pet3").activeSelf);
+                NoPetErrors();
+            }
         }
     }
 }

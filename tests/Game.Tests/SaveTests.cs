@@ -1,0 +1,125 @@
+using System.IO;
+using ScottGarland;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class SaveTests
+{
+    private static void NoSaveErrors()
+    {
+        Assert.DoesNotContain(Engine.Errors, e => e.Contains("SaveLoad") || e.Contains("SaveGame.On") || e.Contains("Reset"));
+    }
+
+    /// <summary>Taps until the first building can be bought, buys it and upgrades it twice.</summary>
+    private static void BuyAndUpgradeTheFirstBuilding(GameDriver game)
+    {
+        for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
+        {
+            game.Do("tap World1/Tap");
+        }
+        game.Do("click World1/Buy1");
+        game.Do("wait 10");
+        game.Do("click World1/Obiekt1/Upgrade");
+        game.Do("click World1/Obiekt1/Upgrade");
+    }
+
+    [Fact]
+    public void QuitAndStartAgainShowsTheSameMoneyBuildingsLandsAndCrystals()
+    {
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            BuyAndUpgradeTheFirstBuilding(game);
+            GM.instance.AddMoney(new BigInteger(1500000)); // stands in for a long play
+            game.Do("wait 1.5");
+            Assert.Equal("", game.Do("click World2/Unlock2"));
+            Assert.Equal("3 lvl", game.Text("World1/Obiekt1/Level"));
+            Assert.True(Engine.Find("World2/Tap").activeSelf);
+            int crystals = GM.instance.AllCrystals;
+            Assert.True(crystals >= 100);
+            BigInteger money = GM.instance.AllMoney;
+            BigInteger lifetime = GM.instance.zarobionaKasa;
+            using (GameDriver again = game.Restart())
+            {
+                Assert.Equal("Main", SceneManager.GetActiveScene().name);
+                Assert.True(SaveLoad.instance.SaveGameFileExists());
+                Assert.True(SaveLoad.instance.loaded);
+                Assert.True(GM.instance.AllMoney >= money);
+                Assert.True(GM.instance.zarobionaKasa >= lifetime);
+                Assert.Equal("3 lvl", again.Text("World1/Obiekt1/Level"));
+                Assert.Null(again.Text("World1/Buy1/Price"));
+                Assert.NotNull(again.Text("World1/Buy2/Price"));
+                Assert.True(Engine.Find("World2/Tap").activeSelf);
+                Assert.False(Engine.Find("World2/Unlock2").activeSelf);
+                Assert.True(GM.instance.Worlds[1].GetComponent<WorldControll>().tapButtonUnlocked);
+                Assert.Equal(crystals, GM.instance.AllCrystals);
+                Assert.Equal(crystals.ToString(), again.Text("UI/Top/Crystals"));
+                NoSaveErrors();
+            }
+        }
+    }
+
+    [Theory]
+    [InlineData("ResetScene")]
+    [InlineData("ResetGame")]
+    public void ResetStartsAFreshGameNowAndOnTheNextStart(string button)
+    {
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            BuyAndUpgradeTheFirstBuilding(game);
+            game.Do("wait 20");
+            Assert.True(SaveLoad.instance.SaveGameFileExists());
+            SaveLoad before = SaveLoad.instance;
+            game.Do("click UI/Reset/" + button);
+            game.Do("wait 3");
+            Assert.Equal("Main", SceneManager.GetActiveScene().name);
+            Assert.NotSame(before, SaveLoad.instance);
+            Assert.Equal("$0", game.Text("UI/Top/Money").Trim());
+            Assert.NotNull(game.Text("World1/Buy1/Price"));
+            Assert.Equal(button == "ResetGame" ? 1 : 0, PlayerPrefs.GetInt("ResetSaveFinal"));
+            using (GameDriver again = game.Restart())
+            {
+                again.Do("click Start/Play");
+                again.Do("wait 3");
+                Assert.Equal("Main", SceneManager.GetActiveScene().name);
+                Assert.True(GM.instance.zarobionaKasa < 100);
+                Assert.NotNull(again.Text("World1/Buy1/Price"));
+                Assert.Equal("1 lvl", again.Text("World1/Obiekt1/Level") ?? "1 lvl");
+                NoSaveErrors();
+            }
+        }
+    }
+
+    [Theory]
+    [InlineData("not a save")]
+    [InlineData(null)]
+    public void ADamagedOrMissingSaveStartsANewGame(string damaged)
+    {
+        string folder;
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            BuyAndUpgradeTheFirstBuilding(game);
+            folder = game.SaveFolder;
+        }
+        if (damaged != null)
+        {
+            PlayerPrefs.SetString("savegame", damaged);
+        }
+        else
+        {
+            PlayerPrefs.DeleteKey("savegame");
+        }
+        PlayerPrefs.Save();
+        using (GameDriver again = new GameDriver(folder))
+        {
+            again.Do("wait 3");
+            Assert.Equal("Main", SceneManager.GetActiveScene().name);
+            Assert.True(SaveLoad.instance.loaded);
+            Assert.Equal("$0", again.Text("UI/Top/Money").Trim());
+            Assert.NotNull(again.Text("World1/Buy1/Price"));
+            // The unreadable save is only logged, as Unity's console would show it.
+            Assert.Equal(damaged == null ? 0 : 1, Engine.Errors.FindAll(e => e.Contains("SaveGame.")).Count);
+            NoSaveErrors();
+        }
+    }
+}
