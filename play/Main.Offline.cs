@@ -55,6 +55,8 @@ public static partial class Scenes
         piniat.buyButtonGold = Btn(shop, "BuyGold", "+1h for $2 000", piniat.BuyForGold);
         piniat.buyButton = Btn(shop, "BuyCrystals", "+1h for 15 crystals", piniat.BuyForPrestige);
         piniat.buyButtonPermanent = Btn(shop, "BuyPermanent", "+1h forever for 50 crystals", piniat.BuyPermanent);
+        // Out of reach until PopUp shows the shop and checks the prices.
+        piniat.buyButtonGold.interactable = piniat.buyButton.interactable = piniat.buyButtonPermanent.interactable = false;
         Btn(shop, "Close", "Close", piniat.Hide);
         Button open = Btn(ui, "PiniatsButton", "Offline earnings", piniat.PopUp);
         Add<ButtonInactiveHide>(open.gameObject);

@@ -62,7 +62,6 @@ public static partial class Scenes
         TutorialOn(tutorial.closeRewards, tutorial.Tutorial5);
         TutorialOn(tutorial.cratessButton, tutorial.Tutorial5b);
         TutorialOn(tutorial.closeCrates, tutorial.Tutorial6);
-        TutorialOn(tutorial.closeTapCrates, tutorial.Tutorial6);
         TutorialOn(tutorial.piniatButton, tutorial.TutorialPiniatBuy);
         TutorialOn(tutorial.prestigeButton, tutorial.TutorialPrestigeDone);
         TutorialOn(TutorialButton("UI/Prestige/Window/Get/Prestige"), tutorial.TutorialPrestigeStop);

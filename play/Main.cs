@@ -101,7 +101,6 @@ public static partial class Scenes
             tap.moneyCritFloatText = Template<MoneyPopUpScript>("MoneyCritFloat");
             tap.krysztal = Template<Transform>("Crystal");
             tap.treatPrefab = Template<TreatsScript>("Treat");
-            tap.treatPrefab.AddComponent<Animator>();
             gm.Tapowania.Add(tapSpot);
             List<Obiekt_controll> inWorld = new List<Obiekt_controll>();
             for (int id = worldStart[w - 1]; id < worldStart[w]; id++)

@@ -135,8 +135,11 @@ public class BonusTests
             Assert.False(RemindersController.instance.promoShow);
             Assert.False(GM.instance.blockRay);
 
-            // The crystal sale comes after two days of play and a further minute.
-            SaveLoad.instance.gameSeconds = 172800;
+            // The crystal sale comes after two days of play (the cheat panel's +1 hour, 48 times) and a minute more.
+            for (int hour = 0; hour < 48; hour++)
+            {
+                game.Do("click UI/Cheats/Hour");
+            }
             game.Do("wait 62");
             Assert.NotNull(game.Text("UI/Reminders/PromoCrystals/Window/Time"));
             game.Do("click UI/Reminders/PromoCrystals/Window/Open");
@@ -145,6 +148,28 @@ public class BonusTests
             Assert.True(Engine.Find("UI/Reminders/CrystalTap").activeSelf);
             game.Do("click UI/CrystalShop/Close");
             Assert.False(GM.instance.blockRay);
+            NoErrorsInMyArea();
+        }
+    }
+
+    [Fact]
+    public void AnOfferClosedOrLeftAloneOpensNothingAndDoesNotComeBackTheSameDay()
+    {
+        using (GameDriver game = NewGame())
+        {
+            game.Do("wait 430");
+            game.Do("click UI/Reminders/MoreEarnings/Window/Close");
+            Assert.Null(game.Text("UI/Reminders/MoreEarnings/Window/Text"));
+            Assert.False(BonusController.instance.opened);
+            game.Do("wait 430");
+            Assert.Null(game.Text("UI/Reminders/MoreEarnings/Window/Text"));
+            // Past 1620 s of play the cheap upgrades offer arms and shows 180 s later; left alone it closes after 120 s.
+            game.Do("click UI/Cheats/Hour");
+            game.Do("wait 185");
+            Assert.Equal("Offer: cheaper building upgrades", game.Text("UI/Reminders/CheapUpgrades/Window/Text"));
+            game.Do("wait 122");
+            Assert.Null(game.Text("UI/Reminders/CheapUpgrades/Window/Text"));
+            Assert.False(BonusController.instance.opened);
             NoErrorsInMyArea();
         }
     }

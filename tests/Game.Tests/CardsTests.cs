@@ -1,34 +1,205 @@
-using System;
+// The cards (issue 6): getting a card, putting it in a slot, its bonus on the buildings and taps, and the older
+// two-chest shop and drag-and-drop slots on the same data.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
 public class CardsTests
 {
-    private readonly ITestOutputHelper output;
-    public CardsTests(ITestOutputHelper output) { this.output = output; }
+    private static readonly string[] Mine = { "Karty", "Karta", "Slot", "TouchDrag", "DragHandler", "Skrzynka.", "ShowKarta", "CardSlot1" };
+
+    /// <summary>A new game with the tutorial switched off from the cheats panel, so the cards button is free.</summary>
+    private static GameDriver NewGame()
+    {
+        GameDriver game = GameDriver.NewGame();
+        game.Do("click UI/Cheats/TutorialOff");
+        return game;
+    }
+
+    private static void NoErrorsOfMine()
+    {
+        Assert.DoesNotContain(Engine.Errors, e => Mine.Any(e.Contains));
+    }
+
+    private static Card Data(int id)
+    {
+        return KartaContainer.Load("Karty").cards_.Single(c => c.id == id);
+    }
+
+    private static TapController Tap(int world)
+    {
+        return GM.instance.Tapowania[world - 1].GetComponent<TapController>();
+    }
 
     [Fact]
-    public void Explore()
+    public void Job1_AGivenCardGoesToTheListAndShowsWithItsDescriptionAndIcons()
     {
-        using (GameDriver game = GameDriver.NewGame())
+        using (GameDriver game = NewGame())
         {
-            game.Do("click UI/Cheats/TutorialOff");
+            game.Do("click UI/Cheats/Cards");
+            Assert.Equal(100, GM.instance.lastAddCard);
+            Assert.Equal(new[] { 1, 25, 36, 56, 67, 68, 78, 79, 89, 94, 95, 100 }, SaveLoad.instance.idKartOtrzymanych);
+            Assert.NotNull(Engine.Find("UI/Cards/List/Karta100"));
+            for (int quality = 1; quality <= 4; quality++)
+            {
+                KartyController.instance.GetCardQualityRandom(quality);
+                Assert.Equal(quality, Data(GM.instance.lastAddCard).quality);
+                Assert.NotNull(Engine.Find("UI/Cards/List/Karta" + GM.instance.lastAddCard));
+            }
+            Image world = new GameObject("World").AddComponent<Image>(), building = new GameObject("Building").AddComponent<Image>();
+            Assert.Equal("x1.5 złota", KartyController.instance.GetCardDescription(1));
+            KartyController.instance.GetCardIcons(1, world, building);
+            Assert.True(world.enabled && building.enabled);
+            Assert.Same(KartyController.instance.worldIcons[0], world.sprite);
+            Assert.Same(KartyController.instance.buildingIcons[1], building.sprite);
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void CardTextsAndIconsFollowTheKindOfCard()
+    {
+        using (GameDriver game = NewGame())
+        {
+            KartyController karty = KartyController.instance;
+            Assert.Equal("Cykl krótszy o 50%", karty.GetCardDescription(100));
+            Assert.Equal("Ulepszenia tańsze o 30%", karty.GetCardDescription(94));
+            Assert.Equal("+1 kryształ z tapnięcia", karty.GetCardDescription(89));
+            Image world = new GameObject("World").AddComponent<Image>(), building = new GameObject("Building").AddComponent<Image>();
+            karty.GetCardIcons(100, world, building);
+            Assert.False(world.enabled || building.enabled);
+            karty.GetCardIcons(74, world, building);
+            Assert.Same(karty.buildingMilestoneIcons[1], building.sprite);
+        }
+    }
+
+    [Fact]
+    public void Job2_ATappedCardGoesInTheTappedSlotSwapsWithTheOneThereAndStaysAfterARestart()
+    {
+        using (GameDriver game = NewGame())
+        {
             game.Do("click UI/Cheats/Cards");
             game.Do("click UI/CardsButton");
-            Obiekt_controll b = GM.instance.buildings[0];
-            output.WriteLine(game.Do("drag UI/Cards/List/Karta1 UI/Cards/Panel1"));
-            output.WriteLine("parent " + Engine.PathOf(Engine.Find("UI/Cards/Panel1/Karta1") ?? new GameObject("none")) + " aktywne " + GM.instance.AktywneKarty[0] + " show " + Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().enabled + " " + Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().sprite?.name);
-            for (int i = 0; i < 70; i++) { Engine.Frame(); if (b.wiecejZlota != 1.5f) output.WriteLine("frame " + i + " w=" + b.wiecejZlota); }
-            output.WriteLine("w=" + b.wiecejZlota + " inc " + b.IncomePerSecond + " inuse " + b.moneyInUse);
-            output.WriteLine(game.Do("drag UI/Cards/Panel1/Karta1 UI/Cards/List"));
+            game.Do("tap UI/Cards/List/Karta1");
+            game.Do("tap UI/Cards/Slot1");
+            Assert.Equal(1, KartyController.instance.cardIdInSlot1);
+            Assert.False(Engine.Find("UI/Cards/List/Karta1").activeSelf);
+            Assert.Equal("x1.5 złota", game.Text("UI/Cards/Slot1/opis"));
+            Assert.Equal("Więcej złota", game.Text("UI/Cards/Slot1/nazwa"));
+            game.Do("tap UI/Cards/Slot1");
+            game.Do("tap UI/Cards/List/Karta94");
+            Assert.Equal(94, KartyController.instance.cardIdInSlot1);
+            Assert.True(Engine.Find("UI/Cards/List/Karta1").activeSelf);
+            Assert.Equal("Ulepszenia tańsze o 30%", game.Text("UI/Cards/Slot1/opis"));
+            game.Do("tap UI/Cards/List/Karta1");
+            game.Do("tap UI/Cards/Slot2");
+            Assert.Equal(-1, KartyController.instance.cardIdInSlot3);
+            NoErrorsOfMine();
+            using (GameDriver again = game.Restart())
+            {
+                KartyController karty = KartyController.instance;
+                Assert.Equal(new[] { 94, 1, -1 }, new[] { karty.cardIdInSlot1, karty.cardIdInSlot2, karty.cardIdInSlot3 });
+                Assert.Equal(94, karty.cardsInSlots[0].GetComponent<KartaDane>().id);
+                Assert.Equal(0.7f, GM.instance.buildings[19].taniejUlepsz);
+            }
+        }
+    }
+
+    [Fact]
+    public void Job3_ASlottedCardRaisesTheBuildingsOfItsWorldAndTypeAndTakingItOutRestoresThem()
+    {
+        using (GameDriver game = NewGame())
+        {
+            for (int i = 0; i < 12; i++) game.Do("tap World1/Tap");
+            game.Do("click World1/Buy1");
+            game.Do("wait 2");
+            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
+            KartyController.instance.GetCard(1);
+            KartyController.instance.GetCard(25);
+            game.Do("click UI/CardsButton");
+            game.Do("tap UI/Cards/List/Karta1");
+            game.Do("tap UI/Cards/Slot1");
+            game.Do("click UI/Cards/Close");
+            Assert.Equal("$8", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal(1f, GM.instance.buildings[1].wiecejZlota);
+            Assert.Equal(1f, GM.instance.buildings[4].wiecejZlota);
+            game.Do("click UI/CardsButton");
+            game.Do("tap UI/Cards/Slot1");
+            game.Do("tap UI/Cards/List/Karta25");
+            game.Do("click UI/Cards/Close");
+            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal(1.5f, GM.instance.buildings[11].wiecejZlota);
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void SpeedDiscountAndTapCardsReachOnlyTheirTargets()
+    {
+        using (GameDriver game = NewGame())
+        {
+            for (int i = 0; i < 12; i++) game.Do("tap World1/Tap");
+            game.Do("click World1/Buy1");
+            game.Do("wait 2");
+            Assert.Equal("$6", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
+            foreach (int id in new[] { 100, 94, 45 }) KartyController.instance.GetCard(id);
+            game.Do("click UI/CardsButton");
+            for (int slot = 1; slot <= 3; slot++)
+            {
+                game.Do("tap UI/Cards/List/Karta" + new[] { 100, 94, 45 }[slot - 1]);
+                game.Do("tap UI/Cards/Slot" + slot);
+            }
+            game.Do("click UI/Cards/Close");
+            // A 1 s cycle made twice as fast pays twice a cycle; the upgrade costs 30% less.
+            Assert.Equal("$10", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal("$4", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
+            // A tap card of world 1 is for the tap spot of world 1 (TapController.ID 0) only.
+            Assert.Equal(new[] { 2f, 1f, 1f, 1f, 1f }, Enumerable.Range(1, 5).Select(w => Tap(w).wiecejZlota));
+            KartyController.instance.GetCard(89);
+            KartyController.instance.GetCard(46);
+            game.Do("click UI/CardsButton");
+            game.Do("tap UI/Cards/Slot3");
+            game.Do("tap UI/Cards/List/Karta89");
+            game.Do("tap UI/Cards/Slot2");
+            game.Do("tap UI/Cards/List/Karta46");
+            game.Do("click UI/Cards/Close");
+            Assert.Equal(new[] { 1, 1, 2, 1, 1 }, Enumerable.Range(1, 5).Select(w => Tap(w).ileKrysztalTap));
+            Assert.Equal(1f, Tap(1).wiecejZlota);
+            Assert.Equal(1.5f, Tap(1).szansaNaKrysztalKarta);
+            Assert.Equal(1f, GM.instance.buildings[0].taniejUlepsz);
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void Job4_TheOldShopGivesACardOfTheDataAndTheDragSlotsApplyAndSwapIt()
+    {
+        using (GameDriver game = NewGame())
+        {
+            game.Do("click UI/Cheats/Crystals");
+            for (int i = 0; i < 200 && !(game.Text("UI/Shop/Reward/Text") ?? "").Contains("KARTE"); i++)
+            {
+                game.Do("click UI/Shop/Reward/Close");
+                game.Do("click UI/Shop/Buy1");
+            }
+            int id = SaveLoad.instance.idKartOtrzymanych.Single();
+            Assert.InRange(id, 1, 28);
+            Assert.Equal("Otrzymałeś: \nKARTE\n" + Data(id).name + "Quality: " + Data(id).quality, game.Text("UI/Shop/Reward/Text"));
+
+            game.Do("click UI/Cheats/Cards");
+            game.Do("drag UI/Cards/List/Karta1 UI/Cards/Panel1");
+            game.Do("wait 2");
+            Assert.Equal("Karta1", GM.instance.AktywneKarty[0].name);
+            Assert.Equal("1", Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().sprite.name);
+            Assert.Equal(1.5f, GM.instance.buildings[0].wiecejZlota);
+            Assert.Equal(1f, GM.instance.buildings[1].wiecejZlota);
+            game.Do("drag UI/Cards/List/Karta94 UI/Cards/Panel1");
             game.Do("wait 1");
-            output.WriteLine("after out w=" + b.wiecejZlota + " aktywne " + GM.instance.AktywneKarty[0] + " show " + Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().enabled + " parent " + Engine.Find("UI/Cards/List/Karta1"));
-            output.WriteLine(game.Do("drag UI/Cards/List/Karta94 UI/Cards/Panel1"));
-            game.Do("wait 1");
-            output.WriteLine("cheaper w=" + b.taniejUlepsz + " money w=" + b.wiecejZlota + " in list " + Engine.Find("UI/Cards/List/Karta1") + " show " + Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().sprite?.name + " card img " + Engine.Find("UI/Cards/List/Karta1").GetComponent<Image>().sprite?.name);
-            output.WriteLine(string.Join("\n", Engine.Errors));
+            Assert.NotNull(Engine.Find("UI/Cards/List/Karta1"));
+            Assert.Equal(1f, GM.instance.buildings[0].wiecejZlota);
+            Assert.Equal(0.7f, GM.instance.buildings[0].taniejUlepsz);
+            NoErrorsOfMine();
         }
     }
 }

@@ -49,6 +49,34 @@ public class EconomyTests
         return game;
     }
 
+    /// <summary>
+    /// Plays the first-run tutorial to its end as a new player does (upgrade, 20 taps, an achievement, the free
+    /// crate opened, a card into a slot), then the hold-to-upgrade tutorial that follows: worlds can be switched.
+    /// </summary>
+    private static GameDriver TutorialsDone()
+    {
+        GameDriver game = WithFirstBuilding();
+        game.Do("wait 2");
+        game.Do("click World1/Obiekt1/Upgrade");
+        for (int i = 0; i < 60 && TapController.ileKlik < 20; i++)
+        {
+            game.Do("tap World1/Tap");
+            game.Do("wait 0.1");
+        }
+        foreach (string command in new[] { "click UI/AchievementsButton", "click UI/Achievements/Row0/Claim",
+            "click UI/Achievements/Close", "click UI/CratesButton", "click UI/Crates/Free/Claim", "click UI/Crates/Open",
+            "tap UI/Crates/Carousel/Left", "tap UI/Crates/Carousel/Middle", "wait 2", "click UI/Crates/Carousel/Reward/Close",
+            "click UI/Crates/Carousel/Close", "click UI/Crates/Close", "click UI/CardsButton", "tap UI/Cards/List/Karta0",
+            "tap UI/Cards/Slot1", "click UI/Cards/Close", "hold World1/Obiekt1/Upgrade 1" })
+        {
+            Assert.Equal("", game.Do(command));
+            game.Do("wait 1");
+        }
+        Assert.False(TutorialScript.instance.tutorial);
+        Assert.False(TutorialScript.instance.tutorialUpgrade);
+        return game;
+    }
+
     private static void NoErrorsOfMine()
     {
         Assert.DoesNotContain(Engine.Errors, e => e.Contains("GM.") || e.Contains("KupPole") || e.Contains("Obiekt_controll")
@@ -129,7 +157,8 @@ public class EconomyTests
             Assert.Null(game.Text("World1/Buy1/Price"));
             Assert.Equal("1 lvl", game.Text("World1/Obiekt1/Level"));
             Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
-            Assert.Equal("2b", TutorialScript.instance.tutorialID);
+            // The tutorial goes on: taps again ("2b"), then upgrading once the money covers it ("3").
+            Assert.Contains(TutorialScript.instance.tutorialID, new[] { "2b", "3" });
             Assert.Equal("World1/Buy2 is not interactable", game.Do("click World1/Buy2").Trim());
             NoErrorsOfMine();
         }
@@ -249,6 +278,37 @@ public class EconomyTests
             Assert.False(Engine.Find("World4/Tap").activeSelf);
             Assert.Null(again.Text("World3/Unlock3/Text"));
             Assert.NotNull(again.Text("World4/Unlock4/Text"));
+        }
+    }
+
+    [Fact]
+    public void TheButtonsSwitchWorldsOnceTheTutorialsAllowIt()
+    {
+        using (GameDriver game = NewGame())
+        {
+            Assert.Equal("", game.Do("click UI/Next"));
+            Assert.Equal(1, GM.instance.activeWorld);
+        }
+        using (GameDriver game = TutorialsDone())
+        {
+            PetController pet = PetController.instance;
+            game.Do("click UI/Previous");
+            Assert.Equal(1, GM.instance.activeWorld);
+            game.Do("click UI/Next");
+            Assert.Equal(2, GM.instance.activeWorld);
+            Assert.Equal(10f, GM.instance.cameraMain.transform.position.x);
+            Assert.Same(pet.tapObjectsForPets[1].transform, pet.pets.transform.parent);
+            // World 2 is still locked: its lock shows and the pet's holder there stays hidden.
+            Assert.False(pet.petHolders[0].activeSelf);
+            Assert.NotNull(game.Text("World2/Unlock2/Text"));
+            MonetyControll.Instance.PopUp();
+            game.Do("click UI/Next");
+            Assert.Equal(2, GM.instance.activeWorld);
+            MonetyControll.Instance.Hide();
+            game.Do("click UI/Previous");
+            Assert.Equal(1, GM.instance.activeWorld);
+            Assert.Same(pet.tapObjectsForPets[0].transform, pet.pets.transform.parent);
+            NoErrorsOfMine();
         }
     }
 

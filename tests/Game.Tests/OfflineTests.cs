@@ -8,20 +8,28 @@ using Xunit;
 
 public class OfflineTests
 {
-    /// <summary>A new game with the first building bought with tapped money: it earns $5 a second.</summary>
+    /// <summary>A new game past its first tutorial (the game's own cheat button), with the first building
+    /// bought with tapped money: it earns $5 a second.</summary>
     private static GameDriver Earning()
     {
-        GameDriver game = GameDriver.NewGame();
+        GameDriver game = NewGame();
         for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
         {
             game.Do("tap World1/Tap");
             game.Do("wait 0.1");
         }
-        Console.Error.WriteLine("DEBUG money " + GM.instance.AllMoney + " block " + GM.instance.blockRay + " tut " + TutorialScript.instance.tutorialID + " tt " + GM.instance.taps[0].tutorialTap + " noconn " + InternetConnectionChecker.Instance.noConnection + " first " + SaveGame.IsFirstLaunch() + " chk " + typeof(InternetConnectionChecker).GetField("_checkingInProgress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(InternetConnectionChecker.Instance) + " res " + typeof(InternetConnectionChecker).GetField("_lastCheckResult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(InternetConnectionChecker.Instance) + " daily " + DailyLogin.instance.canvasDaily.enabled + " pa " + PiniatOfflineController.instance.piniatAvailable + " " + string.Join("|", Engine.Errors));
-        Console.Error.WriteLine("DEBUG click " + game.Do("click World1/Buy1"));
+        game.Do("click World1/Buy1");
         game.Do("wait 2");
-        Console.Error.WriteLine("DEBUG mps " + GM.instance.moneyPerSec + " money " + GM.instance.AllMoney + " active " + GM.instance.buildings[0].gameObject.activeSelf + " " + string.Join("|", Engine.Errors));
+        Console.Error.WriteLine("DEBUG earning " + GM.instance.moneyPerSec + " money " + GM.instance.AllMoney + " block " + GM.instance.blockRay + " " + string.Join("|", Engine.Errors));
         Assert.Equal(new BigInteger(5), GM.instance.moneyPerSec);
+        return game;
+    }
+
+    private static GameDriver NewGame()
+    {
+        GameDriver game = GameDriver.NewGame();
+        game.Do("click UI/Cheats/TutorialOff");
+        game.Do("wait 1");
         return game;
     }
 
@@ -31,7 +39,10 @@ public class OfflineTests
     {
         game.Host.TimeServer.Clock = () => DateTime.UtcNow - away;
         game.Do("wait 12");
-        return game.Restart();
+        GameDriver back = game.Restart();
+        var f = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        Console.Error.WriteLine("DEBUG back res " + typeof(InternetConnectionChecker).GetField("_lastCheckResult", f).GetValue(InternetConnectionChecker.Instance) + " chk " + typeof(InternetConnectionChecker).GetField("_checkingInProgress", f).GetValue(InternetConnectionChecker.Instance) + " noconn " + InternetConnectionChecker.Instance.noConnection + " off " + PiniatOfflineController.instance.timeOffline + " pa " + PiniatOfflineController.instance.piniatAvailable + " t " + Time.time + " " + string.Join("|", Engine.Errors));
+        return back;
     }
 
     private static long Paid(GameDriver game, string click)
@@ -90,19 +101,21 @@ public class OfflineTests
     [Fact]
     public void TheShopSellsAnHourForEachPriceOnlyWhileItIsAffordable()
     {
-        using (GameDriver game = GameDriver.NewGame())
+        using (GameDriver game = NewGame())
         {
-            game.Do("click UI/PiniatsButton");
+            Assert.Equal("", game.Do("click UI/PiniatsButton"));
             Assert.Equal("Offline earnings time: 1h", game.Text("UI/Piniats/Hours"));
             foreach (string buy in new[] { "BuyGold", "BuyCrystals", "BuyPermanent" })
             {
                 Assert.Contains("not interactable", game.Do("click UI/Piniats/" + buy));
             }
-            GM.instance.AddMoney(new BigInteger(2000));
-            GM.instance.AddCrystals(65);
             game.Do("click UI/Piniats/Close");
             game.Do("wait 1");
-            game.Do("click UI/PiniatsButton");
+            // A reward, then the shop opened before the next frame (from $200 on, the upgrade tutorial waits for
+            // no window to be open and would lock the shop's button).
+            GM.instance.AddMoney(new BigInteger(2000));
+            GM.instance.AddCrystals(65);
+            Assert.Equal("", game.Do("click UI/PiniatsButton"));
             Assert.Equal("", game.Do("click UI/Piniats/BuyGold"));
             Assert.Equal(new BigInteger(0), GM.instance.AllMoney);
             Assert.Null(game.Text("UI/Piniats/BuyGold/Text")); // a single offer
@@ -153,7 +166,7 @@ public class OfflineTests
     public void LeavingSchedulesTheNotificationForWhenTheOfflineHoursAreFull()
     {
         NotificationManager.CancelAll();
-        using (GameDriver game = GameDriver.NewGame())
+        using (GameDriver game = NewGame())
         {
             game.Do("quit");
             Assert.Empty(NotificationManager.Scheduled); // nothing earns yet

@@ -140,6 +140,21 @@ public class OtherTests
     }
 
     [Fact]
+    public void ALaterTutorialWaitsUntilTheOpenWindowIsClosed()
+    {
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            Do(game, "click UI/Cheats/TutorialOff", "click UI/AchievementsButton", "click UI/Cheats/Money", "wait 1");
+            Button bonuses = Engine.Find("UI/BonusButton").GetComponent<Button>();
+            Assert.False(TutorialScript.instance.waitForTutorialEnd);
+            Assert.True(bonuses.interactable);
+            Do(game, "click UI/Achievements/Close", "wait 1");
+            Assert.Equal("TutorialUpgradeAnim", TutorialScript.instance.animTut.state);
+            Assert.False(bonuses.interactable);
+        }
+    }
+
+    [Fact]
     public void OptionsChangeTheAudioAndAreKeptWithLanguageAndQuality()
     {
         using (GameDriver game = GameDriver.NewGame())
@@ -199,7 +214,7 @@ public class OtherTests
         using (GameDriver game = GameDriver.NewGame())
         {
             NoTutorial(game);
-            Do(game, "click UI/OptionsButton", "click UI/Options/Exit");
+            Do(game, "wait 5", "click UI/OptionsButton", "click UI/Options/Exit");
             // The pet taps too (every few seconds): ten taps of the player count only when the dialog is closed.
             int taps = TapController.ileKlik;
             TapTimes(game, 10);

@@ -22,7 +22,8 @@ public class PetTests
             PetController pet = PetController.instance;
             TapController tap = GM.instance.taps[0];
             GameObject treat = null;
-            for (int i = 0; i < 60 && treat == null; i++)
+            // A third of the taps drop one (the player's, until the tutorial stops them, and the pet's).
+            for (int i = 0; i < 1000 && treat == null; i++)
             {
                 game.Do("tap World1/Tap");
                 game.Do("wait 0.1");
