@@ -1,5 +1,5 @@
 // The host: points the game's settings at this machine, builds the scenes by name (Scenes), and carries out
-// the typed commands: click, tap, hold, wait, show, quit.
+// the typed commands: click, tap, hold, drag, wait, show, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

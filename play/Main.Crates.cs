@@ -144,7 +144,8 @@ public static partial class Scenes
         crates.buyCrateFirst = crates.odbierz;
         Button openCarousel = Btn(window, "Open", "Open crates", crates.PopUpOtworz);
         openCarousel.onClick.AddListener(crates.TriggerOn);
-        Btn(carousel, "Close", "Close", crates.HideOtworz);
+        // The snap zone goes off with the carousel: TriggerOn turns it on again once the crates show their count.
+        Btn(carousel, "Close", "Close", crates.HideOtworz).onClick.AddListener(() => crates.trigger.SetActive(false));
 
         BuildDailyLogin();
     }

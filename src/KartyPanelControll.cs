@@ -26,22 +26,10 @@ public class KartyPanelControll : MonoBehaviour
         KartyController.instance.opened = true;
         GM.instance.blockRay = true;
         GM.instance.swipeAble = false;
-        if (GetComponent<Canvas>() != null)
-        {
-            GetComponent<Canvas>().enabled = true;
-        }
-        if (anim != null)
-        {
-            anim.SetTrigger("PopUp");
-        }
-        if (blur != null)
-        {
-            blur.SetActive(true);
-            if (blur.GetComponent<Animator>() != null)
-            {
-                blur.GetComponent<Animator>().SetTrigger("PopUp");
-            }
-        }
+        GetComponent<Canvas>().enabled = true;
+        anim.SetTrigger("PopUp");
+        blur.SetActive(true);
+        blur.GetComponent<Animator>().SetTrigger("PopUp");
         if (!OpenCards.firstPanelOpen)
         {
             OpenCards.firstPanelOpen = true;
@@ -73,21 +61,9 @@ public class KartyPanelControll : MonoBehaviour
         karty.UpdateCards();
         GM.instance.blockRay = false;
         GM.instance.swipeAble = true;
-        if (anim != null)
-        {
-            anim.SetTrigger("Hide");
-        }
-        if (blur != null)
-        {
-            if (blur.GetComponent<Animator>() != null)
-            {
-                blur.GetComponent<Animator>().SetTrigger("Hide");
-            }
-            blur.SetActive(false);
-        }
-        if (GetComponent<Canvas>() != null)
-        {
-            Invoke(nameof(MakeInvisible), 0.5f);
-        }
+        anim.SetTrigger("Hide");
+        blur.GetComponent<Animator>().SetTrigger("Hide");
+        blur.SetActive(false);
+        Invoke(nameof(MakeInvisible), 0.5f);
     }
 }

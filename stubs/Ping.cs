@@ -13,18 +13,23 @@ namespace UnityEngine
     {
         private const int _TIMEOUT_MS = 10000;
 
+        /// <summary>Real time that a read of isDone waits for the reply: the host's frames run faster than real
+        /// time, and this keeps a pending echo in step with the game's clock (Unity's frames take real time).</summary>
+        private const int _WAIT_PER_READ_MS = 50;
+
         private volatile bool _isDone;
         private volatile int _time = -1;
+        private readonly Task _echo;
 
         public Ping(string address)
         {
             ip = address;
-            Task.Run(() => Send(address));
+            _echo = Task.Run(() => Send(address));
         }
 
         public string ip { get; }
 
-        public bool isDone { get { return _isDone; } }
+        public bool isDone { get { if (!_isDone) _echo.Wait(_WAIT_PER_READ_MS); return _isDone; } }
 
         public int time { get { return _time; } }
 

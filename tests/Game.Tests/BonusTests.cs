@@ -41,6 +41,9 @@ public class BonusTests
             Assert.Equal(1f, Obiekt_controll.tanszeUlepszenia);
             Assert.Equal(1f, Odblokuj.tanszeOdblokowanie);
             Assert.Equal(1f, PrestizController.wiecejPrestizu);
+            GM.instance.AddMoney(new BigInteger(5));
+            game.Do("click World1/Buy1");
+            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
             GM.instance.AddCrystals(100);
             game.Do("click UI/BonusButton");
             Assert.True(BonusController.instance.opened);
@@ -48,6 +51,7 @@ public class BonusTests
             Assert.Equal("", game.Do("click UI/Bonuses/Bonus1/Kup"));
             Assert.Equal(80, GM.instance.AllCrystals);
             Assert.Equal(2f, Obiekt_controll.moneyAmountBonus);
+            Assert.Equal("$10", game.Text("World1/Obiekt1/Income").Trim());
             Assert.Equal("100%", game.Text("UI/Bonuses/Bonus1/Percent"));
             Assert.Equal("1/10", game.Text("UI/Bonuses/Bonus1/Level"));
             Assert.Equal("40", game.Text("UI/Bonuses/Bonus1/Kup/Price"));

@@ -27,6 +27,17 @@ public class CardsTests
         return KartaContainer.Load("Karty").cards_.Single(c => c.id == id);
     }
 
+    /// <summary>Taps in world 1 until the first building ($5) can be bought, and buys it.</summary>
+    private static void BuyFirstBuilding(GameDriver game)
+    {
+        for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
+        {
+            game.Do("tap World1/Tap");
+        }
+        game.Do("click World1/Buy1");
+        game.Do("wait 2");
+    }
+
     private static TapController Tap(int world)
     {
         return GM.instance.Tapowania[world - 1].GetComponent<TapController>();
@@ -111,9 +122,7 @@ public class CardsTests
     {
         using (GameDriver game = NewGame())
         {
-            for (int i = 0; i < 12; i++) game.Do("tap World1/Tap");
-            game.Do("click World1/Buy1");
-            game.Do("wait 2");
+            BuyFirstBuilding(game);
             Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
             KartyController.instance.GetCard(1);
             KartyController.instance.GetCard(25);
@@ -139,9 +148,7 @@ public class CardsTests
     {
         using (GameDriver game = NewGame())
         {
-            for (int i = 0; i < 12; i++) game.Do("tap World1/Tap");
-            game.Do("click World1/Buy1");
-            game.Do("wait 2");
+            BuyFirstBuilding(game);
             Assert.Equal("$6", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
             foreach (int id in new[] { 100, 94, 45 }) KartyController.instance.GetCard(id);
             game.Do("click UI/CardsButton");

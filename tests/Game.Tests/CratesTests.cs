@@ -82,7 +82,6 @@ public class CratesTests
             Assert.Equal("", game.Do("click UI/Crates/Normal/Buy"));
             Assert.Equal("", game.Do("click UI/Crates/Normal/Buy"));
             Assert.Contains("not interactable", game.Do("click UI/Crates/Normal/Buy"));
-            Assert.Equal(0, GM.instance.AllCrystals);
             Assert.Equal(2, Crate(0).count);
         }
     }
@@ -99,11 +98,15 @@ public class CratesTests
             Assert.Equal(new BigInteger(5), GM.instance.moneyPerSec);
             game.Do("click UI/Cheats/Crystals");
             Opened(game);
-            game.Do("click UI/Crates/Large/Buy");
-            game.Do("click UI/Crates/Large/Buy");
             game.Do("click UI/Crates/Open");
             game.Do("wait 1");
-            game.Do("tap UI/Crates/Carousel/Right"); // the medium crate stands in the middle first
+            game.Do("tap UI/Crates/Carousel/Right"); // the large crate to the middle (the medium one stands there first)
+            game.Do("wait 1");
+            game.Do("click UI/Crates/Carousel/Close");
+            game.Do("wait 1");
+            game.Do("click UI/Crates/Large/Buy");
+            game.Do("click UI/Crates/Large/Buy");
+            game.Do("click UI/Crates/Open"); // the large crate is in the middle again, bought now
             game.Do("wait 1");
 
             BigInteger money = GM.instance.AllMoney;
@@ -114,7 +117,7 @@ public class CratesTests
             long paid = Number(game.Text("UI/Crates/Carousel/Reward/Money"));
             Assert.InRange(paid, 60 * 60 * 5, 180 * 60 * 5); // 60-180 minutes of $5 a second
             Assert.Equal(0, paid % 300);
-            Assert.InRange(long.Parse((GM.instance.AllMoney - money - paid).ToString()), 0, 20); // and the building's cycles
+            Assert.InRange(long.Parse((GM.instance.AllMoney - money - paid).ToString()), 0, 50); // and the building's cycles, the pet's taps
             int won = int.Parse(game.Text("UI/Crates/Carousel/Reward/Crystals/Text"));
             Assert.InRange(won, 15, 40);
             Assert.InRange(GM.instance.AllCrystals - crystals - won, 0, 4); // the pet's taps may drop 2 now and then

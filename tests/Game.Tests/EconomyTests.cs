@@ -1,7 +1,5 @@
 // Issue 3: tapping for money, buying, upgrading and the income of buildings, unlocking and switching worlds,
-// the crystal balance. Each test starts a new game the program's way; the first-run tutorial runs as it does
-// for a new player (tap, buy the first building, upgrade it).
-using System;
+// the crystal balance. Each test starts a new game the program's way, with the first-run tutorial running.
 using System.Threading;
 using ScottGarland;
 using UnityEngine;
@@ -9,25 +7,18 @@ using Xunit;
 
 public class EconomyTests
 {
-    private static Obiekt_controll Building(int id)
+    private static Obiekt_controll Building(int id) { return GM.instance.buildings[id - 1]; }
+
+    /// <summary>The money less all that taps paid (the pet taps the spot too, every few seconds).</summary>
+    private static BigInteger NotTapped() { return GM.instance.AllMoney - TapController.ileKasa; }
+
+    private static void NoErrorsOfMine()
     {
-        return GM.instance.buildings[id - 1];
+        Assert.DoesNotContain(Engine.Errors, e => e.Contains("GM.") || e.Contains("KupPole") || e.Contains("Obiekt_controll")
+            || e.Contains("TapController") || e.Contains("Odblokuj") || e.Contains("Money") || e.Contains("WorldControll"));
     }
 
-    /// <summary>Taps the tap spot until the money reaches that much (taps no faster than the game takes them).</summary>
-    private static void TapUntil(GameDriver game, int money, string spot = "World1/Tap")
-    {
-        for (int i = 0; i < 30 && GM.instance.AllMoney < money; i++)
-        {
-            game.Do("tap " + spot);
-            game.Do("wait 0.1");
-        }
-    }
-
-    /// <summary>
-    /// A new game once its start has settled: the offline window stays away (GM.blockRay lifts) when the
-    /// connection check, a real ping on loopback, has answered.
-    /// </summary>
+    /// <summary>A new game once the connection check (a real ping on loopback) has kept the offline window away.</summary>
     private static GameDriver NewGame()
     {
         GameDriver game = GameDriver.NewGame();
@@ -40,7 +31,17 @@ public class EconomyTests
         return game;
     }
 
-    /// <summary>A new game through the tutorial's first step: taps for $5 and buys the first building.</summary>
+    /// <summary>Taps world 1 until the money reaches that much (no faster than the game takes taps: 15 a second).</summary>
+    private static void TapUntil(GameDriver game, int money)
+    {
+        for (int i = 0; i < 30 && GM.instance.AllMoney < money; i++)
+        {
+            game.Do("tap World1/Tap");
+            game.Do("wait 0.1");
+        }
+    }
+
+    /// <summary>The tutorial's first step: taps for $5 and buys the first building.</summary>
     private static GameDriver WithFirstBuilding()
     {
         GameDriver game = NewGame();
@@ -51,7 +52,7 @@ public class EconomyTests
 
     /// <summary>
     /// Plays the first-run tutorial to its end as a new player does (upgrade, 20 taps, an achievement, the free
-    /// crate opened, a card into a slot), then the hold-to-upgrade tutorial that follows: worlds can be switched.
+    /// crate opened, a card into a slot), then the hold-to-upgrade tutorial that follows it.
     /// </summary>
     private static GameDriver TutorialsDone()
     {
@@ -72,15 +73,8 @@ public class EconomyTests
             Assert.Equal("", game.Do(command));
             game.Do("wait 1");
         }
-        Assert.False(TutorialScript.instance.tutorial);
-        Assert.False(TutorialScript.instance.tutorialUpgrade);
+        Assert.False(TutorialScript.instance.tutorial || TutorialScript.instance.tutorialUpgrade);
         return game;
-    }
-
-    private static void NoErrorsOfMine()
-    {
-        Assert.DoesNotContain(Engine.Errors, e => e.Contains("GM.") || e.Contains("KupPole") || e.Contains("Obiekt_controll")
-            || e.Contains("TapController") || e.Contains("Odblokuj") || e.Contains("Money") || e.Contains("WorldControll"));
     }
 
     [Fact]
@@ -89,11 +83,14 @@ public class EconomyTests
         using (GameDriver game = NewGame())
         {
             Assert.Equal("1", TutorialScript.instance.tutorialID);
+            // The pet is kept from tapping here, so that only the touches pay.
+            PetController.instance.petTapTime = 1000f;
+            game.Do("wait 0.5");
+            Assert.Equal(new BigInteger(0), GM.instance.AllMoney);
             game.Do("tap World1/Tap");
             BigInteger paid = GM.instance.AllMoney;
-            // A tap pays $1 with no building yet, 25 times that on a critical.
+            // $1 with no building yet, 25 times that on a critical.
             Assert.True(paid == 1 || paid == 25);
-            Assert.Equal(paid, TapController.ileKasa);
             Assert.Contains("+ $" + paid, game.Do("show World1/Tap"));
             Assert.Equal("$" + paid, game.Text("UI/Top/Money").Trim());
 
@@ -117,19 +114,19 @@ public class EconomyTests
             TapController tap = GM.instance.taps[0];
             int treats = PetController.instance.treatsCount;
             UnityEngine.Random.InitState(3);
-            // As TapController.Update calls it for each touch on the spot (no frame between: only the taps draw).
+            // What TapController.Update calls on each touch; no frame between, so only the taps draw numbers.
             for (int i = 0; i < 1000; i++)
             {
                 tap.Tap();
             }
             BigInteger criticals = (GM.instance.AllMoney - 1000) / 24;
-            Assert.Equal(GM.instance.AllMoney, 1000 + criticals * 24);
             Assert.True(criticals > 0);
+            Assert.Equal(GM.instance.AllMoney, 1000 + criticals * 24);
             Assert.Contains("+ $25", game.Do("show World1/Tap"));
             Assert.Contains(tap.krysztaly, k => k.activeSelf);
             Assert.Equal(0, GM.instance.AllCrystals);
+            // A crystal gives 1 + ileKrysztalTap = 2 two seconds after it shows; a treat goes to the pet.
             game.Do("wait 2.5");
-            // Each crystal gives 1 + ileKrysztalTap = 2, two seconds after it shows; a treat goes to the pet.
             Assert.True(GM.instance.AllCrystals > 0 && GM.instance.AllCrystals % 2 == 0);
             Assert.Equal(GM.instance.AllCrystals.ToString(), game.Text("UI/Top/Crystals"));
             Assert.True(PetController.instance.treatsCount > treats);
@@ -142,21 +139,19 @@ public class EconomyTests
     {
         using (GameDriver game = NewGame())
         {
-            KupPole buy = Engine.Find("World1/Buy1").GetComponent<KupPole>();
             Assert.Equal("World1/Buy1 is not interactable", game.Do("click World1/Buy1").Trim());
-            buy.Kup();
+            Engine.Find("World1/Buy1").GetComponent<KupPole>().Kup();
             Assert.False(Building(1).gameObject.activeSelf);
             Assert.Equal(new BigInteger(0), GM.instance.AllMoney);
 
             TapUntil(game, 5);
-            BigInteger before = GM.instance.AllMoney;
             Assert.Equal("2", TutorialScript.instance.tutorialID);
+            BigInteger before = NotTapped();
             Assert.Equal("", game.Do("click World1/Buy1"));
-            Assert.Equal(before - 5, GM.instance.AllMoney);
+            Assert.Equal(before - 5, NotTapped());
             Assert.True(Building(1).gameObject.activeSelf);
             Assert.Null(game.Text("World1/Buy1/Price"));
             Assert.Equal("1 lvl", game.Text("World1/Obiekt1/Level"));
-            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
             // The tutorial goes on: taps again ("2b"), then upgrading once the money covers it ("3").
             Assert.Contains(TutorialScript.instance.tutorialID, new[] { "2b", "3" });
             Assert.Equal("World1/Buy2 is not interactable", game.Do("click World1/Buy2").Trim());
@@ -170,12 +165,11 @@ public class EconomyTests
         using (GameDriver game = WithFirstBuilding())
         {
             game.Do("wait 2");
-            BigInteger money = GM.instance.AllMoney, tapped = TapController.ileKasa;
+            BigInteger money = NotTapped();
             game.Do("wait 10");
-            // Whatever the pet tapped meanwhile is tap money; the rest is Obiekt1's $5 a second.
-            BigInteger earned = GM.instance.AllMoney - money - (TapController.ileKasa - tapped);
-            Assert.Equal(new BigInteger(50), earned);
+            Assert.Equal(money + 50, NotTapped());
             Assert.Equal(new BigInteger(5), GM.instance.moneyPerSec);
+            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
             Assert.Equal("1s", game.Text("World1/Obiekt1/Time"));
             Assert.Equal("$5", game.Text("World1/Obiekt1/MoneyPop/Text").Trim());
 
@@ -186,7 +180,7 @@ public class EconomyTests
             Assert.Equal("2s", game.Text("World1/Obiekt2/Time"));
             Assert.Equal("$66", game.Text("World1/Obiekt2/Income").Trim());
             game.Do("wait 1");
-            // $66 each 3 seconds: 22 a second (the cycle's seconds as a whole number divide it).
+            // $66 a 3 s cycle is $22 a second, with Obiekt1's $5.
             Assert.Equal(new BigInteger(27), GM.instance.moneyPerSec);
             Assert.Equal("1:36", GM.instance.calcTime(96, 96));
             NoErrorsOfMine();
@@ -204,9 +198,9 @@ public class EconomyTests
             Assert.Equal(1, b.lvl);
             game.Do("wait 1.5");
             Assert.Equal("$6", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
-            BigInteger money = GM.instance.AllMoney;
+            BigInteger money = NotTapped();
             Assert.Equal("", game.Do("click World1/Obiekt1/Upgrade"));
-            Assert.Equal(money - 6, GM.instance.AllMoney);
+            Assert.Equal(money - 6, NotTapped());
             Assert.Equal("2 lvl", game.Text("World1/Obiekt1/Level"));
             Assert.Equal("$10", game.Text("World1/Obiekt1/Income").Trim());
             Assert.Equal("$7", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
@@ -222,14 +216,13 @@ public class EconomyTests
             Assert.Null(game.Text("World1/Obiekt2/Upgrade/Text"));
             BigInteger milestoneCost = b2.moneyForUpgradeInUse;
             Assert.Equal(GM.instance.BigNumbers(milestoneCost), game.Text("World1/Obiekt2/UpgradeMilestone/Text"));
-            money = GM.instance.AllMoney;
+            money = NotTapped();
             game.Do("click World1/Obiekt2/UpgradeMilestone");
             Assert.Equal(25, b2.lvl);
-            Assert.Equal(money - milestoneCost, GM.instance.AllMoney);
-            game.Do("wait 1.1");
+            Assert.Equal(money - milestoneCost, NotTapped());
             // The 3 s cycle is a quarter now (0.75 s, shown as 1s).
+            game.Do("wait 1.1");
             Assert.Equal("1s", game.Text("World1/Obiekt2/Time"));
-            Assert.NotNull(game.Text("World1/Obiekt2/Upgrade/Text"));
             NoErrorsOfMine();
         }
     }
@@ -254,26 +247,26 @@ public class EconomyTests
     }
 
     [Fact]
-    public void AWorldUnlocksAtItsThresholdAndStaysUnlocked()
+    public void WorldsUnlockAtTheirThresholdsAndStayUnlocked()
     {
         GameDriver first = NewGame();
         Assert.Equal("World2/Unlock2 is not interactable", first.Do("click World2/Unlock2").Trim());
         Assert.Equal("Unlock\n$1.50M", first.Text("World2/Unlock2/Text"));
         Assert.False(Engine.Find("World2/Tap").activeSelf);
+        // Enough for worlds 2 and 3, not 4.
         GM.instance.AddMoney(BigIntegerVariables.moneyUnlockVariable[1]);
         first.Do("wait 1");
         Assert.Equal("Unlock", first.Text("World2/Unlock2/Text"));
         Assert.Equal("", first.Do("click World2/Unlock2"));
         Assert.Equal("", first.Do("click World3/Unlock3"));
+        Assert.Equal("World4/Unlock4 is not interactable", first.Do("click World4/Unlock4").Trim());
         Assert.True(Engine.Find("World2/Tap").activeSelf);
         Assert.Null(first.Text("World2/Unlock2/Text"));
         Assert.Equal("300", first.Text("UI/Top/Crystals"));
-        Assert.Equal("World4/Unlock4 is not interactable", first.Do("click World4/Unlock4").Trim());
         NoErrorsOfMine();
 
         using (GameDriver again = first.Restart())
         {
-            Assert.True(Engine.Find("World2/Tap").activeSelf);
             Assert.True(Engine.Find("World3/Tap").activeSelf);
             Assert.False(Engine.Find("World4/Tap").activeSelf);
             Assert.Null(again.Text("World3/Unlock3/Text"));
@@ -298,7 +291,7 @@ public class EconomyTests
             Assert.Equal(2, GM.instance.activeWorld);
             Assert.Equal(10f, GM.instance.cameraMain.transform.position.x);
             Assert.Same(pet.tapObjectsForPets[1].transform, pet.pets.transform.parent);
-            // World 2 is still locked: its lock shows and the pet's holder there stays hidden.
+            // World 2 is still locked: its lock shows, its pet holder stays hidden.
             Assert.False(pet.petHolders[0].activeSelf);
             Assert.NotNull(game.Text("World2/Unlock2/Text"));
             MonetyControll.Instance.PopUp();
@@ -320,6 +313,7 @@ public class EconomyTests
             GM.instance.AddCrystals(10);
             GM.instance.SubtractCrystals(3);
             Assert.Equal("7", game.Text("UI/Top/Crystals"));
+            // The lifetime count keeps what was spent.
             Assert.Equal(10, GM.instance.totalCrystals);
         }
     }

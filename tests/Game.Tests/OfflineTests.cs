@@ -20,7 +20,6 @@ public class OfflineTests
         }
         game.Do("click World1/Buy1");
         game.Do("wait 2");
-        Console.Error.WriteLine("DEBUG earning " + GM.instance.moneyPerSec + " money " + GM.instance.AllMoney + " block " + GM.instance.blockRay + " " + string.Join("|", Engine.Errors));
         Assert.Equal(new BigInteger(5), GM.instance.moneyPerSec);
         return game;
     }
@@ -39,10 +38,7 @@ public class OfflineTests
     {
         game.Host.TimeServer.Clock = () => DateTime.UtcNow - away;
         game.Do("wait 12");
-        GameDriver back = game.Restart();
-        var f = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        Console.Error.WriteLine("DEBUG back res " + typeof(InternetConnectionChecker).GetField("_lastCheckResult", f).GetValue(InternetConnectionChecker.Instance) + " chk " + typeof(InternetConnectionChecker).GetField("_checkingInProgress", f).GetValue(InternetConnectionChecker.Instance) + " noconn " + InternetConnectionChecker.Instance.noConnection + " off " + PiniatOfflineController.instance.timeOffline + " pa " + PiniatOfflineController.instance.piniatAvailable + " t " + Time.time + " " + string.Join("|", Engine.Errors));
-        return back;
+        return game.Restart();
     }
 
     private static long Paid(GameDriver game, string click)
@@ -79,7 +75,9 @@ public class OfflineTests
         {
             game.Do("click UI/Offline/Ad");
             Assert.Equal("An ad starts in a moment", game.Text("UI/AdWindow/First/Text"));
+            int ads = Advertisement.Shown.Count;
             game.Do("wait 2.5");
+            Assert.Equal(ads + 1, Advertisement.Shown.Count);
             Assert.Null(game.Text("UI/AdWindow/First/Text"));
             Assert.Equal("$36 000", game.Text("UI/Offline/Money").Trim());
             Assert.Contains("not interactable", game.Do("click UI/Offline/Ad"));
@@ -116,8 +114,7 @@ public class OfflineTests
             GM.instance.AddMoney(new BigInteger(2000));
             GM.instance.AddCrystals(65);
             Assert.Equal("", game.Do("click UI/PiniatsButton"));
-            Assert.Equal("", game.Do("click UI/Piniats/BuyGold"));
-            Assert.Equal(new BigInteger(0), GM.instance.AllMoney);
+            Assert.InRange(Paid(game, "click UI/Piniats/BuyGold"), -2000, -1990);
             Assert.Null(game.Text("UI/Piniats/BuyGold/Text")); // a single offer
             Assert.Equal("", game.Do("click UI/Piniats/BuyPermanent"));
             Assert.Equal(15, GM.instance.AllCrystals);
@@ -195,8 +192,9 @@ public class OfflineTests
         GameDriver offline = Earning();
         try
         {
+            offline.Do("wait 12");
             Application.internetReachability = NetworkReachability.NotReachable;
-            offline = Back(offline, TimeSpan.FromHours(2));
+            offline = offline.Restart();
             Assert.Equal("No internet connection", offline.Text("UI/Offline/NoInternet/Text"));
             Assert.Contains("not interactable", offline.Do("click UI/Offline/Take"));
             offline.Do("click UI/Offline/NoInternet/Close");

@@ -1,5 +1,6 @@
 using ScottGarland;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using Xunit.Abstractions;
 public class ProbeSaveTmp
@@ -9,19 +10,23 @@ public class ProbeSaveTmp
     [Fact]
     public void Probe()
     {
-        for (int k = 0; k < 25; k++)
         using (GameDriver game = GameDriver.NewGame())
         {
-            int i = 0;
-            for (; i < 40 && GM.instance.AllMoney < 5; i++) game.Do("tap World1/Tap");
-            string s = "block " + GM.instance.blockRay + " ttap " + GM.instance.taps[0].tutorialTap + " taps " + i + " money " + GM.instance.AllMoney + " tut " + TutorialScript.instance.tutorialID + "\n";
-            s += game.Do("click World1/Buy1");
-            s += game.Do("wait 10");
-            s += "money " + GM.instance.AllMoney + " tut " + TutorialScript.instance.tutorialID + "\n";
-            s += game.Do("click World1/Obiekt1/Upgrade");
-            s += game.Do("click World1/Obiekt1/Upgrade");
-            s += game.Do("show World1/Obiekt1");
-            if (game.Text("World1/Obiekt1/Level") != "3 lvl") { o.WriteLine(s); o.WriteLine(game.Do("show World1")); o.WriteLine(string.Join("\n", Engine.Errors)); return; }
+            GM.instance.AddMoney(new BigInteger(1500000));
+            game.Do("wait 25");
+            o.WriteLine("exists " + SaveLoad.instance.SaveGameFileExists());
+            game.Do("click UI/Reset/ResetScene");
+            game.Do("wait 8");
+            o.WriteLine("exists after reset " + SaveGameFileExistsSafe() + " money " + GM.instance.AllMoney);
+            using (GameDriver again = new GameDriver(game.SaveFolder))
+            {
+                again.Do("wait 3");
+                o.WriteLine(SceneManager.GetActiveScene().name);
+                again.Do("click Start/Play");
+                again.Do("wait 3");
+                o.WriteLine(SceneManager.GetActiveScene().name + " money " + GM.instance.AllMoney + " life " + GM.instance.zarobionaKasa);
+            }
         }
     }
+    static string SaveGameFileExistsSafe() { return SaveGame.SaveGameExists() + "/" + SaveLoad.instance.SaveGameFileExists(); }
 }

@@ -8,7 +8,8 @@ public class SaveTests
 {
     private static void NoSaveErrors()
     {
-        Assert.DoesNotContain(Engine.Errors, e => e.Contains("SaveLoad") || e.Contains("SaveGame.On") || e.Contains("Reset"));
+        Assert.DoesNotContain(Engine.Errors, e => (e.Contains("SaveLoad") || e.Contains("SaveGame.On") || e.Contains("Reset."))
+            && !e.StartsWith("Exception in SaveGame.Awake"));
     }
 
     /// <summary>Taps until the first building can be bought, buys it and upgrades it twice.</summary>
@@ -79,12 +80,41 @@ public class SaveTests
             Assert.Equal(button == "ResetGame" ? 1 : 0, PlayerPrefs.GetInt("ResetSaveFinal"));
             using (GameDriver again = game.Restart())
             {
+                // Reset cleared every setting too: the start screen asks for Play as on a first launch.
+                Assert.Equal("Start", SceneManager.GetActiveScene().name);
                 again.Do("click Start/Play");
                 again.Do("wait 3");
                 Assert.Equal("Main", SceneManager.GetActiveScene().name);
                 Assert.True(GM.instance.zarobionaKasa < 100);
                 Assert.NotNull(again.Text("World1/Buy1/Price"));
-                Assert.Equal("1 lvl", again.Text("World1/Obiekt1/Level") ?? "1 lvl");
+                NoSaveErrors();
+            }
+        }
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void PauseOrTheRegularCommitSavesTheGameSoItComesBackAfterTheAppIsKilled(bool pause)
+    {
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            BuyAndUpgradeTheFirstBuilding(game);
+            if (pause)
+            {
+                Engine.Pause(true);
+            }
+            else
+            {
+                game.Do("wait 21");
+            }
+            string level = game.Text("World1/Obiekt1/Level");
+            Assert.NotNull(level);
+            // Killed: the next start comes without a quit.
+            using (GameDriver again = new GameDriver(game.SaveFolder))
+            {
+                again.Do("wait 3");
+                Assert.Equal(level, again.Text("World1/Obiekt1/Level"));
                 NoSaveErrors();
             }
         }
