@@ -32,6 +32,7 @@ public static partial class Scenes
             slot.AddComponent<Animator>();
             SlotController slotController = Add<SlotController>(slot);
             slotController.slotID = i;
+            slotController.ramka = Obj("Ramka", slot, false);
             slotController.slotShow = Obj("Show", slot);
             slotController.slotShow.AddComponent<Image>();
             // Indexed like GM.buildings and GM.Tapowania; 0 is no card.

@@ -389,6 +389,8 @@ public class SaveGame : Singleton<SaveGame>
             }
         }
         else {
+            // A save cleared in this run (Reset) leaves no old values to be committed again.
+            _saveGameData = new SaveGameData();
             _gameLoaded = true;
         }
         

@@ -98,6 +98,11 @@ public sealed class NetworkTimeServer : IDisposable
             {
                 return;
             }
+            catch (NullReferenceException)
+            {
+                // UdpClient.Receive racing Stop's Close finds its socket already dropped.
+                return;
+            }
 
             DateTime received = Now();
             if (request.Length < 48 || (request[0] & 0x07) != 3)

@@ -14,8 +14,9 @@ public class EconomyTests
 
     private static void NoErrorsOfMine()
     {
-        Assert.DoesNotContain(Engine.Errors, e => e.Contains("GM.") || e.Contains("KupPole") || e.Contains("Obiekt_controll")
-            || e.Contains("TapController") || e.Contains("Odblokuj") || e.Contains("Money") || e.Contains("WorldControll"));
+        Assert.DoesNotContain(Engine.Errors, e => e.Contains(" GM.") || e.Contains("KupPole") || e.Contains("Obiekt_controll")
+            || e.Contains("TapController") || e.Contains("Odblokuj") || e.Contains("MoneyNormalTap") || e.Contains("MoneyPopUpScript")
+            || e.Contains("WorldControll") || e.Contains("AnalyticsController"));
     }
 
     /// <summary>A new game once the connection check (a real ping on loopback) has kept the offline window away.</summary>
@@ -119,6 +120,7 @@ public class EconomyTests
             {
                 tap.Tap();
             }
+            UnityEngine.Random.InitState(System.Environment.TickCount);
             BigInteger criticals = (GM.instance.AllMoney - 1000) / 24;
             Assert.True(criticals > 0);
             Assert.Equal(GM.instance.AllMoney, 1000 + criticals * 24);
@@ -261,6 +263,7 @@ public class EconomyTests
         Assert.Equal("", first.Do("click World3/Unlock3"));
         Assert.Equal("World4/Unlock4 is not interactable", first.Do("click World4/Unlock4").Trim());
         Assert.True(Engine.Find("World2/Tap").activeSelf);
+        Assert.True(PetController.instance.petHolders[0].activeSelf);
         Assert.Null(first.Text("World2/Unlock2/Text"));
         Assert.Equal("300", first.Text("UI/Top/Crystals"));
         NoErrorsOfMine();

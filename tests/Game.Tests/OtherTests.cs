@@ -78,7 +78,7 @@ public class OtherTests
         Assert.Equal("1", tutorial.tutorialID);
         Assert.Equal("UI/CratesButton is not interactable\n", game.Do("click UI/CratesButton"));
         Taps(game, () => tutorial.tutorialID == "2");
-        Assert.True(tutorial.tutorialID == "2", $"DIAG block={GM.instance.blockRay} tt={GM.instance.taps[0].tutorialTap} klik={TapController.ileKlik} money={GM.instance.AllMoney} chk={string.Join(",", Engine.Errors)} daily={DailyLogin.instance.canvasDaily.enabled} off={PiniatOfflineController.instance.canvasOffline.enabled}");
+        Assert.Equal("2", tutorial.tutorialID);
         Assert.Equal("TutorialAnim2", tutorial.animTut.state);
         game.Do("click World1/Buy1");
         Taps(game, () => tutorial.tutorialID == "3");

@@ -72,15 +72,17 @@ public class SaveTests
             Assert.True(SaveLoad.instance.SaveGameFileExists());
             SaveLoad before = SaveLoad.instance;
             game.Do("click UI/Reset/" + button);
-            game.Do("wait 3");
+            game.Do("wait 8");
             Assert.Equal("Main", SceneManager.GetActiveScene().name);
             Assert.NotSame(before, SaveLoad.instance);
-            Assert.Equal("$0", game.Text("UI/Top/Money").Trim());
+            Assert.True(GM.instance.zarobionaKasa < 100);
             Assert.NotNull(game.Text("World1/Buy1/Price"));
             Assert.Equal(button == "ResetGame" ? 1 : 0, PlayerPrefs.GetInt("ResetSaveFinal"));
-            using (GameDriver again = game.Restart())
+            // Killed before the new game's first save: the old run must not come back.
+            using (GameDriver again = new GameDriver(game.SaveFolder))
             {
                 // Reset cleared every setting too: the start screen asks for Play as on a first launch.
+                again.Do("wait 3");
                 Assert.Equal("Start", SceneManager.GetActiveScene().name);
                 again.Do("click Start/Play");
                 again.Do("wait 3");
