@@ -27,6 +27,23 @@ public class CardsTests
         return KartaContainer.Load("Karty").cards_.Single(c => c.id == id);
     }
 
+    /// <summary>The first-run tutorial as a player goes through it, up to the free crate it opens.</summary>
+    private static void PlayTheTutorialToItsCrate(GameDriver game)
+    {
+        BuyFirstBuilding(game);
+        game.Do("click World1/Obiekt1/Upgrade");
+        for (int i = 0; i < 60 && TutorialScript.instance.tutorialID == "3"; i++)
+        {
+            game.Do("tap World1/Tap");
+        }
+        foreach (string command in new[] { "click UI/AchievementsButton", "click UI/Achievements/Row0/Claim", "click UI/Achievements/Close",
+            "click UI/CratesButton", "click UI/Crates/Free/Claim", "click UI/Crates/Open", "wait 1", "tap UI/Crates/Carousel/Left", "wait 1",
+            "tap UI/Crates/Carousel/Middle", "wait 3" })
+        {
+            Assert.Equal("", game.Do(command));
+        }
+    }
+
     /// <summary>Taps in world 1 until the first building ($5) can be bought, and buys it.</summary>
     private static void BuyFirstBuilding(GameDriver game)
     {
@@ -44,26 +61,26 @@ public class CardsTests
     }
 
     [Fact]
-    public void Job1_AGivenCardGoesToTheListAndShowsWithItsDescriptionAndIcons()
+    public void Job1_TheTutorialCrateGivesCardZeroShownWithItsDescriptionAndIcons()
     {
-        using (GameDriver game = NewGame())
+        using (GameDriver game = GameDriver.NewGame())
         {
-            game.Do("click UI/Cheats/Cards");
-            Assert.Equal(100, GM.instance.lastAddCard);
-            Assert.Equal(new[] { 1, 25, 36, 56, 67, 68, 78, 79, 89, 94, 95, 100 }, SaveLoad.instance.idKartOtrzymanych);
-            Assert.NotNull(Engine.Find("UI/Cards/List/Karta100"));
+            PlayTheTutorialToItsCrate(game);
+            Assert.Equal(0, GM.instance.lastAddCard);
+            Assert.Equal(new[] { 0 }, SaveLoad.instance.idKartOtrzymanych);
+            Assert.NotNull(Engine.Find("UI/Cards/List/Karta0"));
+            Assert.Equal("x2 złota", game.Text("UI/Crates/Carousel/Reward/Card/Description"));
+            Image world = Engine.Find("UI/Crates/Carousel/Reward/Card/World").GetComponent<Image>();
+            Assert.True(world.enabled);
+            Assert.Same(KartyController.instance.worldIcons[0], world.sprite);
+            Assert.False(Engine.Find("UI/Crates/Carousel/Reward/Card/Building").GetComponent<Image>().enabled);
             for (int quality = 1; quality <= 4; quality++)
             {
                 KartyController.instance.GetCardQualityRandom(quality);
                 Assert.Equal(quality, Data(GM.instance.lastAddCard).quality);
                 Assert.NotNull(Engine.Find("UI/Cards/List/Karta" + GM.instance.lastAddCard));
             }
-            Image world = new GameObject("World").AddComponent<Image>(), building = new GameObject("Building").AddComponent<Image>();
-            Assert.Equal("x1.5 złota", KartyController.instance.GetCardDescription(1));
-            KartyController.instance.GetCardIcons(1, world, building);
-            Assert.True(world.enabled && building.enabled);
-            Assert.Same(KartyController.instance.worldIcons[0], world.sprite);
-            Assert.Same(KartyController.instance.buildingIcons[1], building.sprite);
+            Assert.Equal(5, SaveLoad.instance.idKartOtrzymanych.Count);
             NoErrorsOfMine();
         }
     }
@@ -88,31 +105,36 @@ public class CardsTests
     [Fact]
     public void Job2_ATappedCardGoesInTheTappedSlotSwapsWithTheOneThereAndStaysAfterARestart()
     {
-        using (GameDriver game = NewGame())
+        using (GameDriver game = GameDriver.NewGame())
         {
-            game.Do("click UI/Cheats/Cards");
+            PlayTheTutorialToItsCrate(game);
+            game.Do("click UI/Crates/Carousel/Reward/Close");
+            game.Do("click UI/Crates/Close");
             game.Do("click UI/CardsButton");
-            game.Do("tap UI/Cards/List/Karta1");
+            game.Do("tap UI/Cards/List/Karta0");
             game.Do("tap UI/Cards/Slot1");
-            Assert.Equal(1, KartyController.instance.cardIdInSlot1);
-            Assert.False(Engine.Find("UI/Cards/List/Karta1").activeSelf);
-            Assert.Equal("x1.5 złota", game.Text("UI/Cards/Slot1/opis"));
+            Assert.Equal(0, KartyController.instance.cardIdInSlot1);
+            Assert.False(Engine.Find("UI/Cards/List/Karta0").activeSelf);
+            Assert.Equal("x2 złota", game.Text("UI/Cards/Slot1/opis"));
             Assert.Equal("Więcej złota", game.Text("UI/Cards/Slot1/nazwa"));
+            Assert.False(TutorialScript.instance.tutorial);
+            game.Do("click UI/Cheats/Cards");
             game.Do("tap UI/Cards/Slot1");
             game.Do("tap UI/Cards/List/Karta94");
             Assert.Equal(94, KartyController.instance.cardIdInSlot1);
-            Assert.True(Engine.Find("UI/Cards/List/Karta1").activeSelf);
+            Assert.True(Engine.Find("UI/Cards/List/Karta0").activeSelf);
             Assert.Equal("Ulepszenia tańsze o 30%", game.Text("UI/Cards/Slot1/opis"));
-            game.Do("tap UI/Cards/List/Karta1");
+            game.Do("tap UI/Cards/List/Karta0");
             game.Do("tap UI/Cards/Slot2");
             Assert.Equal(-1, KartyController.instance.cardIdInSlot3);
             NoErrorsOfMine();
             using (GameDriver again = game.Restart())
             {
                 KartyController karty = KartyController.instance;
-                Assert.Equal(new[] { 94, 1, -1 }, new[] { karty.cardIdInSlot1, karty.cardIdInSlot2, karty.cardIdInSlot3 });
+                Assert.Equal(new[] { 94, 0, -1 }, new[] { karty.cardIdInSlot1, karty.cardIdInSlot2, karty.cardIdInSlot3 });
                 Assert.Equal(94, karty.cardsInSlots[0].GetComponent<KartaDane>().id);
                 Assert.Equal(0.7f, GM.instance.buildings[19].taniejUlepsz);
+                Assert.Equal(2f, GM.instance.buildings[0].wiecejZlota);
             }
         }
     }

@@ -142,6 +142,13 @@ public class PetTests
             taps = pet.currentTaps;
             game.Do("wait 5");
             Assert.Equal(taps, pet.currentTaps);
+            // Unlocked, the land shows the holder and the pet taps there.
+            GM.instance.AddMoney(new BigInteger(10000000));
+            game.Do("wait 1.5");
+            game.Do("click World2/Unlock2");
+            Assert.True(Engine.Find("World2/PetHolder").activeSelf);
+            game.Do("wait 4");
+            Assert.True(pet.currentTaps > taps);
             NoPetErrors();
         }
     }
