@@ -18,6 +18,7 @@ public static partial class Scenes
         window.AddComponent<Canvas>().enabled = false;
         PetController pet = Add<PetController>(window);
         pet.PetSystem = window.AddComponent<OknaCanvasScript>();
+        // Nothing in the game sets petReady (the save only keeps it): the scene had the pet ready from the start.
         pet.petReady = true;
         pet.petType = new[] { 0, 1, 0, 1, 0, 1 };
         pet.treatImages = new Sprite[6];
@@ -39,7 +40,8 @@ public static partial class Scenes
         Btn(window, "Treats", "Buy treats", pet.ShowTreats);
         Btn(window, "Avatars", "Avatars", pet.ShowPetAvatars);
 
-        // The four stats: tap interval (s), treat chance, crystal chance and tap money, each raised by its step.
+        // The four stats: tap interval (s), treat chance, crystal chance and tap money, each raised by its step
+        // (start values as InitializePet's defaults; steps and prices chosen: the scene's values are not known).
         string[] stats = { "TapTime", "TreatChance", "CrystalChance", "TapMoney" };
         float[] start = { 3f, 0.33f, 0.01f, 0.01f };
         float[] step = { -0.1f, 0.02f, 0.02f, 0.05f };
@@ -134,6 +136,7 @@ public static partial class Scenes
         pet.treatAddAnim = pet.MainTreats.gameObject.AddComponent<Animator>();
         gm.TapTreatTarget = pet.MainTreats.transform;
         pet.treatsGraphics = new[] { PetImage(main, "TreatIcon"), PetImage(window, "TreatIcon"), PetImage(shop, "TreatIcon") };
+        // The treat prefab (made in Main.cs) carries the Animator that TreatsScript.OnEnable plays.
         foreach (GameObject spot in gm.Tapowania)
         {
             spot.GetComponent<TapController>().treatPrefab.AddComponent<Animator>();

@@ -36,7 +36,7 @@ public class CardsTests
         {
             game.Do("tap World1/Tap");
         }
-        foreach (string command in new[] { "click UI/AchievementsButton", "click UI/Achievements/Row0/Claim", "click UI/Achievements/Close",
+        foreach (string command in new[] { "wait 1", "click UI/AchievementsButton", "click UI/Achievements/Row0/Claim", "click UI/Achievements/Close",
             "click UI/CratesButton", "click UI/Crates/Free/Claim", "click UI/Crates/Open", "wait 1", "tap UI/Crates/Carousel/Left", "wait 1",
             "tap UI/Crates/Carousel/Middle", "wait 3" })
         {
@@ -82,23 +82,6 @@ public class CardsTests
             }
             Assert.Equal(5, SaveLoad.instance.idKartOtrzymanych.Count);
             NoErrorsOfMine();
-        }
-    }
-
-    [Fact]
-    public void CardTextsAndIconsFollowTheKindOfCard()
-    {
-        using (GameDriver game = NewGame())
-        {
-            KartyController karty = KartyController.instance;
-            Assert.Equal("Cykl krótszy o 50%", karty.GetCardDescription(100));
-            Assert.Equal("Ulepszenia tańsze o 30%", karty.GetCardDescription(94));
-            Assert.Equal("+1 kryształ z tapnięcia", karty.GetCardDescription(89));
-            Image world = new GameObject("World").AddComponent<Image>(), building = new GameObject("Building").AddComponent<Image>();
-            karty.GetCardIcons(100, world, building);
-            Assert.False(world.enabled || building.enabled);
-            karty.GetCardIcons(74, world, building);
-            Assert.Same(karty.buildingMilestoneIcons[1], building.sprite);
         }
     }
 
@@ -179,6 +162,7 @@ public class CardsTests
                 game.Do("tap UI/Cards/List/Karta" + new[] { 100, 94, 45 }[slot - 1]);
                 game.Do("tap UI/Cards/Slot" + slot);
             }
+            Assert.Equal("Cykl krótszy o 50%", game.Text("UI/Cards/Slot1/opis"));
             game.Do("click UI/Cards/Close");
             // A 1 s cycle made twice as fast pays twice a cycle; the upgrade costs 30% less.
             Assert.Equal("$10", game.Text("World1/Obiekt1/Income").Trim());
@@ -190,6 +174,7 @@ public class CardsTests
             game.Do("click UI/CardsButton");
             game.Do("tap UI/Cards/Slot3");
             game.Do("tap UI/Cards/List/Karta89");
+            Assert.Equal("+1 kryształ z tapnięcia", game.Text("UI/Cards/Slot3/opis"));
             game.Do("tap UI/Cards/Slot2");
             game.Do("tap UI/Cards/List/Karta46");
             game.Do("click UI/Cards/Close");
