@@ -191,6 +191,7 @@ public class CardsTests
     {
         using (GameDriver game = NewGame())
         {
+            BuyFirstBuilding(game);
             game.Do("click UI/Cheats/Crystals");
             for (int i = 0; i < 200 && !(game.Text("UI/Shop/Reward/Text") ?? "").Contains("KARTE"); i++)
             {
@@ -203,7 +204,10 @@ public class CardsTests
 
             game.Do("click UI/Cheats/Cards");
             game.Do("drag UI/Cards/List/Karta1 UI/Cards/Panel1");
+            game.Do("wait 1");
+            game.Do("click World1/Obiekt1/Upgrade");
             game.Do("wait 2");
+            Assert.Equal("$15", game.Text("World1/Obiekt1/Income").Trim()); // level 2 ($10) x1.5
             Assert.Equal("Karta1", GM.instance.AktywneKarty[0].name);
             Assert.Equal("1", Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().sprite.name);
             Assert.Equal(1.5f, GM.instance.buildings[0].wiecejZlota);
