@@ -64,22 +64,22 @@ public class Host
                 if (!target.activeInHierarchy || !button.interactable || target.GetComponentInParent<Canvas>()?.enabled == false) return arg + " is not interactable\n";
                 button.onClick.Invoke();
                 Engine.Frame();
-                return Errors();
+                return "";
             case "tap":
                 if (target == null) return Missing(arg);
                 Engine.Touch(target, TouchPhase.Began);
                 Engine.Frame();
                 Engine.Touch(target, TouchPhase.Ended);
                 Engine.Frame();
-                return Errors();
+                return "";
             case "hold":
                 if (target == null) return Missing(arg);
                 float seconds = words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 1f;
                 Hold(target, seconds);
-                return Errors();
+                return "";
             case "wait":
                 Wait(arg == null ? 1f : float.Parse(arg, CultureInfo.InvariantCulture));
-                return Errors();
+                return "";
             case "show":
                 if (arg != null && target == null) return Missing(arg);
                 return Show(target);
@@ -87,7 +87,7 @@ public class Host
                 GameObject to = words.Length > 2 ? Engine.Find(words[2]) : null;
                 if (target == null || to == null) return Missing(target == null ? arg : words.Length > 2 ? words[2] : null);
                 Drag(target, to);
-                return Errors();
+                return "";
             case "quit":
                 Application.Quit();
                 return "bye\n";
@@ -157,10 +157,5 @@ public class Host
     private static string Missing(string path)
     {
         return "error: no object " + (path ?? "(none given)") + "\n";
-    }
-
-    private static string Errors()
-    {
-        return "";
     }
 }
