@@ -180,7 +180,7 @@ public class GM : MonoBehaviour
     {
         foreach (Obiekt_controll building in buildings)
         {
-            if (building.gameObject.activeSelf && building.moneyForUpgradeInUse != null)
+            if (building.gameObject.activeSelf)
             {
                 bool affordable = building.moneyForUpgradeInUse <= AllMoney;
                 building.upgrade.interactable = affordable;
@@ -197,13 +197,9 @@ public class GM : MonoBehaviour
         foreach (Obiekt_controll building in buildings)
         {
             KupPole kup = building.unlockObject;
-            if (kup != null && kup.gameObject.activeInHierarchy && kup.kosztZakupu != null)
+            if (kup.gameObject.activeInHierarchy)
             {
-                Button button = kup.GetComponent<Button>();
-                if (button != null)
-                {
-                    button.interactable = kup.kosztZakupu <= AllMoney;
-                }
+                kup.GetComponent<Button>().interactable = kup.kosztZakupu <= AllMoney;
             }
         }
     }

@@ -1,27 +1,7 @@
-using TMPro;
-using UnityEngine;
-
 /// <summary>
-/// A pooled label of a critical tap's money. TapController sets the text and shows it; it hides
-/// itself after a second, which returns it to the pool.
+/// A pooled label of a critical tap's money: the same as a normal tap's label (MoneyNormalTap),
+/// kept in its own pool by TapController.
 /// </summary>
-public class MoneyPopUpScript : MonoBehaviour
+public class MoneyPopUpScript : MoneyNormalTap
 {
-    public TextMeshProUGUI moneyText;
-
-    private void OnEnable()
-    {
-        Invoke("Hide", 1f);
-    }
-
-    void Hide()
-    {
-        gameObject.SetActive(false);
-    }
-
-    private void OnDisable()
-    {
-        // Cancelling keeps a pending hide from cutting short the next showing.
-        CancelInvoke();
-    }
 }
