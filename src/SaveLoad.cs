@@ -425,10 +425,7 @@ public class SaveLoad : MonoBehaviour
         {
             Obiekt_controll o = obiekts[i].GetComponent<Obiekt_controll>();
             bool isBought = i < bought.Count && bought[i];
-            if (o.unlockObject != null)
-            {
-                o.unlockObject.gameObject.SetActive(!isBought);
-            }
+            o.unlockObject.gameObject.SetActive(!isBought);
             GM.instance.budynki[o.obiektId].SetActive(isBought);
             if (isBought && obiekts[i].activeSelf)
             {
