@@ -251,6 +251,8 @@ public class PiniatOfflineController : MonoBehaviour
 				CountMoneyOffline ();
 				PopUp ();
 			} else if (lastIncomePerSec == 0) {
+				// No offline window comes: the block set in Start is lifted (a daily reward sets its own).
+				GM.instance.blockRay = false;
 				if (DailyLogin.instance.PlayerDeservesAReward ())
 					DailyLogin.instance.PopUp ();
 				else if (TutorialScript.instance.IsTutorialActive ()) {

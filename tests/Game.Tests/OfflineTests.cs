@@ -188,6 +188,14 @@ public class OfflineTests
         using (GameDriver game = Back(Earning(), TimeSpan.Zero))
         {
             Assert.Equal("", game.Do("show UI/Offline"));
+            Assert.False(GM.instance.blockRay);
+        }
+        // With no income, time away shows no window either, and taps are not left blocked.
+        using (GameDriver game = Back(NewGame(), TimeSpan.FromHours(1)))
+        {
+            game.Do("wait 2");
+            Assert.Equal("", game.Do("show UI/Offline"));
+            Assert.False(GM.instance.blockRay);
         }
         GameDriver offline = Earning();
         try
