@@ -1,9 +1,9 @@
 // Stand-in for TextMesh Pro (TMPro): text components holding their text; nothing is rendered.
-using UnityEngine.UI;
+using UnityEngine;
 
 namespace TMPro
 {
-    public class TMP_Text : MaskableGraphic
+    public class TMP_Text : MonoBehaviour
     {
         string m_text = "";
         public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }

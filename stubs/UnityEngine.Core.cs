@@ -20,8 +20,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_name; } set { m_name = value ?? ""; } }
 
-        public int GetInstanceID() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_destroyed; }
 
         // Unity's "fake null": a destroyed object compares equal to null.
@@ -34,7 +32,7 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && IsNull(this)); }
-        public override int GetHashCode() { return GetInstanceID(); }
+        public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return m_destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
 
         /// <summary>Unity throws on the engine side of a destroyed object.</summary>
@@ -48,7 +46,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Instantiate(original, parent, true); }
 
         public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
 
         /// <summary>The first such component (or GameObject) on an active scene object.</summary>
@@ -56,12 +53,6 @@ namespace UnityEngine
         {
             foreach (Object o in Engine.FindAll(typeof(T), false)) return (T)o;
             return null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in Engine.FindAll(typeof(T), false)) list.Add((T)o);
-            return list.ToArray();
         }
     }
 
@@ -73,7 +64,6 @@ namespace UnityEngine
         internal bool m_dontDestroyOnLoad;
         internal Transform m_transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -97,7 +87,6 @@ namespace UnityEngine
                 return true;
             }
         }
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public void SetActive(bool value)
         {
@@ -110,20 +99,6 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type componentType) { Check(); return Engine.AddComponent(this, componentType, true); }
-
-        internal void ReplaceTransform(Transform t)
-        {
-            Transform old = m_transform;
-            t.m_go = this;
-            t.m_parent = old.m_parent;
-            t.m_children.AddRange(old.m_children);
-            foreach (Transform c in old.m_children) c.m_parent = t;
-            t.m_localPosition = old.m_localPosition; t.m_localRotation = old.m_localRotation; t.m_localScale = old.m_localScale;
-            if (old.m_parent != null) old.m_parent.m_children[old.m_parent.m_children.IndexOf(old)] = t;
-            m_components[0] = t;
-            m_transform = t;
-            old.m_destroyed = true;
-        }
 
         public T GetComponent<T>() { Check(); foreach (Component c in m_components) if (c is T t && !c.m_destroyed) return t; return default(T); }
         public Component GetComponent(Type type) { foreach (Component c in m_components) if (type.IsInstanceOfType(c) && !c.m_destroyed) return c; return null; }
@@ -139,7 +114,6 @@ namespace UnityEngine
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
@@ -164,11 +138,8 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { Engine.SendMessage(this, methodName, null, false, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.SendMessage(this, methodName, value, true, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.BroadcastMessage(this, methodName, null, false, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.BroadcastMessage(this, methodName, parameter, true, options); }
 
         /// <summary>An active scene object by name, or by path "A/B" ("/A/B" from a root).</summary>
         public static GameObject Find(string name) { return Engine.FindActive(name); }
@@ -185,19 +156,10 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return m_go.tag == tag; }
 
         public T GetComponent<T>() { Check(); return m_go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_go.GetComponent(type); }
-        public T[] GetComponents<T>() { return m_go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_go.GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return m_go.GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_go.GetComponentInParent<T>(false); }
 
-        public void SendMessage(string methodName) { m_go.SendMessage(methodName); }
         public void SendMessage(string methodName, SendMessageOptions options) { m_go.SendMessage(methodName, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_go.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_go.BroadcastMessage(methodName, parameter, options); }
     }
 
     public class Transform : Component, IEnumerable
@@ -211,7 +173,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
-        public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
         public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
         // World space ignores the parents' rotation and scale: positions add up along the chain.
         public Vector3 position
@@ -273,8 +234,6 @@ namespace UnityEngine
         public IEnumerator GetEnumerator() { return new List<Transform>(m_children).GetEnumerator(); }
     }
 
-    public class RectTransform : Transform { }
-
     public class Behaviour : Component
     {
         internal bool m_enabled = true;
@@ -289,7 +248,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) Engine.EnabledChanged(mb);
             }
         }
-        public bool isActiveAndEnabled { get { return m_enabled && m_go != null && m_go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -299,17 +257,12 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return Engine.StartCoroutine(this, methodName); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, routine, null, null); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, null, routine, null); }
-        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, null, null, methodName); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, null, null, null); }
+        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine, null); }
+        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, null, methodName); }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
         public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -319,15 +272,13 @@ namespace UnityEngine
     public sealed class HideInInspector : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -336,10 +287,6 @@ namespace UnityEngine
 
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class FormerlySerializedAsAttribute : Attribute
-    {
-        public string oldName { get; }
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-    }
+    // Only for the scripts' "using UnityEngine.Serialization;": nothing uses the attribute.
+    public class FormerlySerializedAsAttribute : Attribute { }
 }

@@ -15,27 +15,23 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double s_time, s_unscaled;
+        internal static double s_time;
         internal static float s_dt, s_udt;
         public static float time { get { return (float)s_time; } }
         public static float deltaTime { get { return s_dt; } }
-        public static float unscaledTime { get { return (float)s_unscaled; } }
         public static float unscaledDeltaTime { get { return s_udt; } }
-        public static float realtimeSinceStartup { get { return (float)s_unscaled; } }
-        public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
     }
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
 
-    public enum KeyCode { None = 0, Space = 32 }
+    public enum KeyCode { Space = 32 }
 
     /// <summary>Input as the host's touch gives it: one touch for one frame (Engine.Touch).</summary>
     public static class Input
@@ -60,44 +56,35 @@ namespace UnityEngine
             s_touching = true;
             s_target = target;
             Vector2 p = target != null ? (Vector2)target.transform.position : Vector2.zero;
-            s_touch = new Touch { fingerId = 0, position = p, phase = phase };
+            s_touch = new Touch { position = p, phase = phase };
             s_mouse = p;
         }
         internal static void Clear() { s_touching = false; s_target = null; }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-    }
+    public sealed class WaitForEndOfFrame { }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
-        internal int kind;        // 0 next frame, 1 scaled seconds, 2 realtime seconds, 3 end of frame, 4 coroutine, 5 async op
+        internal int kind;        // 0 next frame, 1 seconds, 3 end of frame, 4 coroutine, 5 async op
         internal int frame;       // earliest frame to resume in
-        internal double until;    // for 1 and 2
+        internal double until;    // for 1
         internal object waitObj;  // for 4 and 5
         internal Coroutine() { }
     }
@@ -125,12 +112,12 @@ namespace UnityEngine
 
         sealed class InvokeEntry
         {
-            public MonoBehaviour owner; public string name; public double at; public int frame; public float repeat; public bool cancelled;
+            public MonoBehaviour owner; public string name; public double at; public int frame; public bool cancelled;
         }
 
         internal sealed class Messages
         {
-            public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationQuit, OnApplicationPause;
+            public MethodInfo Awake, OnEnable, Start, Update, OnGUI, OnDisable, OnDestroy, OnApplicationQuit, OnApplicationPause;
         }
         static readonly Dictionary<Type, Messages> s_msgCache = new Dictionary<Type, Messages>();
         static readonly Dictionary<(Type, string, int), MethodInfo> s_methodCache = new Dictionary<(Type, string, int), MethodInfo>();
@@ -145,7 +132,7 @@ namespace UnityEngine
             s_objects.Clear(); s_behaviours.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroyQueue.Clear();
             s_pendingOps.Clear(); s_pendingScene = null;
             s_suspend = 0; s_assetMode = 0; s_inFrame = false; s_inEndPhase = false; s_loading = false;
-            Time.s_time = 0; Time.s_unscaled = 0; Time.s_dt = 0; Time.s_udt = 0; Time.timeScale = 1f; Time.frameCount = 0;
+            Time.s_time = 0; Time.s_dt = 0; Time.s_udt = 0; Time.frameCount = 0;
             Input.Clear();
             PlayerPrefs.s_data = null;
             Resources.s_prefabs.Clear(); Resources.s_assets.Clear();
@@ -160,7 +147,7 @@ namespace UnityEngine
             foreach (Component c in go.m_components) c.m_destroyed = true;
         }
 
-        /// <summary>One frame: Starts, Update, due Invokes, coroutines, LateUpdate, OnGUI, end-of-frame
+        /// <summary>One frame: Starts, Update, due Invokes, coroutines, OnGUI, end-of-frame
         /// coroutines, queued destroys, then a pending scene load.</summary>
         public static void Frame(float dt = 1f / 60f)
         {
@@ -170,14 +157,12 @@ namespace UnityEngine
             {
                 Time.frameCount++;
                 Time.s_udt = dt;
-                Time.s_dt = dt * Time.timeScale;
+                Time.s_dt = dt;
                 Time.s_time += Time.s_dt;
-                Time.s_unscaled += dt;
                 RunStarts();
                 RunMessage(m => m.Update);
                 RunInvokes();
                 RunCoroutines(false);
-                RunMessage(m => m.LateUpdate);
                 RunMessage(m => m.OnGUI);
                 s_inEndPhase = true;
                 RunCoroutines(true);
@@ -266,7 +251,7 @@ namespace UnityEngine
                 g.m_isAsset = true;
                 s_objects.Remove(g);
                 foreach (Component c in g.m_components)
-                    if (c is MonoBehaviour b) { s_behaviours.Remove(b); StopCoroutines(b, null, null, null); CancelInvoke(b, null); }
+                    if (c is MonoBehaviour b) { s_behaviours.Remove(b); StopCoroutines(b, null, null); CancelInvoke(b, null); }
             }
         }
 
@@ -286,9 +271,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        /// <summary>Every live scene object, in creation order (inactive ones too; prefabs excluded).</summary>
-        public static IEnumerable<GameObject> AllObjects { get { return s_objects.Where(g => !g.m_destroyed).ToList(); } }
 
         /// <summary>The scene's root objects, in creation order.</summary>
         public static IEnumerable<GameObject> Roots { get { return s_objects.Where(g => !g.m_destroyed && g.m_transform.m_parent == null).ToList(); } }
@@ -393,17 +375,11 @@ namespace UnityEngine
         {
             if (go.m_destroyed) throw new InvalidOperationException("AddComponent on a destroyed GameObject");
             if (type == typeof(Transform)) return go.transform;
-            if (type == typeof(RectTransform))
-            {
-                if (!(go.transform is RectTransform)) go.ReplaceTransform(new RectTransform());
-                return go.transform;
-            }
             if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
                 throw new ArgumentException("AddComponent: " + type + " is not a concrete Component");
             if (lifecycle)
                 foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                    foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                        if (req != null && go.GetComponent(req) == null) AddComponent(go, req, true);
+                    if (rc.m_Type0 != null && go.GetComponent(rc.m_Type0) == null) AddComponent(go, rc.m_Type0, true);
             Component c = (Component)Activator.CreateInstance(type, true);
             if (type.Assembly != s_engineAsm) InitSerialized(c);
             c.m_go = go;
@@ -430,7 +406,6 @@ namespace UnityEngine
                 OnEnable = FindMethod(type, "OnEnable", 0),
                 Start = FindMethod(type, "Start", 0),
                 Update = FindMethod(type, "Update", 0),
-                LateUpdate = FindMethod(type, "LateUpdate", 0),
                 OnGUI = FindMethod(type, "OnGUI", 0),
                 OnDisable = FindMethod(type, "OnDisable", 0),
                 OnDestroy = FindMethod(type, "OnDestroy", 0),
@@ -500,7 +475,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in list)
             {
                 DoDisable(b);
-                StopCoroutines(b, null, null, null);
+                StopCoroutines(b, null, null);
             }
         }
 
@@ -561,22 +536,15 @@ namespace UnityEngine
 
         // ---------- Invoke ----------
 
-        internal static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string name, float time)
         {
-            s_invokes.Add(new InvokeEntry { owner = owner, name = name, at = Time.s_time + time, frame = Time.frameCount + 1, repeat = repeat });
+            s_invokes.Add(new InvokeEntry { owner = owner, name = name, at = Time.s_time + time, frame = Time.frameCount + 1 });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string name)
         {
             foreach (InvokeEntry e in s_invokes)
                 if (e.owner == (object)owner && (name == null || e.name == name)) e.cancelled = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            foreach (InvokeEntry e in s_invokes)
-                if (!e.cancelled && e.owner == (object)owner && (name == null || e.name == name)) return true;
-            return false;
         }
 
         static void RunInvokes()
@@ -586,8 +554,7 @@ namespace UnityEngine
                 if (e.cancelled) continue;
                 if (e.owner.m_destroyed) { e.cancelled = true; continue; }
                 if (Time.frameCount < e.frame || Time.s_time + 1e-5 < e.at) continue;
-                if (e.repeat > 0) { e.at += e.repeat; if (e.at < Time.s_time) e.at = Time.s_time + e.repeat; }
-                else e.cancelled = true;
+                e.cancelled = true;
                 MethodInfo m = FindMethod(e.owner.GetType(), e.name, 0);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.name + " couldn't be called.");
                 else Call(e.owner, m);
@@ -623,14 +590,13 @@ namespace UnityEngine
             return StartCoroutine(owner, (IEnumerator)m.Invoke(owner, null), methodName);
         }
 
-        /// <summary>Stops the owner's coroutines: the given one, the one started from that enumerator, those
-        /// started by that method name, or all (all three null).</summary>
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine co, IEnumerator routine, string methodName)
+        /// <summary>Stops the owner's coroutines: the one started from that enumerator, those started by that
+        /// method name, or all (both null).</summary>
+        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             foreach (Coroutine c in s_coroutines)
             {
                 if (c.done || c.owner != (object)owner) continue;
-                if (co != null && c != co) continue;
                 if (routine != null && c.routine != routine) continue;
                 if (methodName != null && c.methodName != methodName) continue;
                 c.done = true;
@@ -669,7 +635,6 @@ namespace UnityEngine
                 co.frame = Time.frameCount + 1;
                 co.waitObj = null;
                 if (y is WaitForSeconds ws) { co.kind = 1; co.until = Time.s_time + ws.m_Seconds; }
-                else if (y is WaitForSecondsRealtime wr) { co.kind = 2; co.until = Time.s_unscaled + wr.waitTime; }
                 else if (y is WaitForEndOfFrame) { co.kind = 3; if (s_inFrame && !s_inEndPhase) co.frame = Time.frameCount; }
                 else if (y is Coroutine other) { co.kind = 4; co.waitObj = other; co.frame = Time.frameCount; }
                 else if (y is AsyncOperation op) { co.kind = 5; co.waitObj = op; co.frame = Time.frameCount; }
@@ -696,7 +661,6 @@ namespace UnityEngine
                 switch (co.kind)
                 {
                     case 1: ready = Time.s_time + 1e-5 >= co.until; break;
-                    case 2: ready = Time.s_unscaled + 1e-5 >= co.until; break;
                     case 3: ready = true; break;
                     case 4: { Coroutine c = (Coroutine)co.waitObj; ready = c == null || c.done; break; }
                     case 5: ready = ((AsyncOperation)co.waitObj).isDone; break;
@@ -798,14 +762,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
-        internal static void BroadcastMessage(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (GameObject g in Subtree(go, true)) any |= SendTo(g, name, value, hasValue);
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + name + " has no receiver!");
-        }
-
         static bool SendTo(GameObject go, string name, object value, bool hasValue)
         {
             if (go.m_destroyed || !go.activeInHierarchy) return false;
@@ -871,7 +827,6 @@ namespace UnityEngine
             foreach (MonoBehaviour b in s_behaviours.ToArray())
                 if (!b.m_destroyed && b.m_awoken && b.m_go.activeInHierarchy && b.m_msgs.OnApplicationQuit != null)
                     Call(b, b.m_msgs.OnApplicationQuit);
-            Application.RaiseQuitting();
             PlayerPrefs.Save();
         }
 
@@ -910,7 +865,6 @@ namespace UnityEngine
             dst.m_activeSelf = src.m_activeSelf;
             dst.tag = src.tag;
             dst.layer = src.layer;
-            if (src.transform is RectTransform) dst.ReplaceTransform(new RectTransform());
             Transform st = src.transform, dt = dst.transform;
             dt.m_localPosition = st.m_localPosition; dt.m_localRotation = st.m_localRotation; dt.m_localScale = st.m_localScale;
             map[src] = dst;

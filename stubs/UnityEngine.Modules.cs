@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine modules used as state only (nothing is drawn, played or simulated): Camera,
 // Physics2D and colliders (answering the host's touch), LayerMask, Renderer, Sprite, TextAsset, Canvas,
-// CanvasGroup, Animator (records what is set), AudioSource/AudioClip, ParticleSystem.
-using System;
+// CanvasGroup, Animator (records what is set), AudioSource, ParticleSystem.
 using System.Collections.Generic;
 using System.Text;
 
@@ -92,8 +91,6 @@ namespace UnityEngine
         readonly byte[] m_bytes;
         internal TextAsset(byte[] bytes) { m_bytes = bytes; }
         public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
-        public byte[] bytes { get { return m_bytes; } }
-        public override string ToString() { return text; }
     }
 
     public class Canvas : Behaviour { }
@@ -113,51 +110,33 @@ namespace UnityEngine
         public AnimationClip clip { get; internal set; }
     }
 
-    /// <summary>Records what the scripts set; GetBool/GetInteger/GetFloat return it. Nothing animates.</summary>
+    /// <summary>Records the triggers set and the state played. Nothing animates.</summary>
     public class Animator : Behaviour
     {
         /// <summary>Every trigger set, in order.</summary>
         public List<string> Triggers = new List<string>();
         /// <summary>The state last given to Play.</summary>
         public string state;
-        /// <summary>Length of the clip GetCurrentAnimatorClipInfo reports (seconds).</summary>
-        public float clipLength = 1f;
-        readonly Dictionary<string, object> m_params = new Dictionary<string, object>();
 
-        public void SetTrigger(string name) { Triggers.Add(name); m_params[name] = true; }
-        public void ResetTrigger(string name) { m_params.Remove(name); }
-        public void SetBool(string name, bool value) { m_params[name] = value; }
-        public bool GetBool(string name) { return m_params.TryGetValue(name, out object v) && v is bool b && b; }
-        public void SetInteger(string name, int value) { m_params[name] = value; }
-        public void SetFloat(string name, float value) { m_params[name] = value; }
+        public void SetTrigger(string name) { Triggers.Add(name); }
+        public void ResetTrigger(string name) { }
         public void Play(string stateName) { state = stateName; }
         public void Play(int stateNameHash) { state = stateNameHash == 0 ? state : stateNameHash.ToString(); }
         public void StopPlayback() { }
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
-            return new[] { new AnimatorClipInfo { clip = new AnimationClip { name = state ?? "", length = clipLength } } };
+            return new[] { new AnimatorClipInfo { clip = new AnimationClip() } };
         }
-    }
-
-    public class AudioClip : Object
-    {
-        public float length { get; set; }
     }
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 }

@@ -21,9 +21,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         /// <summary>Sends OnApplicationQuit to the behaviours of active objects, saves PlayerPrefs, sets quitRequested.</summary>
         public static void Quit() { Engine.Quit(); }
-        /// <summary>Raised by Quit() after OnApplicationQuit.</summary>
-        public static event Action quitting;
-        internal static void RaiseQuitting() { quitting?.Invoke(); }
     }
 
     /// <summary>Key/value store, written through to "PlayerPrefs.json" in the persistentDataPath it was read from.</summary>
@@ -46,7 +43,6 @@ namespace UnityEngine
                     {
                         string type = kv.Value[0], v = kv.Value[1];
                         if (type == "i") s_data[kv.Key] = int.Parse(v, CultureInfo.InvariantCulture);
-                        else if (type == "f") s_data[kv.Key] = float.Parse(v, CultureInfo.InvariantCulture);
                         else s_data[kv.Key] = v;
                     }
                 }
@@ -60,7 +56,6 @@ namespace UnityEngine
             foreach (var kv in Data)
             {
                 if (kv.Value is int i) raw[kv.Key] = new[] { "i", i.ToString(CultureInfo.InvariantCulture) };
-                else if (kv.Value is float f) raw[kv.Key] = new[] { "f", f.ToString("R", CultureInfo.InvariantCulture) };
                 else raw[kv.Key] = new[] { "s", (string)kv.Value };
             }
             Directory.CreateDirectory(Path.GetDirectoryName(s_file));
@@ -70,10 +65,8 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Data[key] = value; Write(); }
-        public static void SetFloat(string key, float value) { Data[key] = value; Write(); }
         public static void SetString(string key, string value) { Data[key] = value ?? ""; Write(); }
         public static int GetInt(string key, int defaultValue = 0) { return Data.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return Data.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Data.Remove(key)) Write(); }
@@ -93,7 +86,6 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Object> s_assets = new Dictionary<string, Object>();
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static Object Load(string path, Type systemTypeInstance)
         {

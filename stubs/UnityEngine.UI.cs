@@ -1,5 +1,5 @@
 // Stand-in for Unity's UI system: UnityEngine.Events (UnityEvent, UnityAction), UnityEngine.EventSystems
-// (pointer/drag handler interfaces, PointerEventData) and UnityEngine.UI (Text, Image, Button, Scrollbar,
+// (drag and drop handler interfaces, PointerEventData) and UnityEngine.UI (Text, Image, Button, Scrollbar,
 // ScrollRect, GridLayoutGroup). State only: nothing is drawn; the host calls handlers and onClick itself.
 using System;
 using System.Collections.Generic;
@@ -25,7 +25,6 @@ namespace UnityEngine.Events
             try { call(); }
             catch (Exception e) { Engine.Report(d.Method.DeclaringType?.Name, d.Method.Name, e); }
         }
-        public void RemoveAllListeners() { m_calls.Clear(); }
 
         /// <summary>A copy for a cloned object: listeners whose target is in the cloned tree call the clone.</summary>
         internal UnityEventBase CloneRemapped(Func<object, object> remap)
@@ -64,28 +63,17 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
+    public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IDropHandler { void OnDrop(PointerEventData eventData); }
 
-    public abstract class UIBehaviour : MonoBehaviour { }
+    public class EventSystem : MonoBehaviour { }
 
-    public class EventSystem : UIBehaviour { }
-
-    public class BaseEventData
+    /// <summary>What the host fills in when it passes on a drag.</summary>
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    /// <summary>What the host fills in when it passes on a pointer or drag.</summary>
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
         public GameObject pointerDrag { get; set; }
     }
 }
@@ -95,53 +83,40 @@ namespace UnityEngine.UI
     using UnityEngine.Events;
     using UnityEngine.EventSystems;
 
-    public abstract class Graphic : UIBehaviour
-    {
-        public virtual Color color { get; set; } = Color.white;
-    }
-
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : MonoBehaviour
     {
         string m_text = "";
         public virtual string text { get { return m_text; } set { m_text = value ?? ""; } }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : MonoBehaviour
     {
         public Sprite sprite { get; set; }
         public float fillAmount { get { return m_fill; } set { m_fill = Mathf.Clamp01(value); } }
         float m_fill = 1f;
     }
 
-    public class Selectable : UIBehaviour
+    public class Button : MonoBehaviour
     {
         public bool interactable { get; set; } = true;
-    }
-
-    public class Button : Selectable
-    {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
 
-    public class Scrollbar : Selectable
+    public class Scrollbar : MonoBehaviour
     {
         public float value { get { return m_value; } set { m_value = Mathf.Clamp01(value); } }
         float m_value;
     }
 
-    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData) { }
         public virtual void OnEndDrag(PointerEventData eventData) { }
     }
 
-    public abstract class LayoutGroup : UIBehaviour { }
-
-    public class GridLayoutGroup : LayoutGroup
+    public class GridLayoutGroup : MonoBehaviour
     {
         public Vector2 spacing { get; set; }
     }

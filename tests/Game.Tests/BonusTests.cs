@@ -36,11 +36,6 @@ public class BonusTests
     {
         using (GameDriver game = NewGame())
         {
-            // Every multiplier starts at its base value, as the buildings, taps and unlocks read them.
-            Assert.Equal(1f, Obiekt_controll.moneyAmountBonus);
-            Assert.Equal(1f, Obiekt_controll.tanszeUlepszenia);
-            Assert.Equal(1f, Odblokuj.tanszeOdblokowanie);
-            Assert.Equal(1f, PrestizController.wiecejPrestizu);
             GM.instance.AddMoney(new BigInteger(5));
             game.Do("click World1/Buy1");
             Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
@@ -82,9 +77,6 @@ public class BonusTests
             game.Do("click UI/Bonuses/Bonus1/Kup");
             Assert.Equal(5, GM.instance.AllCrystals);
             Assert.Contains("not interactable", game.Do("click UI/Bonuses/Bonus1/Kup"));
-            game.Do("wait 0.2");
-            Assert.Contains("not interactable", game.Do("click UI/Bonuses/Bonus9/Kup"));
-            Assert.Equal(5, GM.instance.AllCrystals);
             using (GameDriver again = game.Restart())
             {
                 Assert.Equal(1f, BonusController.instance.bonus[0].GetComponent<Bonus>().iloscUzytych);

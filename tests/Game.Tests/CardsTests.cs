@@ -7,6 +7,8 @@ using Xunit;
 
 public class CardsTests
 {
+    public CardsTests() { UnityEngine.Random.InitState(6); }
+
     private static readonly string[] Mine = { "Karty", "Karta", "Slot", "TouchDrag", "DragHandler", "Skrzynka.", "ShowKarta", "CardSlot1" };
 
     /// <summary>A new game with the tutorial switched off from the cheats panel, so the cards button is free.</summary>

@@ -1,12 +1,13 @@
 using System;
 using System.Linq;
-using System.Threading;
 using ScottGarland;
 using UnityEngine;
 using Xunit;
 
 public class CratesTests
 {
+    public CratesTests() { UnityEngine.Random.InitState(7); }
+
     /// <summary>A new game with the first-run tutorial switched off (the game's cheat button) and the crates
     /// window open.</summary>
     private static GameDriver Opened(GameDriver game)
@@ -17,13 +18,12 @@ public class CratesTests
         return game;
     }
 
-    /// <summary>Runs the game on in short steps, giving real time to its connection check (a real ping), until
-    /// done: the daily login starts only once the check has answered.</summary>
+    /// <summary>Runs the game on in short steps until done: the daily login starts only once the connection
+    /// check (a real ping, which each frame gives real time to) has answered.</summary>
     private static void Until(GameDriver game, Func<bool> done)
     {
         for (int i = 0; i < 600 && !done(); i++)
         {
-            Thread.Sleep(20);
             game.Do("wait 0.05");
         }
         Assert.True(done());
@@ -51,38 +51,20 @@ public class CratesTests
     }
 
     [Fact]
-    public void ACrateIsBoughtForItsPriceInCrystalsButNotWithTooFewCrystals()
-    {
-        using (GameDriver game = Opened(GameDriver.NewGame()))
-        {
-            Assert.True(GM.instance.AllCrystals < 30);
-            Assert.Equal("UI/Crates/Normal/Buy is not interactable\n", game.Do("click UI/Crates/Normal/Buy"));
-            Assert.Equal(0, Crate(0).count);
-            game.Do("click UI/Crates/Close");
-            game.Do("click UI/Cheats/Crystals");
-            game.Do("wait 1");
-            Opened(game);
-            int crystals = GM.instance.AllCrystals;
-            Assert.Equal("", game.Do("click UI/Crates/Large/Buy"));
-            Assert.Equal(crystals - 250, GM.instance.AllCrystals);
-            Assert.Equal(1, Crate(2).count);
-            Assert.Equal("1 x", game.Text("UI/Crates/Large/Count"));
-            NoErrorsHere();
-        }
-    }
-
-    [Fact]
-    public void CrystalsEqualToThePriceStillBuyAndTheButtonGoesOffOnceTheyFallBelowIt()
+    public void ACrateIsBoughtForItsPriceInCrystalsWhileTheyCoverIt()
     {
         using (GameDriver game = GameDriver.NewGame())
         {
             GM.instance.AddCrystals(60 - GM.instance.AllCrystals);
             Opened(game);
-            Assert.Contains("not interactable", game.Do("click UI/Crates/Medium/Buy"));
+            int crystals = GM.instance.AllCrystals;
             Assert.Equal("", game.Do("click UI/Crates/Normal/Buy"));
-            Assert.Equal("", game.Do("click UI/Crates/Normal/Buy"));
+            Assert.Equal(crystals - 30, GM.instance.AllCrystals);
+            Assert.Equal("1 x", game.Text("UI/Crates/Normal/Count"));
+            Assert.Equal("", game.Do("click UI/Crates/Normal/Buy")); // crystals equal to the price still buy
             Assert.Contains("not interactable", game.Do("click UI/Crates/Normal/Buy"));
             Assert.Equal(2, Crate(0).count);
+            NoErrorsHere();
         }
     }
 

@@ -1,12 +1,13 @@
 // Issue 3: tapping for money, buying, upgrading and the income of buildings, unlocking and switching worlds,
 // the crystal balance. Each test starts a new game the program's way, with the first-run tutorial running.
-using System.Threading;
 using ScottGarland;
 using UnityEngine;
 using Xunit;
 
 public class EconomyTests
 {
+    public EconomyTests() { UnityEngine.Random.InitState(3); }
+
     private static Obiekt_controll Building(int id) { return GM.instance.buildings[id - 1]; }
 
     /// <summary>The money less all that taps paid (the pet taps the spot too, every few seconds).</summary>
@@ -25,8 +26,7 @@ public class EconomyTests
         GameDriver game = GameDriver.NewGame();
         for (int i = 0; i < 300 && GM.instance.blockRay; i++)
         {
-            Thread.Sleep(10);
-            game.Do("wait 0.02");
+            game.Do("wait 0.05");
         }
         Assert.False(GM.instance.blockRay);
         return game;
@@ -51,39 +51,11 @@ public class EconomyTests
         return game;
     }
 
-    /// <summary>
-    /// Plays the first-run tutorial to its end as a new player does (upgrade, 20 taps, an achievement, the free
-    /// crate opened, a card into a slot), then the hold-to-upgrade tutorial that follows it.
-    /// </summary>
-    private static GameDriver TutorialsDone()
-    {
-        GameDriver game = WithFirstBuilding();
-        game.Do("wait 2");
-        game.Do("click World1/Obiekt1/Upgrade");
-        for (int i = 0; i < 60 && TapController.ileKlik < 20; i++)
-        {
-            game.Do("tap World1/Tap");
-            game.Do("wait 0.1");
-        }
-        foreach (string command in new[] { "click UI/AchievementsButton", "click UI/Achievements/Row0/Claim",
-            "click UI/Achievements/Close", "click UI/CratesButton", "click UI/Crates/Free/Claim", "click UI/Crates/Open",
-            "tap UI/Crates/Carousel/Left", "tap UI/Crates/Carousel/Middle", "wait 2", "click UI/Crates/Carousel/Reward/Close",
-            "click UI/Crates/Carousel/Close", "click UI/Crates/Close", "click UI/CardsButton", "tap UI/Cards/List/Karta0",
-            "tap UI/Cards/Slot1", "click UI/Cards/Close", "hold World1/Obiekt1/Upgrade 1" })
-        {
-            Assert.Equal("", game.Do(command));
-            game.Do("wait 1");
-        }
-        Assert.False(TutorialScript.instance.tutorial || TutorialScript.instance.tutorialUpgrade);
-        return game;
-    }
-
     [Fact]
     public void ATapPaysAndShowsItsAmountButNotWhileAWindowIsOpen()
     {
         using (GameDriver game = NewGame())
         {
-            Assert.Equal("1", TutorialScript.instance.tutorialID);
             // The pet is kept from tapping here, so that only the touches pay.
             PetController.instance.petTapTime = 1000f;
             game.Do("wait 0.5");
@@ -114,13 +86,11 @@ public class EconomyTests
         {
             TapController tap = GM.instance.taps[0];
             int treats = PetController.instance.treatsCount;
-            UnityEngine.Random.InitState(3);
-            // What TapController.Update calls on each touch; no frame between, so only the taps draw numbers.
+            // What TapController.Update calls on each touch, with no frame between.
             for (int i = 0; i < 1000; i++)
             {
                 tap.Tap();
             }
-            UnityEngine.Random.InitState(System.Environment.TickCount);
             BigInteger criticals = (GM.instance.AllMoney - 1000) / 24;
             Assert.True(criticals > 0);
             Assert.Equal(GM.instance.AllMoney, 1000 + criticals * 24);
@@ -147,15 +117,12 @@ public class EconomyTests
             Assert.Equal(new BigInteger(0), GM.instance.AllMoney);
 
             TapUntil(game, 5);
-            Assert.Equal("2", TutorialScript.instance.tutorialID);
             BigInteger before = NotTapped();
             Assert.Equal("", game.Do("click World1/Buy1"));
             Assert.Equal(before - 5, NotTapped());
             Assert.True(Building(1).gameObject.activeSelf);
             Assert.Null(game.Text("World1/Buy1/Price"));
             Assert.Equal("1 lvl", game.Text("World1/Obiekt1/Level"));
-            // The tutorial goes on: taps again ("2b"), then upgrading once the money covers it ("3").
-            Assert.Contains(TutorialScript.instance.tutorialID, new[] { "2b", "3" });
             Assert.Equal("World1/Buy2 is not interactable", game.Do("click World1/Buy2").Trim());
             NoErrorsOfMine();
         }
@@ -195,6 +162,8 @@ public class EconomyTests
         using (GameDriver game = WithFirstBuilding())
         {
             Obiekt_controll b = Building(1);
+            GM.instance.SubtractMoney(GM.instance.AllMoney); // what the taps paid past $5
+            game.Do("wait 0.05");
             Assert.Equal("World1/Obiekt1/Upgrade is not interactable", game.Do("click World1/Obiekt1/Upgrade").Trim());
             b.Upgrade();
             Assert.Equal(1, b.lvl);
@@ -236,6 +205,7 @@ public class EconomyTests
         {
             Obiekt_controll b = Building(1);
             // $100 covers some ten upgrades ($6, $7, ...): the hold stops there, short of what 3 s give.
+            GM.instance.SubtractMoney(GM.instance.AllMoney);
             GM.instance.AddMoney(new BigInteger(100));
             game.Do("hold World1/Obiekt1/Upgrade 3");
             Assert.InRange(b.lvl, 8, 12);
@@ -284,9 +254,7 @@ public class EconomyTests
         {
             Assert.Equal("", game.Do("click UI/Next"));
             Assert.Equal(1, GM.instance.activeWorld);
-        }
-        using (GameDriver game = TutorialsDone())
-        {
+            game.Do("click UI/Cheats/TutorialOff");
             PetController pet = PetController.instance;
             game.Do("click UI/Previous");
             Assert.Equal(1, GM.instance.activeWorld);

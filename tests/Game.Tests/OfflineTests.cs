@@ -8,6 +8,8 @@ using Xunit;
 
 public class OfflineTests
 {
+    public OfflineTests() { UnityEngine.Random.InitState(9); }
+
     /// <summary>A new game past its first tutorial (the game's own cheat button), with the first building
     /// bought with tapped money: it earns $5 a second.</summary>
     private static GameDriver Earning()

@@ -8,6 +8,8 @@ using Xunit;
 
 public class OtherTests
 {
+    public OtherTests() { UnityEngine.Random.InitState(11); }
+
     private static readonly string[] mine = { "Osiagniecia", "Tutorial", "Opcje", "Jezyk", "Quality", "GooglePlay", "Exit", "add10", "Float", "ButtonInactiveHide", "SignTap", "FPS" };
 
     private static void Do(GameDriver game, params string[] commands) => Array.ForEach(commands, c => game.Do(c));
@@ -129,7 +131,7 @@ public class OtherTests
     }
 
     [Fact]
-    public void OptionsChangeTheAudioAndAreKeptWithLanguageAndQuality()
+    public void OptionsChangeTheAudioLanguageAndQualityAndAreKept()
     {
         using GameDriver game = GameDriver.NewGame();
         Do(game, "wait 1", "click UI/OptionsButton", "click UI/Options/Sound", "click UI/Options/Music", "click UI/Options/Languages/Polish",
@@ -146,6 +148,9 @@ public class OtherTests
         Assert.Equal(1f, AudioListener.volume);
         Assert.Equal(0.2f, Engine.Find("UI/Options/BackgroundMusic").GetComponent<AudioSource>().volume);
         Assert.True(GM.instance.musicActive);
+        Do(again, "click UI/Options/Language", "click UI/Options/Language", "click UI/Options/Cloud/Save");
+        Assert.Equal(new[] { "PopUp", "Hide" }, Engine.Find("UI/Options/Languages/animate").GetComponent<Animator>().Triggers);
+        Assert.Equal("Save", again.Text("UI/Options/Cloud/SavePanel/Text"));
         NoErrorsOfMine();
     }
 
@@ -203,7 +208,7 @@ public class OtherTests
     }
 
     [Fact]
-    public void SmallPartsFloatTextsUniqueCharactersVrCursorListAndProfilePanels()
+    public void SmallPartsFloatTextsUniqueCharactersAndVrCursor()
     {
         // Editor helper: the characters of a Resources text that are not in its list.
         string folder = Path.Combine(Path.GetTempPath(), "unique-" + Guid.NewGuid().ToString("N"));
@@ -233,10 +238,6 @@ public class OtherTests
         Assert.Equal("+$125", game.Text("UI/CritTextParent(Clone)/Text"));
         game.Do("wait 1.5");
         Assert.Null(Engine.Find("UI/PopUpTextParent(Clone)"));
-
-        Do(game, "click UI/Options/Language", "click UI/Options/Language", "click UI/Options/Cloud/Save");
-        Assert.Equal(new[] { "PopUp", "Hide" }, Engine.Find("UI/Options/Languages/animate").GetComponent<Animator>().Triggers);
-        Assert.Equal("Save", game.Text("UI/Options/Cloud/SavePanel/Text"));
 
         // VR: the cursor over a button presses it on a click.
         GameObject cursor = new GameObject("Cursor");

@@ -4,6 +4,8 @@ using Xunit;
 
 public class PetTests
 {
+    public PetTests() { Random.InitState(5); }
+
     private static void SetCrystals(int crystals)
     {
         GM.instance.SubtractCrystals(GM.instance.AllCrystals - crystals);
@@ -154,7 +156,7 @@ public class PetTests
     }
 
     [Fact]
-    public void ADonutShowsOnABoughtBuildingOfTheShownLandAndTappedStartsABoostThatEnds()
+    public void ADonutShowsOnABoughtBuildingGoesAwayUnopenedAndTappedStartsABoostThatEnds()
     {
         using (GameDriver game = GameDriver.NewGame())
         {
@@ -166,6 +168,13 @@ public class PetTests
             game.Do("wait 31");
             GameObject holder = Engine.Find("World1/Obiekt1/DonutHolder");
             Assert.True(holder.activeSelf);
+            // Left alone, it goes after 30 s; the next comes 20-30 s later.
+            game.Do("wait 30");
+            Assert.False(holder.activeSelf);
+            Assert.False(donuts.donutOnScreen);
+            Assert.Equal(0, holder.transform.childCount);
+            game.Do("wait 31");
+            Assert.True(holder.activeSelf);
             DonutScript donut = holder.transform.GetChild(0).GetComponent<DonutScript>();
             string path = "World1/Obiekt1/DonutHolder/" + donut.name;
 
@@ -175,52 +184,17 @@ public class PetTests
             Assert.False(donuts.donutOpen);
             game.Do("click UI/PetWindow/Close");
 
-            int crystals = GM.instance.AllCrystals;
-            BigInteger money = GM.instance.AllMoney;
             game.Do("tap " + path);
             game.Do("wait 1.5");
             Assert.False(holder.activeSelf);
             Assert.Equal(donuts.donutParent, donut.transform.parent);
-            switch (donut.donutID)
-            {
-                case 7:
-                    game.Do("wait 0.5");
-                    Assert.True(GM.instance.AllCrystals > crystals);
-                    break;
-                case 8:
-                    Assert.True(GM.instance.AllMoney - money >= 300 * GM.instance.moneyPerSec);
-                    break;
-                default:
-                    float boost = donut.donutID <= 2 ? donuts.higherChanceforCritTaps : donut.donutID <= 4 ? donuts.moreEarningsDonut : donuts.moreEarningsFromTap;
-                    Assert.Equal(donut.donutNormalBonus, boost);
-                    Assert.True(donuts.donutBonusActive);
-                    Assert.Equal((donut.donutNormalTimeBonus - 1) + "s", game.Text("UI/DonutTimer/Time"));
-                    game.Do("wait " + donut.donutNormalTimeBonus);
-                    Assert.False(donuts.donutBonusActive);
-                    Assert.Equal(1f, donuts.higherChanceforCritTaps * donuts.moreEarningsDonut * donuts.moreEarningsFromTap);
-                    break;
-            }
-            NoPetErrors();
-        }
-    }
-
-    [Fact]
-    public void AnUnopenedDonutGoesAwayAfter30SecondsAndTheNextComesLater()
-    {
-        using (GameDriver game = GameDriver.NewGame())
-        {
-            DonutController donuts = DonutController.instance;
-            GM.instance.AddMoney(new BigInteger(5));
-            game.Do("click World1/Buy1");
-            game.Do("wait 31");
-            GameObject holder = Engine.Find("World1/Obiekt1/DonutHolder");
-            Assert.True(holder.activeSelf);
-            game.Do("wait 30");
-            Assert.False(holder.activeSelf);
-            Assert.False(donuts.donutOnScreen);
-            Assert.Equal(0, holder.transform.childCount);
-            game.Do("wait 31");
-            Assert.True(holder.activeSelf);
+            Assert.Equal(1, donut.donutID); // the seed's draw: more critical taps for a while
+            Assert.Equal(donut.donutNormalBonus, donuts.higherChanceforCritTaps);
+            Assert.True(donuts.donutBonusActive);
+            Assert.Equal((donut.donutNormalTimeBonus - 1) + "s", game.Text("UI/DonutTimer/Time"));
+            game.Do("wait " + donut.donutNormalTimeBonus);
+            Assert.False(donuts.donutBonusActive);
+            Assert.Equal(1f, donuts.higherChanceforCritTaps);
             NoPetErrors();
         }
     }

@@ -4,6 +4,8 @@ using Xunit;
 
 public class PrestigeTests
 {
+    public PrestigeTests() { Random.InitState(4); }
+
     private const string Window = "UI/Prestige/Window/";
 
     private static void NoPrestigeErrors()

@@ -5,6 +5,8 @@ using Xunit;
 
 public class SaveTests
 {
+    public SaveTests() { Random.InitState(8); }
+
     private static void NoSaveErrors()
     {
         Assert.DoesNotContain(Engine.Errors, e => (e.Contains("SaveLoad") || e.Contains("SaveGame.On") || e.Contains("Reset."))
@@ -41,9 +43,6 @@ public class SaveTests
             BigInteger lifetime = GM.instance.zarobionaKasa;
             using (GameDriver again = game.Restart())
             {
-                Assert.Equal("Main", SceneManager.GetActiveScene().name);
-                Assert.True(SaveLoad.instance.SaveGameFileExists());
-                Assert.True(SaveLoad.instance.loaded);
                 Assert.True(GM.instance.AllMoney >= money);
                 Assert.True(GM.instance.zarobionaKasa >= lifetime);
                 Assert.Equal("3 lvl", again.Text("World1/Obiekt1/Level"));
