@@ -1,5 +1,5 @@
 // The host: points the game's settings at this machine, builds the scenes by name (Scenes), and carries out
-// the typed commands: click, tap, hold, drag, wait, show, quit.
+// the typed commands: click, tap, hold, drag, swipe, wait, show, quit.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -77,6 +77,10 @@ public class Host
                 float seconds = words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 1f;
                 Hold(target, seconds);
                 return "";
+            case "swipe":
+                if (arg != "left" && arg != "right") return "error: swipe left or swipe right\n";
+                Swipe(arg == "left" ? -1 : 1);
+                return "";
             case "wait":
                 Wait(arg == null ? 1f : float.Parse(arg, CultureInfo.InvariantCulture));
                 return "";
@@ -113,6 +117,19 @@ public class Host
         Engine.Frame();
     }
 
+    /// <summary>A finger moves across the screen to the left (-1) or right (1), touching nothing.</summary>
+    public static void Swipe(int direction)
+    {
+        Engine.Touch(Vector2.zero, TouchPhase.Began);
+        Engine.Frame();
+        Engine.Touch(new Vector2(direction * 100f, 0), TouchPhase.Moved);
+        Engine.Frame();
+        Engine.Touch(new Vector2(direction * 200f, 0), TouchPhase.Ended);
+        Engine.Frame();
+    }
+
+    /// <summary>Presses, holds and lifts the finger; on a Button that is still active and interactable the
+    /// lift is its click, as Unity's Button gives it.</summary>
     public static void Hold(GameObject target, float seconds)
     {
         Holds.TryGetValue(target, out var handlers);
@@ -126,6 +143,8 @@ public class Host
         }
         Engine.Touch(target, TouchPhase.Ended);
         handlers.up?.Invoke();
+        Button button = target.GetComponent<Button>();
+        if (button != null && target.activeInHierarchy && button.interactable) button.onClick.Invoke();
         Engine.Frame();
     }
 

@@ -63,14 +63,17 @@ public static partial class Scenes
         {
             achievements.achievements.Add(AchievementRow(achievements, id));
         }
-        Btn(window, "Close", "Close", achievements.Hide);
+        Button close = Btn(window, "Close", "Close", achievements.Hide);
         Btn(window, "GooglePlay", "Google Play", achievements.ShowAchievementUI);
 
-        OsiagnieceIleKlikniec taps = Add<OsiagnieceIleKlikniec>(Obj("TapCount", window));
+        // The tap-count reward reads the taps when it is switched on: the window's open and close switch it.
+        OsiagnieceIleKlikniec taps = Add<OsiagnieceIleKlikniec>(Obj("TapCount", window, false));
         taps.Postep = Obj("Bar", taps.gameObject).AddComponent<Image>().transform;
         taps.Odbierz = Btn(taps.gameObject, "Claim", "Claim", taps.OdbierzNagrode);
+        close.onClick.AddListener(() => taps.gameObject.SetActive(false));
 
         Button open = Btn(ui, "AchievementsButton", "Achievements", achievements.PopUp);
+        open.onClick.AddListener(() => taps.gameObject.SetActive(true));
         ButtonInactiveHide hide = Add<ButtonInactiveHide>(open.gameObject);
         hide.anim = open.gameObject.AddComponent<Animator>();
         open.onClick.AddListener(hide.SetNotInteractable);

@@ -31,7 +31,7 @@ public static partial class Scenes
         pet.level = PetText(window, "Level");
         pet.tapForLevel = PetText(window, "TapsForLevel");
         pet.levelProgress = PetImage(window, "LevelProgress");
-        pet.PetTreatsText = PetText(window, "TreatsCount");
+        pet.treats = PetText(window, "TreatsCount");
         pet.particleLvlUp = Obj("LevelUpParticle", window, false);
         GameObject avatar = Obj("Avatar", window);
         pet.lvlUpAvatar = avatar.AddComponent<Animator>();
@@ -79,7 +79,7 @@ public static partial class Scenes
 
         GameObject shop = Obj("TreatShop", window, false);
         pet.treatsBuy = shop;
-        pet.treats = PetText(shop, "TreatsCount");
+        pet.PetTreatsText = PetText(shop, "TreatsCount");
         pet.buyTreatsIcons = new[] { Obj("Food", shop, false), Obj("CatFood", shop, false) };
         int[] amounts = { 10, 50, 150 };
         int[] prices = { 5, 20, 50 };

@@ -37,7 +37,7 @@ public static partial class Scenes
     /// <summary>Runs after every area is built: the buttons are the ones the other areas made.</summary>
     private static void LinkTutorial()
     {
-        tutorial.tapButton = Engine.Find("World1/Tap");
+        tutorial.tapButton = Engine.Find("World1/Tap1");
         tutorial.upgradeButton = TutorialButton("World1/Obiekt1/Upgrade");
         tutorial.rewardsButton = gm.Achievements.GetComponent<Button>();
         tutorial.closeRewards = TutorialButton("UI/Achievements/Close");

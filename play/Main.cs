@@ -1,7 +1,7 @@
 // The Main scene as the host builds it: the game manager, the five worlds with their tap spots, buildings,
 // buy fields and lock overlays, the particle pools, and every window of the game (each area in its own
-// Main.<Area>.cs). Paths that the typed commands use: World1/Tap, World1/Buy1..Buy4 (buy fields), World1/Obiekt1
-// (the building, with Upgrade and UpgradeMilestone, Level, Time, Income), World2/Unlock2, UI/Next, UI/Previous, UI/Top.
+// Main.<Area>.cs). Paths that the typed commands use: World1/Tap1, World1/Buy1..Buy4 (buy fields), World1/Obiekt1
+// (the building, with Upgrade and UpgradeMilestone, Level, Time, Income), World2/Unlock2, UI/Top.
 using System.Collections.Generic;
 using ScottGarland;
 using TMPro;
@@ -30,8 +30,6 @@ public static partial class Scenes
         GameObject top = Obj("Top", ui);
         gm.MoneyShowText = Label(top, "Money", "").GetComponent<Text>();
         gm.CrystalsShowText = Label(top, "Crystals", "").GetComponent<Text>();
-        Btn(ui, "Next", "Next world", gm.SwipeLeft);
-        Btn(ui, "Previous", "Previous world", gm.SwipeRight);
         BuildParticles(managers);
         BuildWorlds(saveLoad);
         BuildTutorial();
@@ -82,11 +80,11 @@ public static partial class Scenes
             world.transform.position = new Vector3((w - 1) * 10, 0, 0);
             Add<WorldControll>(world);
             gm.Worlds[w - 1] = world;
-            GameObject tapSpot = Obj("Tap", world);
+            GameObject tapSpot = Obj("Tap" + w, world);
             tapSpot.AddComponent<BoxCollider2D>();
             TapController tap = Add<TapController>(tapSpot);
             tap.ID = w - 1;
-            tap.nameTap = "Tap";
+            tap.nameTap = "Tap" + w;
             tap.moneyFloatCount = 5;
             tap.moneyCritFloatCount = 3;
             tap.krysztalCount = 3;

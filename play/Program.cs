@@ -11,7 +11,7 @@ public static class Program
         string saveFolder = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("GAME_SAVE_DIR") ?? Path.Combine(Directory.GetCurrentDirectory(), "save");
         Host host = new Host(saveFolder);
         host.Start();
-        Console.WriteLine("Game started. Commands: click <path>, tap <path>, hold <path> <s>, drag <path> <path>, wait <s>, show [path], quit");
+        Console.WriteLine("Game started. Commands: click <path>, tap <path>, hold <path> <s>, drag <path> <path>, swipe left|right, wait <s>, show [path], quit");
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)
         {

@@ -51,11 +51,11 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_touching && s_touch.phase == TouchPhase.Began; }
         public static bool GetKeyDown(KeyCode key) { return false; }
 
-        internal static void Set(GameObject target, TouchPhase phase)
+        internal static void Set(GameObject target, TouchPhase phase, Vector2 at = default)
         {
             s_touching = true;
             s_target = target;
-            Vector2 p = target != null ? (Vector2)target.transform.position : Vector2.zero;
+            Vector2 p = target != null ? (Vector2)target.transform.position : at;
             s_touch = new Touch { position = p, phase = phase };
             s_mouse = p;
         }
@@ -201,6 +201,8 @@ namespace UnityEngine
 
         /// <summary>For the next frame only: one touch of that phase on the target (Input, Physics2D answer it).</summary>
         public static void Touch(GameObject target, TouchPhase phase = TouchPhase.Began) { Input.Set(target, phase); }
+        /// <summary>For the next frame only: one touch of that phase at a screen point, on no object.</summary>
+        public static void Touch(Vector2 position, TouchPhase phase) { Input.Set(null, phase, position); }
 
         /// <summary>Sends OnApplicationPause(paused) to the behaviours of active objects (app sent to background and back).</summary>
         public static void Pause(bool paused)

@@ -19,9 +19,11 @@ namespace UnityEngine.Events
         protected Delegate[] Calls() { return m_calls.ToArray(); }
 
         /// <summary>Runs one listener; an exception is reported (Engine.Errors) and the next listener still runs,
-        /// as Unity's event system logs a failing handler and goes on.</summary>
+        /// as Unity's event system logs a failing handler and goes on. A listener whose target Object was
+        /// destroyed is skipped, as Unity does.</summary>
         protected static void Run(Delegate d, Action call)
         {
+            if (d.Target is UnityEngine.Object o && o == null) return;
             try { call(); }
             catch (Exception e) { Engine.Report(d.Method.DeclaringType?.Name, d.Method.Name, e); }
         }

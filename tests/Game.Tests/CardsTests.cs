@@ -36,7 +36,7 @@ public class CardsTests
         game.Do("click World1/Obiekt1/Upgrade");
         for (int i = 0; i < 60 && TutorialScript.instance.tutorialID == "3"; i++)
         {
-            game.Do("tap World1/Tap");
+            game.Do("tap World1/Tap1");
         }
         foreach (string command in new[] { "wait 1", "click UI/AchievementsButton", "click UI/Achievements/Row0/Claim", "click UI/Achievements/Close",
             "click UI/CratesButton", "click UI/Crates/Free/Claim", "click UI/Crates/Open", "wait 1", "tap UI/Crates/Carousel/Left", "wait 1",
@@ -51,7 +51,7 @@ public class CardsTests
     {
         for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
         {
-            game.Do("tap World1/Tap");
+            game.Do("tap World1/Tap1");
         }
         game.Do("click World1/Buy1");
         game.Do("wait 2");

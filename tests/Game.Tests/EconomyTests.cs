@@ -37,7 +37,7 @@ public class EconomyTests
     {
         for (int i = 0; i < 30 && GM.instance.AllMoney < money; i++)
         {
-            game.Do("tap World1/Tap");
+            game.Do("tap World1/Tap1");
             game.Do("wait 0.1");
         }
     }
@@ -60,20 +60,20 @@ public class EconomyTests
             PetController.instance.petTapTime = 1000f;
             game.Do("wait 0.5");
             Assert.Equal(new BigInteger(0), GM.instance.AllMoney);
-            game.Do("tap World1/Tap");
+            game.Do("tap World1/Tap1");
             BigInteger paid = GM.instance.AllMoney;
             // $1 with no building yet, 25 times that on a critical.
             Assert.True(paid == 1 || paid == 25);
-            Assert.Contains("+ $" + paid, game.Do("show World1/Tap"));
+            Assert.Contains("+ $" + paid, game.Do("show World1/Tap1"));
             Assert.Equal("$" + paid, game.Text("UI/Top/Money").Trim());
 
             MonetyControll.Instance.PopUp();
             game.Do("wait 0.1");
-            game.Do("tap World1/Tap");
+            game.Do("tap World1/Tap1");
             Assert.Equal(paid, GM.instance.AllMoney);
             MonetyControll.Instance.Hide();
             game.Do("wait 0.1");
-            game.Do("tap World1/Tap");
+            game.Do("tap World1/Tap1");
             Assert.True(GM.instance.AllMoney > paid);
             NoErrorsOfMine();
         }
@@ -94,7 +94,7 @@ public class EconomyTests
             BigInteger criticals = (GM.instance.AllMoney - 1000) / 24;
             Assert.True(criticals > 0);
             Assert.Equal(GM.instance.AllMoney, 1000 + criticals * 24);
-            Assert.Contains("+ $25", game.Do("show World1/Tap"));
+            Assert.Contains("+ $25", game.Do("show World1/Tap1"));
             Assert.Contains(tap.krysztaly, k => k.activeSelf);
             Assert.Equal(0, GM.instance.AllCrystals);
             // A crystal gives 1 + ileKrysztalTap = 2 two seconds after it shows; a treat goes to the pet.
@@ -214,6 +214,11 @@ public class EconomyTests
             GM.instance.AddMoney(new BigInteger(1000000));
             game.Do("hold World1/Obiekt1/Upgrade 3");
             Assert.True(b.lvl >= level + 20);
+            // A press too short to repeat is one upgrade: the click as the finger lifts.
+            game.Do("wait 1");
+            level = b.lvl;
+            game.Do("hold World1/Obiekt1/Upgrade 0.2");
+            Assert.Equal(level + 1, b.lvl);
             NoErrorsOfMine();
         }
     }
@@ -224,7 +229,7 @@ public class EconomyTests
         GameDriver first = NewGame();
         Assert.Equal("World2/Unlock2 is not interactable", first.Do("click World2/Unlock2").Trim());
         Assert.Equal("Unlock\n$1.50M", first.Text("World2/Unlock2/Text"));
-        Assert.False(Engine.Find("World2/Tap").activeSelf);
+        Assert.False(Engine.Find("World2/Tap2").activeSelf);
         // Enough for worlds 2 and 3, not 4.
         GM.instance.AddMoney(BigIntegerVariables.moneyUnlockVariable[1]);
         first.Do("wait 1");
@@ -232,44 +237,50 @@ public class EconomyTests
         Assert.Equal("", first.Do("click World2/Unlock2"));
         Assert.Equal("", first.Do("click World3/Unlock3"));
         Assert.Equal("World4/Unlock4 is not interactable", first.Do("click World4/Unlock4").Trim());
-        Assert.True(Engine.Find("World2/Tap").activeSelf);
+        Assert.True(Engine.Find("World2/Tap2").activeSelf);
         Assert.True(PetController.instance.petHolders[0].activeSelf);
         Assert.Null(first.Text("World2/Unlock2/Text"));
         Assert.Equal("300", first.Text("UI/Top/Crystals"));
+        // With three worlds open a tap on world 1 counts once (the tutorials, which hold taps, off).
+        TutorialScript.instance.otherTutorials = false;
+        first.Do("click UI/Cheats/TutorialOff");
+        int taps = TapController.ileKlik;
+        first.Do("tap World1/Tap1");
+        Assert.Equal(taps + 1, TapController.ileKlik);
         NoErrorsOfMine();
 
         using (GameDriver again = first.Restart())
         {
-            Assert.True(Engine.Find("World3/Tap").activeSelf);
-            Assert.False(Engine.Find("World4/Tap").activeSelf);
+            Assert.True(Engine.Find("World3/Tap3").activeSelf);
+            Assert.False(Engine.Find("World4/Tap4").activeSelf);
             Assert.Null(again.Text("World3/Unlock3/Text"));
             Assert.NotNull(again.Text("World4/Unlock4/Text"));
         }
     }
 
     [Fact]
-    public void TheButtonsSwitchWorldsOnceTheTutorialsAllowIt()
+    public void SwipesSwitchWorldsOnceTheTutorialsAllowIt()
     {
         using (GameDriver game = NewGame())
         {
-            Assert.Equal("", game.Do("click UI/Next"));
+            Assert.Equal("", game.Do("swipe left"));
             Assert.Equal(1, GM.instance.activeWorld);
             game.Do("click UI/Cheats/TutorialOff");
             PetController pet = PetController.instance;
-            game.Do("click UI/Previous");
+            game.Do("swipe right");
             Assert.Equal(1, GM.instance.activeWorld);
-            game.Do("click UI/Next");
+            game.Do("swipe left");
             Assert.Equal(2, GM.instance.activeWorld);
             Assert.Equal(10f, GM.instance.cameraMain.transform.position.x);
             Assert.Same(pet.tapObjectsForPets[1].transform, pet.pets.transform.parent);
             // World 2 is still locked: its lock shows, its pet holder stays hidden.
             Assert.False(pet.petHolders[0].activeSelf);
             Assert.NotNull(game.Text("World2/Unlock2/Text"));
-            MonetyControll.Instance.PopUp();
-            game.Do("click UI/Next");
+            game.Do("click UI/CrystalsButton");
+            game.Do("swipe left");
             Assert.Equal(2, GM.instance.activeWorld);
-            MonetyControll.Instance.Hide();
-            game.Do("click UI/Previous");
+            game.Do("click UI/CrystalShop/Close");
+            game.Do("swipe right");
             Assert.Equal(1, GM.instance.activeWorld);
             Assert.Same(pet.tapObjectsForPets[0].transform, pet.pets.transform.parent);
             NoErrorsOfMine();

@@ -17,7 +17,7 @@ public class OfflineTests
         GameDriver game = NewGame();
         for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
         {
-            game.Do("tap World1/Tap");
+            game.Do("tap World1/Tap1");
             game.Do("wait 0.1");
         }
         game.Do("click World1/Buy1");

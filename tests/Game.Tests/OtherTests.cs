@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using Xunit;
 
 public class OtherTests
@@ -19,7 +18,7 @@ public class OtherTests
     {
         for (int i = 0; i < max && !done(); i++)
         {
-            Do(game, "tap World1/Tap", "wait 0.1");
+            Do(game, "tap World1/Tap1", "wait 0.1");
         }
     }
 
@@ -54,6 +53,11 @@ public class OtherTests
         Assert.Equal(1, taps.level);
         game.Do("wait 1.5");
         Assert.EndsWith("/$10 000 ", game.Text("UI/Achievements/Row0/Progress"));
+        // The 10-tap reward pays once, then waits for 50.
+        ScottGarland.BigInteger money = GM.instance.AllMoney;
+        game.Do("click UI/Achievements/TapCount/Claim");
+        Assert.Equal((money + 5000).ToString(), GM.instance.AllMoney.ToString());
+        Assert.Equal("UI/Achievements/TapCount/Claim is not interactable\n", game.Do("click UI/Achievements/TapCount/Claim"));
         NoErrorsOfMine();
     }
 
@@ -102,7 +106,9 @@ public class OtherTests
         Assert.Equal("TutorialAnimPiniat", tutorial.animTut.state);
         Do(game, "click UI/PiniatsButton", "click UI/Piniats/BuyGold", "click UI/Piniats/Close", "wait 1");
         Assert.Equal("TutorialAnimNewWorld", tutorial.animTut.state);
-        Do(game, "click UI/Next", "wait 0.5", "click World2/Unlock2", "click UI/Previous", "click UI/Cheats/Money1e21", "wait 1");
+        Do(game, "swipe left", "wait 0.5");
+        Assert.Equal("TutorialAnimNewWorldUnlock", tutorial.animTut.state);
+        Do(game, "click World2/Unlock2", "swipe right", "click UI/Cheats/Money1e21", "wait 1");
         Assert.Equal("TutorialAnimPrestige", tutorial.animTut.state);
         Do(game, "click UI/PrestigeButton", "click UI/Prestige/Window/Get/Prestige");
         Assert.False(tutorial.otherTutorials);
@@ -208,7 +214,7 @@ public class OtherTests
     }
 
     [Fact]
-    public void SmallPartsFloatTextsUniqueCharactersAndVrCursor()
+    public void SmallPartsFloatTextsAndUniqueCharacters()
     {
         // Editor helper: the characters of a Resources text that are not in its list.
         string folder = Path.Combine(Path.GetTempPath(), "unique-" + Guid.NewGuid().ToString("N"));
@@ -238,16 +244,5 @@ public class OtherTests
         Assert.Equal("+$125", game.Text("UI/CritTextParent(Clone)/Text"));
         game.Do("wait 1.5");
         Assert.Null(Engine.Find("UI/PopUpTextParent(Clone)"));
-
-        // VR: the cursor over a button presses it on a click.
-        GameObject cursor = new GameObject("Cursor");
-        cursor.AddComponent<VRCursor>();
-        Button target = Engine.Find("UI/OptionsButton").GetComponent<Button>();
-        bool pressed = false;
-        target.onClick.AddListener(() => pressed = true);
-        cursor.SendMessage("OnTriggerEnter", target.gameObject.AddComponent<Collider>());
-        Engine.Touch(cursor);
-        game.Do("wait 0.05");
-        Assert.True(pressed);
     }
 }

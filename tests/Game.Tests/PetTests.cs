@@ -27,7 +27,7 @@ public class PetTests
             // A third of the taps drop one (the player's, until the tutorial stops them, and the pet's).
             for (int i = 0; i < 1000 && treat == null; i++)
             {
-                game.Do("tap World1/Tap");
+                game.Do("tap World1/Tap1");
                 game.Do("wait 0.1");
                 treat = tap.treats.Find(t => t.activeSelf);
             }
@@ -138,7 +138,7 @@ public class PetTests
 
             // On land 2, still locked, the pet goes to its hidden holder and taps nothing.
             GM.instance.swipeAble = true;
-            game.Do("click UI/Next");
+            game.Do("swipe left");
             Assert.Equal(2, GM.instance.activeWorld);
             Assert.False(Engine.Find("World2/PetHolder").activeSelf);
             taps = pet.currentTaps;
@@ -224,6 +224,7 @@ public class PetTests
                 Assert.True(pet.petForUnlock[3].unlocked);
                 Assert.Equal("+ 35.0%", again.Text("UI/PetWindow/Bonuses/TreatChance/Stat"));
                 again.Do("tap UI/PetButton");
+                Assert.Equal(treats.ToString(), again.Text("UI/PetWindow/TreatsCount"));
                 Assert.Equal("5/15", again.Text("UI/PetWindow/Bonuses/TreatChance/Progress"));
                 Assert.True(Engine.Find("World1/PetHolder/Pets/Pet3").activeSelf);
                 NoPetErrors();

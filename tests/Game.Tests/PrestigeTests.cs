@@ -29,7 +29,7 @@ public class PrestigeTests
     {
         for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
         {
-            game.Do("tap World1/Tap");
+            game.Do("tap World1/Tap1");
         }
         game.Do("click World1/Buy1");
         game.Do("wait 2");
@@ -95,7 +95,7 @@ public class PrestigeTests
             Assert.True(SaveLoad.instance.loaded);
             Assert.Equal("$0", game.Text("UI/Top/Money").Trim());
             Assert.NotNull(game.Text("World1/Buy1/Price"));
-            Assert.False(Engine.Find("World2/Tap").activeSelf);
+            Assert.False(Engine.Find("World2/Tap2").activeSelf);
             Assert.True(Engine.Find("World2/Unlock2").activeSelf);
             Assert.Equal(new BigInteger(11), GM.instance.posiadanePrestize);
             Assert.True(GM.instance.zarobionaKasa >= MoneyFor(10));
@@ -149,7 +149,7 @@ public class PrestigeTests
             Assert.Equal(crystals - 100, GM.instance.AllCrystals);
             Assert.Equal(new BigInteger(13), GM.instance.posiadanePrestize);
             Assert.True(GM.instance.AllMoney >= money);
-            Assert.True(Engine.Find("World2/Tap").activeSelf);
+            Assert.True(Engine.Find("World2/Tap2").activeSelf);
             NoPrestigeErrors();
         }
     }

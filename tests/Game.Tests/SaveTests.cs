@@ -18,7 +18,7 @@ public class SaveTests
     {
         for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
         {
-            game.Do("tap World1/Tap");
+            game.Do("tap World1/Tap1");
         }
         game.Do("click World1/Buy1");
         game.Do("wait 10");
@@ -36,7 +36,7 @@ public class SaveTests
             game.Do("wait 1.5");
             Assert.Equal("", game.Do("click World2/Unlock2"));
             Assert.Equal("3 lvl", game.Text("World1/Obiekt1/Level"));
-            Assert.True(Engine.Find("World2/Tap").activeSelf);
+            Assert.True(Engine.Find("World2/Tap2").activeSelf);
             int crystals = GM.instance.AllCrystals;
             Assert.True(crystals >= 100);
             BigInteger money = GM.instance.AllMoney;
@@ -48,7 +48,7 @@ public class SaveTests
                 Assert.Equal("3 lvl", again.Text("World1/Obiekt1/Level"));
                 Assert.Null(again.Text("World1/Buy1/Price"));
                 Assert.NotNull(again.Text("World1/Buy2/Price"));
-                Assert.True(Engine.Find("World2/Tap").activeSelf);
+                Assert.True(Engine.Find("World2/Tap2").activeSelf);
                 Assert.False(Engine.Find("World2/Unlock2").activeSelf);
                 Assert.True(GM.instance.Worlds[1].GetComponent<WorldControll>().tapButtonUnlocked);
                 Assert.Equal(crystals, GM.instance.AllCrystals);
@@ -75,6 +75,9 @@ public class SaveTests
             Assert.NotSame(before, SaveLoad.instance);
             Assert.True(GM.instance.zarobionaKasa < 100);
             Assert.NotNull(game.Text("World1/Buy1/Price"));
+            // The old scene's tutorial listeners are skipped: the new tutorial's first step ends with a tap.
+            game.Do("tap World1/Tap1");
+            Assert.Empty(Engine.Errors);
             Assert.Equal(button == "ResetGame" ? 1 : 0, PlayerPrefs.GetInt("ResetSaveFinal"));
             // Killed before the new game's first save: the old run must not come back.
             using (GameDriver again = new GameDriver(game.SaveFolder))
