@@ -10,22 +10,19 @@ using System.Threading;
 /// big-endian seconds since 1900-01-01 UTC in bytes 40-43 and the fraction in bytes 44-47 for the
 /// transmit time; the request's transmit time is echoed as the originate time (bytes 24-31).
 /// </summary>
-public sealed class NetworkTimeServer : IDisposable
+public sealed class NetworkTimeServer
 {
     private static readonly DateTime _ntpEpoch = new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
     private readonly object _lock = new object();
     private UdpClient _socket;
     private Thread _thread;
-    private int _requestsAnswered;
 
     /// <summary>The time the server tells; this machine's UTC clock unless a caller replaces it.</summary>
     public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
 
     /// <summary>The bound loopback port while running, else 0.</summary>
     public int Port { get; private set; }
-
-    public int RequestsAnswered { get { return Volatile.Read(ref _requestsAnswered); } }
 
     /// <summary>
     /// Binds 127.0.0.1:port (0 = any free port), starts answering in the background and returns
@@ -69,11 +66,6 @@ public sealed class NetworkTimeServer : IDisposable
         thread.Join(1000);
     }
 
-    public void Dispose()
-    {
-        Stop();
-    }
-
     private void Serve(UdpClient socket)
     {
         while (true)
@@ -114,7 +106,6 @@ public sealed class NetworkTimeServer : IDisposable
             try
             {
                 socket.Send(reply, reply.Length, client);
-                Interlocked.Increment(ref _requestsAnswered);
             }
             catch (SocketException)
             {

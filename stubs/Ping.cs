@@ -6,8 +6,8 @@ using System.Threading.Tasks;
 namespace UnityEngine
 {
     /// <summary>
-    /// Sends one echo request at construction. isDone turns true when a reply arrives; time is the
-    /// round trip in milliseconds then, and -1 until then or when no reply comes (isDone stays false).
+    /// Sends one echo request at construction. isDone turns true when a reply arrives, and stays false
+    /// when no reply comes.
     /// </summary>
     public sealed class Ping
     {
@@ -18,20 +18,14 @@ namespace UnityEngine
         private const int _WAIT_PER_READ_MS = 50;
 
         private volatile bool _isDone;
-        private volatile int _time = -1;
         private readonly Task _echo;
 
         public Ping(string address)
         {
-            ip = address;
             _echo = Task.Run(() => Send(address));
         }
 
-        public string ip { get; }
-
         public bool isDone { get { if (!_isDone) _echo.Wait(_WAIT_PER_READ_MS); return _isDone; } }
-
-        public int time { get { return _time; } }
 
         private async Task Send(string address)
         {
@@ -42,14 +36,13 @@ namespace UnityEngine
                     PingReply reply = await ping.SendPingAsync(address, _TIMEOUT_MS).ConfigureAwait(false);
                     if (reply.Status == IPStatus.Success)
                     {
-                        _time = (int)reply.RoundtripTime;
                         _isDone = true;
                     }
                 }
             }
             catch (Exception)
             {
-                // No reply: the ping stays not done, time -1.
+                // No reply: the ping stays not done.
             }
         }
     }

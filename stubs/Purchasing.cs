@@ -7,29 +7,22 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
         ProductUnavailable,
-        UserCancelled,
-        PaymentDeclined,
-        Unknown
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
         NoProductsAvailable
     }
 
@@ -67,14 +60,12 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        internal ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; }
-        public ProductType type { get; }
     }
 
     /// <summary>The store on this machine has no price list: the price text is empty.</summary>
@@ -135,7 +126,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            Products.Add(new ProductDefinition(id, type));
+            Products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -195,13 +186,6 @@ namespace UnityEngine.Purchasing
             }
 
             return _listener.ProcessPurchase(new PurchaseEventArgs(product));
-        }
-
-        /// <summary>Forgets the listener and the recorded attempts (between tests).</summary>
-        public static void Reset()
-        {
-            Connect(null, null);
-            PurchaseAttempts.Clear();
         }
 
         internal static void Connect(IStoreListener listener, IStoreController controller)

@@ -56,7 +56,6 @@ namespace ScottGarland
         public static BigInteger operator *(BigInteger a, BigInteger b) { return new BigInteger(a._value * b._value); }
         /// <summary>Truncates toward zero; a zero divisor throws DivideByZeroException.</summary>
         public static BigInteger operator /(BigInteger a, BigInteger b) { return new BigInteger(Num.Divide(a._value, b._value)); }
-        public static BigInteger operator %(BigInteger a, BigInteger b) { return new BigInteger(Num.Remainder(a._value, b._value)); }
         public static BigInteger operator >>(BigInteger a, int shift) { return new BigInteger(a._value >> shift); }
 
         // ---- comparison (a null operand compares like a null reference) ----

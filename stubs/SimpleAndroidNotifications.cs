@@ -8,13 +8,8 @@ namespace Assets.SimpleAndroidNotifications
     /// <summary>A notification waiting to be shown.</summary>
     public class ScheduledNotification
     {
-        public int Id;
         public TimeSpan Delay;
-        /// <summary>Machine clock (UTC) when it was scheduled plus Delay.</summary>
-        public DateTime DueUtc;
         public string Title;
-        public string Message;
-        public Color SmallIconColor;
     }
 
     /// <summary>
@@ -27,28 +22,11 @@ namespace Assets.SimpleAndroidNotifications
         /// <summary>The notifications scheduled and not cancelled, in the order they were sent.</summary>
         public static readonly List<ScheduledNotification> Scheduled = new List<ScheduledNotification>();
 
-        private static int _lastId;
-
-        /// <summary>Schedules a notification shown with the application's icon; returns its id.</summary>
-        public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor)
+        /// <summary>Schedules a notification shown with the application's icon.</summary>
+        public static void SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor)
         {
-            var notification = new ScheduledNotification
-            {
-                Id = ++_lastId,
-                Delay = delay,
-                DueUtc = DateTime.UtcNow + delay,
-                Title = title,
-                Message = message,
-                SmallIconColor = smallIconColor
-            };
-            Scheduled.Add(notification);
+            Scheduled.Add(new ScheduledNotification { Delay = delay, Title = title });
             Console.Error.WriteLine("[Notification] in " + delay + ": " + title + " " + message);
-            return notification.Id;
-        }
-
-        public static void Cancel(int id)
-        {
-            Scheduled.RemoveAll(n => n.Id == id);
         }
 
         public static void CancelAll()
