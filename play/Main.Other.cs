@@ -1,6 +1,6 @@
 // The Main scene's achievements, options and the other windows, as the scene held it (see Main.cs).
 // Paths: UI/AchievementsButton (its child Ready shows while a reward waits), UI/Achievements (Row0..Row14, each
-// with Claim; Close; GooglePlay), UI/AchievementPopUp, UI/OptionsButton, UI/Options (Music, Sound, Language,
+// with Claim; TapCount/Claim; Close; GooglePlay), UI/AchievementPopUp, UI/OptionsButton, UI/Options (Music, Sound, Language,
 // Languages/English|Polish, QualityButton, Quality/Low|Medium|High|Close, Cloud/Save|Load, Exit; Profile is
 // Main.Bonuses.cs'), UI/LeaderboardButton, UI/Exit (Yes, No), UI/Cheats (one button per cheat), UI/FPS,
 // World1..5/Sign. Also the prefabs loaded by Resources path (Prefab, the host's Resources.PrefabProvider).
