@@ -46,6 +46,7 @@ public static partial class Scenes
         signIn.connect = start.connect;
         signIn.start = Btn(canvas, "Play", "Play", start.LoadScene);
         signIn.noConnectionWindow = Obj("NoConnection", canvas, false);
+        Label(signIn.noConnectionWindow, "Text", "No internet connection");
         Btn(canvas, "Quit", "Quit", start.Quit);
     }
 

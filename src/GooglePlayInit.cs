@@ -28,12 +28,12 @@ public class GooglePlayInit : Singleton<GooglePlayInit>
 
     /// <summary>
     /// The no-connection window appears only on the first launch, two seconds after this coroutine
-    /// starts.
+    /// starts, and only while the Start scene that holds it is still loaded.
     /// </summary>
     private IEnumerator NoConnection()
     {
         yield return new WaitForSeconds(2f);
-        if (!notFirstTime)
+        if (!notFirstTime && noConnectionWindow != null)
         {
             noConnectionWindow.SetActive(true);
         }
@@ -41,6 +41,20 @@ public class GooglePlayInit : Singleton<GooglePlayInit>
 
     private void SignIn()
     {
+        Social.localUser.Authenticate(success =>
+        {
+            if (success)
+            {
+                return;
+            }
+            TryToSignInLater();
+            // Only the first failure may show the no-connection window.
+            if (!_secondTry)
+            {
+                _secondTry = true;
+                StartCoroutine(NoConnection());
+            }
+        });
     }
 
     private void TryToSignInLater()

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms (platform sign-in, achievements, leaderboards): no player is signed in on this machine; requests are recorded and reports fail.
+// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms (platform sign-in, achievements, leaderboards): no player is signed in on this machine (a sign-in fails); requests are recorded and reports fail.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -8,6 +8,7 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         bool authenticated { get; }
+        void Authenticate(Action<bool> callback);
     }
 }
 
@@ -18,9 +19,16 @@ namespace UnityEngine
         private sealed class NobodySignedIn : ILocalUser
         {
             public bool authenticated { get { return false; } }
+
+            /// <summary>Nobody can sign in here: the callback gets false.</summary>
+            public void Authenticate(Action<bool> callback)
+            {
+                Requests.Add("Authenticate");
+                callback(false);
+            }
         }
 
-        /// <summary>Each request made, in order: "ShowLeaderboardUI", "ShowAchievementsUI", "ReportProgress &lt;id&gt; &lt;progress&gt;".</summary>
+        /// <summary>Each request made, in order: "Authenticate", "ShowLeaderboardUI", "ShowAchievementsUI", "ReportProgress &lt;id&gt; &lt;progress&gt;".</summary>
         public static readonly List<string> Requests = new List<string>();
 
         public static ILocalUser localUser { get; } = new NobodySignedIn();

@@ -155,6 +155,19 @@ public class OtherTests
     }
 
     [Fact]
+    public void AFirstLaunchAsksToSignInRetriesAfterTheTimeoutAndShowsTheNoConnectionWindow()
+    {
+        Social.Requests.Clear();
+        using GameDriver game = new GameDriver();
+        Assert.Null(game.Text("Start/NoConnection/Text"));
+        game.Do("wait 2");
+        Assert.Equal("No internet connection", game.Text("Start/NoConnection/Text"));
+        Assert.Equal(new[] { "Authenticate" }, Social.Requests);
+        game.Do("wait 8.5");
+        Assert.Equal(new[] { "Authenticate", "Authenticate" }, Social.Requests);
+    }
+
+    [Fact]
     public void SignInScreensRunWithNobodySignedInAndNothingIsReported()
     {
         using GameDriver game = GameDriver.NewGame();
