@@ -500,6 +500,7 @@ public class SlotController : TouchController
         anim.SetTrigger("NotSelect");
         updateIcons(card);
         opis.text = card.description;
+        OnLocalizeSlots();
     }
 
 

@@ -71,7 +71,7 @@ public class CardsTests
             Assert.Equal(0, GM.instance.lastAddCard);
             Assert.Equal(new[] { 0 }, SaveLoad.instance.idKartOtrzymanych);
             Assert.NotNull(Engine.Find("UI/Cards/List/Karta0"));
-            Assert.Equal("x2 złota", game.Text("UI/Crates/Carousel/Reward/Card/Description"));
+            Assert.Equal("x2 money", game.Text("UI/Crates/Carousel/Reward/Card/Description"));
             Image world = Engine.Find("UI/Crates/Carousel/Reward/Card/World").GetComponent<Image>();
             Assert.True(world.enabled);
             Assert.Same(KartyController.instance.worldIcons[0], world.sprite);
@@ -100,7 +100,7 @@ public class CardsTests
             game.Do("tap UI/Cards/Slot1");
             Assert.Equal(0, KartyController.instance.cardIdInSlot1);
             Assert.False(Engine.Find("UI/Cards/List/Karta0").activeSelf);
-            Assert.Equal("x2 złota", game.Text("UI/Cards/Slot1/opis"));
+            Assert.Equal("x2 money", game.Text("UI/Cards/Slot1/opis"));
             Assert.Equal("Więcej złota", game.Text("UI/Cards/Slot1/nazwa"));
             Assert.False(TutorialScript.instance.tutorial);
             game.Do("click UI/Cheats/Cards");
@@ -108,7 +108,7 @@ public class CardsTests
             game.Do("tap UI/Cards/List/Karta94");
             Assert.Equal(94, KartyController.instance.cardIdInSlot1);
             Assert.True(Engine.Find("UI/Cards/List/Karta0").activeSelf);
-            Assert.Equal("Ulepszenia tańsze o 30%", game.Text("UI/Cards/Slot1/opis"));
+            Assert.Equal("Upgrades 30% cheaper", game.Text("UI/Cards/Slot1/opis"));
             game.Do("tap UI/Cards/List/Karta0");
             game.Do("tap UI/Cards/Slot2");
             Assert.Equal(-1, KartyController.instance.cardIdInSlot3);
@@ -164,7 +164,7 @@ public class CardsTests
                 game.Do("tap UI/Cards/List/Karta" + new[] { 100, 94, 45 }[slot - 1]);
                 game.Do("tap UI/Cards/Slot" + slot);
             }
-            Assert.Equal("Cykl krótszy o 50%", game.Text("UI/Cards/Slot1/opis"));
+            Assert.Equal("Cycle 50% shorter", game.Text("UI/Cards/Slot1/opis"));
             game.Do("click UI/Cards/Close");
             // A 1 s cycle made twice as fast pays twice a cycle; the upgrade costs 30% less.
             Assert.Equal("$10", game.Text("World1/Obiekt1/Income").Trim());
@@ -176,7 +176,7 @@ public class CardsTests
             game.Do("click UI/CardsButton");
             game.Do("tap UI/Cards/Slot3");
             game.Do("tap UI/Cards/List/Karta89");
-            Assert.Equal("+1 kryształ z tapnięcia", game.Text("UI/Cards/Slot3/opis"));
+            Assert.Equal("+1 crystal per tap", game.Text("UI/Cards/Slot3/opis"));
             game.Do("tap UI/Cards/Slot2");
             game.Do("tap UI/Cards/List/Karta46");
             game.Do("click UI/Cards/Close");
