@@ -4,6 +4,7 @@
 // Languages/English|Polish, QualityButton, Quality/Low|Medium|High|Close, Cloud/Save|Load, Exit; Profile is
 // Main.Bonuses.cs'), UI/LeaderboardButton, UI/Exit (Yes, No), UI/Cheats (one button per cheat), UI/FPS,
 // World1..5/Sign. Also the prefabs loaded by Resources path (Prefab, the host's Resources.PrefabProvider).
+using I2.Loc;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -132,7 +133,12 @@ public static partial class Scenes
             int numer = i;
             jezyk.jezykiActive.Add(Resources.Load<Sprite>("Flags/" + names[i] + "Active"));
             jezyk.jezykiInActive.Add(Resources.Load<Sprite>("Flags/" + names[i] + "Inactive"));
-            jezyk.buttons.Add(Btn(languages, names[i], names[i], () => jezyk.ChangeLanguage(numer)));
+            Button flag = Btn(languages, names[i], names[i], () => jezyk.ChangeLanguage(numer));
+            // Each flag also carries I2's set-language component, its onClick calling ApplySetLanguage.
+            SetLanguage setLanguage = Add<SetLanguage>(flag.gameObject);
+            setLanguage._Language = names[i];
+            flag.onClick.AddListener(setLanguage.ApplySetLanguage);
+            jezyk.buttons.Add(flag);
         }
         Btn(window, "Language", "Language", Add<ListaController>(languages).PopAndHide);
 

@@ -1,4 +1,5 @@
-// Stand-in for I2.Loc (I2 Localization): LocalizationManager reading terms from the game's Resources/I2Languages.xml.
+// Stand-in for I2.Loc (I2 Localization): LocalizationManager reading terms from the game's Resources/I2Languages.xml,
+// and the SetLanguage component that a language button carries.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,21 +22,29 @@ namespace I2.Loc
         /// <summary>Raised when the language changes, so texts that cached a translation refresh it.</summary>
         public static event OnLocalizeCallback OnLocalizeEvent;
 
-        private static string _currentLanguage = "English";
+        /// <summary>Engine.Reset: a new start keeps no handlers of the last start's objects.</summary>
+        internal static void Reset()
+        {
+            OnLocalizeEvent = null;
+        }
+
         private static string _loadedFrom;
         private static Dictionary<string, Dictionary<string, string>> _terms;
 
-        /// <summary>Setting a different language raises OnLocalizeEvent.</summary>
+        /// <summary>
+        /// Kept in PlayerPrefs under "I2 Language" as I2 keeps it, so the next start has it too (English
+        /// until one is chosen). Setting a different language raises OnLocalizeEvent.
+        /// </summary>
         public static string CurrentLanguage
         {
-            get { return _currentLanguage; }
+            get { return PlayerPrefs.GetString("I2 Language", "English"); }
             set
             {
-                if (string.IsNullOrEmpty(value) || value == _currentLanguage)
+                if (string.IsNullOrEmpty(value) || value == CurrentLanguage)
                 {
                     return;
                 }
-                _currentLanguage = value;
+                PlayerPrefs.SetString("I2 Language", value);
                 OnLocalizeEvent?.Invoke();
             }
         }
@@ -54,7 +63,7 @@ namespace I2.Loc
                 return null;
             }
 
-            string language = overrideLanguage ?? _currentLanguage;
+            string language = overrideLanguage ?? CurrentLanguage;
             Dictionary<string, string> byLanguage;
             string text;
             if (Terms().TryGetValue(Term, out byLanguage) && byLanguage.TryGetValue(language, out text))
@@ -99,6 +108,17 @@ namespace I2.Loc
             _terms = terms;
             _loadedFrom = path;
             return _terms;
+        }
+    }
+
+    /// <summary>I2's set-language component: a button's onClick calls ApplySetLanguage.</summary>
+    public class SetLanguage : MonoBehaviour
+    {
+        public string _Language;
+
+        public void ApplySetLanguage()
+        {
+            LocalizationManager.CurrentLanguage = _Language;
         }
     }
 }

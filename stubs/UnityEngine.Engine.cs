@@ -124,7 +124,7 @@ namespace UnityEngine
 
         // ---------- host API ----------
 
-        /// <summary>Drops every object, the clock, input, PlayerPrefs cache, invokes, coroutines, errors, quit flag.</summary>
+        /// <summary>Drops every object, the clock, input, PlayerPrefs cache, invokes, coroutines, errors, quit flag, localization handlers.</summary>
         public static void Reset()
         {
             foreach (GameObject go in s_objects) MarkDestroyed(go);
@@ -139,6 +139,7 @@ namespace UnityEngine
             Application.quitRequested = false;
             SceneManager.s_active = "";
             Errors.Clear();
+            I2.Loc.LocalizationManager.Reset();
         }
 
         static void MarkDestroyed(GameObject go)

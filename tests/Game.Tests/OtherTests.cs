@@ -155,6 +155,20 @@ public class OtherTests
     }
 
     [Fact]
+    public void LanguageButtonsSwitchTheTextsAtOnceAndTheChoiceIsKept()
+    {
+        using GameDriver game = GameDriver.NewGame();
+        Do(game, "click UI/OptionsButton", "click UI/Options/Languages/Polish");
+        Assert.Equal("Kup\n$5", game.Text("World1/Buy1/Price").Trim());
+        using GameDriver again = game.Restart();
+        Assert.Equal("Kup\n$5", again.Text("World1/Buy1/Price").Trim());
+        Assert.Equal("Czas zarobku offline: 1h", again.Text("UI/Piniats/Hours"));
+        Do(again, "click UI/OptionsButton", "click UI/Options/Languages/English");
+        Assert.Equal("Buy\n$5", again.Text("World1/Buy1/Price").Trim());
+        Assert.Equal("Offline earnings time: 1h", again.Text("UI/Piniats/Hours"));
+    }
+
+    [Fact]
     public void AFirstLaunchAsksToSignInRetriesAfterTheTimeoutAndShowsTheNoConnectionWindow()
     {
         Social.Requests.Clear();
