@@ -161,6 +161,33 @@ public class OtherTests
     }
 
     [Fact]
+    public void LanguageButtonsSwitchTheTextsAtOnceAndTheChoiceIsKept()
+    {
+        using GameDriver game = GameDriver.NewGame();
+        Do(game, "click UI/OptionsButton", "click UI/Options/Languages/Polish");
+        Assert.Equal("Kup\n$5", game.Text("World1/Buy1/Price").Trim());
+        using GameDriver again = game.Restart();
+        Assert.Equal("Kup\n$5", again.Text("World1/Buy1/Price").Trim());
+        Assert.Equal("Czas zarobku offline: 1h", again.Text("UI/Piniats/Hours"));
+        Do(again, "click UI/OptionsButton", "click UI/Options/Languages/English");
+        Assert.Equal("Buy\n$5", again.Text("World1/Buy1/Price").Trim());
+        Assert.Equal("Offline earnings time: 1h", again.Text("UI/Piniats/Hours"));
+    }
+
+    [Fact]
+    public void AFirstLaunchAsksToSignInRetriesAfterTheTimeoutAndShowsTheNoConnectionWindow()
+    {
+        Social.Requests.Clear();
+        using GameDriver game = new GameDriver();
+        Assert.Null(game.Text("Start/NoConnection/Text"));
+        game.Do("wait 2");
+        Assert.Equal("No internet connection", game.Text("Start/NoConnection/Text"));
+        Assert.Equal(new[] { "Authenticate" }, Social.Requests);
+        game.Do("wait 8.5");
+        Assert.Equal(new[] { "Authenticate", "Authenticate" }, Social.Requests);
+    }
+
+    [Fact]
     public void SignInScreensRunWithNobodySignedInAndNothingIsReported()
     {
         using GameDriver game = GameDriver.NewGame();
