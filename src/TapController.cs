@@ -39,7 +39,7 @@ public class TapController : MonoBehaviour
     public static float wiekszeTapowaniePrestizWorld5 = 1;
     public static float wiekszeTapowaniePrestiz6 = 1;
     public static float szansaNaKrysztal;
-    public float szansaNaKrysztalKarta;
+    public float szansaNaKrysztalKarta = 1;
 
     public GameObject krysztal;
     GameObject krysztalClone;
@@ -346,13 +346,8 @@ public class TapController : MonoBehaviour
         InitializeMoneyFloat();
         InitializeCritMoneyFloat();
         InitializeKrysztal();
-        // Static multipliers are reset here, so any value set earlier by another script is
-        // overwritten when this component starts.
-        mocniejszeTapowanie = 1;
-        wiekszeTapowaniePrestiz = 1;
-        wiekszeTapowaniePrestizWorld = 1;
-        wiecejZlota = 1;
-        szansaNaKrysztalKarta = 1;
+        // The multipliers are left as the bonuses, prestige upgrades and cards set them: a locked
+        // world's tap spot starts only at its unlock.
         InitializeCountProcent();
     }
 

@@ -187,4 +187,29 @@ public class PrestigeTests
             }
         }
     }
+
+    [Fact]
+    public void ATapUpgradeBoughtWithPointsStillPaysAfterAWorldIsUnlocked()
+    {
+        using (GameDriver game = NewGameAfterTutorial())
+        {
+            BuyTheFirstBuilding(game);
+            GM.instance.AddMoney(new BigInteger(2000000)); // stands in for a long play
+            game.Do("click World1/Buy2");
+            game.Do("wait 1.5");
+            TapController tap = GM.instance.Tapowania[0].GetComponent<TapController>();
+            BigInteger plain = tap.moneyTapAmount;
+            game.Do("click UI/PrestigeButton");
+            game.Do("click " + Window + "Upgrades/Upgrade20/Buy");
+            game.Do("click " + Window + "Close");
+            game.Do("wait 1.5");
+            BigInteger paid = tap.moneyTapAmount;
+            Assert.True(paid > plain);
+
+            Assert.Equal("", game.Do("click World2/Unlock2"));
+            game.Do("wait 1.5");
+            Assert.Equal(paid, tap.moneyTapAmount);
+            NoPrestigeErrors();
+        }
+    }
 }
