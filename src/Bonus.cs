@@ -119,8 +119,7 @@ public class Bonus : MonoBehaviour
     private void InitializeBonus()
     {
         BonusController.instance.Bonus_add(iloscUzytych, gameObject.name);
-        ilosc_text.text = iloscUzytych + "/" + ilosc;
-        ile_procent_text.text = iloscUzytych * procent + "%";
+        ShowBonusCount(iloscUzytych, procent);
         // Rebuilds the saved price from its base as cena * multiplier^iloscUzytych. This assumes
         // cena still holds the base price when the method runs.
         cena = (int)Mathf.Round(cena * Mathf.Pow(multiplier, iloscUzytych));

@@ -77,8 +77,13 @@ public class BonusTests
             game.Do("click UI/Bonuses/Bonus1/Kup");
             Assert.Equal(5, GM.instance.AllCrystals);
             Assert.Contains("not interactable", game.Do("click UI/Bonuses/Bonus1/Kup"));
+            GM.instance.AddCrystals(100);
+            game.Do("click UI/Bonuses/Bonus7/Kup");
+            game.Do("click UI/Bonuses/Bonus7/Kup");
+            Assert.Equal("-4%", game.Text("UI/Bonuses/Bonus7/Percent"));
             using (GameDriver again = game.Restart())
             {
+                Assert.Equal("-4%", again.Text("UI/Bonuses/Bonus7/Percent"));
                 Assert.Equal(1f, BonusController.instance.bonus[0].GetComponent<Bonus>().iloscUzytych);
                 Assert.Equal(2f, Obiekt_controll.moneyAmountBonus);
                 Assert.Equal("40", again.Text("UI/Bonuses/Bonus1/Kup/Price"));
