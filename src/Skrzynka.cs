@@ -16,8 +16,8 @@ public class Skrzynka : MonoBehaviour
     public int ileZlota2Drozsza;
     public int ileKryszalowDrozsza;
 
-    public static float wiecejZlota;
-    public static float wiecejKrysztalow;
+    public static float wiecejZlota = 1;
+    public static float wiecejKrysztalow = 1;
 
     public int cena1 = 10;
     public int cena2 = 10;
@@ -32,8 +32,6 @@ public class Skrzynka : MonoBehaviour
 
         if (los < 0.45f)
         {
-            // wiecejZlota is static and defaults to 0, so until it is set every gold reward rounds
-            // to 0.
             int zloto = (int) Mathf.Round(ileZlota1 * wiecejZlota);
             NagrodaText1.text = "Otrzymałeś: \n" + zloto + " $";
             GM.instance.AddMoney(zloto);

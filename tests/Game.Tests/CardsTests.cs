@@ -1,5 +1,6 @@
 // The cards (issue 6): getting a card, putting it in a slot, its bonus on the buildings and taps, and the older
 // two-chest shop and drag-and-drop slots on the same data.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -184,6 +185,28 @@ public class CardsTests
             Assert.Equal(1f, Tap(1).wiecejZlota);
             Assert.Equal(1.5f, Tap(1).szansaNaKrysztalKarta);
             Assert.Equal(1f, GM.instance.buildings[0].taniejUlepsz);
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void TheOldShopPaysItsGoldAndCrystalRolls()
+    {
+        using (GameDriver game = NewGame())
+        {
+            game.Do("click UI/Cheats/Crystals");
+            int crystals = GM.instance.AllCrystals;
+            List<string> rolls = new List<string>();
+            for (int i = 0; i < 30; i++)
+            {
+                game.Do("click UI/Shop/Reward/Close");
+                game.Do("click UI/Shop/Buy1");
+                rolls.Add(game.Text("UI/Shop/Reward/Text").Replace("Otrzymałeś: \n", ""));
+            }
+            Assert.Equal(rolls.Count(r => r == "100 $") * 100 + rolls.Count(r => r == "500 $") * 500 + "", GM.instance.AllMoney.ToString());
+            Assert.Equal(crystals - 30 * 10 + rolls.Count(r => r == "5 AD") * 5, GM.instance.AllCrystals);
+            Assert.Contains("500 $", rolls);
+            Assert.Contains("5 AD", rolls);
             NoErrorsOfMine();
         }
     }
