@@ -22,7 +22,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
             {
                 return _instance;
             }
-            if (Application.quitRequested)
+            if (SingletonQuitting.quitting)
             {
                 return null;
             }
@@ -36,5 +36,22 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
             DontDestroyOnLoad(_instance.gameObject);
             return _instance;
         }
+    }
+}
+
+/// <summary>
+/// Set once the application quits (Application.quitting), for Singleton, whose generic class
+/// cannot take RuntimeInitializeOnLoadMethod; set back on each start, as statics outlive a play
+/// session when the domain is not reloaded.
+/// </summary>
+static class SingletonQuitting
+{
+    public static bool quitting;
+
+    [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.SubsystemRegistration)]
+    static void Initialize()
+    {
+        quitting = false;
+        Application.quitting += () => quitting = true;
     }
 }

@@ -283,6 +283,15 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+
+    public enum RuntimeInitializeLoadType { SubsystemRegistration = 4 }
+
+    /// <summary>Static methods that Engine.Reset runs: each start of the game, before its first scene.</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute
+    {
+        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { }
+    }
 }
 
 namespace UnityEngine.Serialization

@@ -124,7 +124,8 @@ namespace UnityEngine
 
         // ---------- host API ----------
 
-        /// <summary>Drops every object, the clock, input, PlayerPrefs cache, invokes, coroutines, errors, quit flag.</summary>
+        /// <summary>Drops every object, the clock, input, PlayerPrefs cache, invokes, coroutines, errors, quit flag and
+        /// quitting handlers; then runs the [RuntimeInitializeOnLoadMethod] methods, as a start of the player does.</summary>
         public static void Reset()
         {
             foreach (GameObject go in s_objects) MarkDestroyed(go);
@@ -137,8 +138,14 @@ namespace UnityEngine
             PlayerPrefs.s_data = null;
             Resources.s_prefabs.Clear(); Resources.s_assets.Clear();
             Application.quitRequested = false;
+            Application.s_quitting = null;
             SceneManager.s_active = "";
             Errors.Clear();
+            foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+                if (asm.GetReferencedAssemblies().Any(a => a.Name == s_engineAsm.GetName().Name))
+                    foreach (Type type in asm.GetTypes())
+                        foreach (MethodInfo m in type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                            if (m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute))) m.Invoke(null, null);
         }
 
         static void MarkDestroyed(GameObject go)
@@ -824,6 +831,7 @@ namespace UnityEngine
         internal static void Quit()
         {
             Application.quitRequested = true;
+            Application.s_quitting?.Invoke();
             foreach (MonoBehaviour b in s_behaviours.ToArray())
                 if (!b.m_destroyed && b.m_awoken && b.m_go.activeInHierarchy && b.m_msgs.OnApplicationQuit != null)
                     Call(b, b.m_msgs.OnApplicationQuit);

@@ -16,10 +16,13 @@ namespace UnityEngine
         public static string persistentDataPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "persistent");
         /// <summary>Set by Quit(): the host stops.</summary>
         public static bool quitRequested;
+        internal static Action s_quitting;
+        /// <summary>Raised by Quit() before OnApplicationQuit; Engine.Reset drops its handlers.</summary>
+        public static event Action quitting { add { s_quitting += value; } remove { s_quitting -= value; } }
         public static int targetFrameRate { get; set; } = -1;
         /// <summary>Settable here so the host can take the machine off line.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        /// <summary>Sends OnApplicationQuit to the behaviours of active objects, saves PlayerPrefs, sets quitRequested.</summary>
+        /// <summary>Sets quitRequested, raises quitting, sends OnApplicationQuit to the behaviours of active objects, saves PlayerPrefs.</summary>
         public static void Quit() { Engine.Quit(); }
     }
 

@@ -204,6 +204,10 @@ public class OtherTests
 
         Do(game, "click UI/OptionsButton", "click UI/Options/Exit", "click UI/Exit/Yes");
         Assert.True(Application.quitRequested);
+        // A manager taken down after the quit is not made anew.
+        UnityEngine.Object.Destroy(EventManager.Instance.gameObject);
+        Engine.Frame();
+        Assert.Null(EventManager.Instance);
         NoErrorsOfMine();
     }
 
