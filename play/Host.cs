@@ -54,27 +54,30 @@ public class Host
             return "";
         }
         string arg = words.Length > 1 ? words[1] : null;
-        GameObject target = arg == null ? null : Engine.Find(arg);
+        // click, tap and show take the rest of the line as the path (the worlds' names hold a space); hold its last word as the seconds
+        bool timed = words[0] == "hold" && words.Length > 2;
+        string path = words.Length > 1 ? string.Join(" ", words, 1, words.Length - (timed ? 2 : 1)) : null;
+        GameObject target = path == null ? null : Engine.Find(path);
         switch (words[0])
         {
             case "click":
-                if (target == null) return Missing(arg);
+                if (target == null) return Missing(path);
                 Button button = target.GetComponent<Button>();
-                if (button == null) return "error: " + arg + " is not a button\n";
-                if (!target.activeInHierarchy || !button.interactable || target.GetComponentInParent<Canvas>()?.enabled == false) return arg + " is not interactable\n";
+                if (button == null) return "error: " + path + " is not a button\n";
+                if (!target.activeInHierarchy || !button.interactable || target.GetComponentInParent<Canvas>()?.enabled == false) return path + " is not interactable\n";
                 button.onClick.Invoke();
                 Engine.Frame();
                 return "";
             case "tap":
-                if (target == null) return Missing(arg);
+                if (target == null) return Missing(path);
                 Engine.Touch(target, TouchPhase.Began);
                 Engine.Frame();
                 Engine.Touch(target, TouchPhase.Ended);
                 Engine.Frame();
                 return "";
             case "hold":
-                if (target == null) return Missing(arg);
-                float seconds = words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 1f;
+                if (target == null) return Missing(path);
+                float seconds = timed ? float.Parse(words[words.Length - 1], CultureInfo.InvariantCulture) : 1f;
                 Hold(target, seconds);
                 return "";
             case "swipe":
@@ -85,12 +88,13 @@ public class Host
                 Wait(arg == null ? 1f : float.Parse(arg, CultureInfo.InvariantCulture));
                 return "";
             case "show":
-                if (arg != null && target == null) return Missing(arg);
+                if (path != null && target == null) return Missing(path);
                 return Show(target);
             case "drag":
+                GameObject from = arg == null ? null : Engine.Find(arg);
                 GameObject to = words.Length > 2 ? Engine.Find(words[2]) : null;
-                if (target == null || to == null) return Missing(target == null ? arg : words.Length > 2 ? words[2] : null);
-                Drag(target, to);
+                if (from == null || to == null) return Missing(from == null ? arg : words.Length > 2 ? words[2] : null);
+                Drag(from, to);
                 return "";
             case "quit":
                 Application.Quit();

@@ -2,7 +2,7 @@
 // the list of cards, the three slots Slot1-3, Close), the tap spot OpenCards, the older two-chest shop
 // (UI/Shop) and the older drag-and-drop slots (UI/Cards/Panel1-3 with ShowKarta1-3 and CardSlot1).
 // Typed paths: click UI/CardsButton, tap UI/Cards/List/Karta<id>, tap UI/Cards/Slot1, click UI/Shop/Buy1,
-// drag UI/Cards/List/Karta<id> UI/Cards/Panel1.
+// drag UI/Cards/List/Karta<id> UI/Cards/Panel1, drag UI/Cards/Panel1/Karta<id> UI/Cards (back to the list).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -19,6 +19,7 @@ public static partial class Scenes
         skipFields[typeof(KartyController)] = new[] { "selectedCard" };
         cards.kartaPrefab = CardPrefab();
         cards.kartyLista = Obj("List", panel).transform;
+        Add<tempSlots>(panel); // a card dropped on the panel goes back to its first child, the list
         cards.worldIcons = Sprites("Icons/World", 5);
         cards.buildingIcons = Sprites("Icons/Building", 5);
         cards.buildingMilestoneIcons = Sprites("Icons/BuildingMilestone", 5);

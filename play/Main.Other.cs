@@ -3,7 +3,7 @@
 // with Claim; TapCount/Claim; Close; GooglePlay), UI/AchievementPopUp, UI/OptionsButton, UI/Options (Music, Sound, Language,
 // Languages/English|Polish, QualityButton, Quality/Low|Medium|High|Close, Cloud/Save|Load, Exit; Profile is
 // Main.Bonuses.cs'), UI/LeaderboardButton, UI/Exit (Yes, No), UI/Cheats (one button per cheat), UI/FPS,
-// World1..5/Sign. Also the prefabs loaded by Resources path (Prefab, the host's Resources.PrefabProvider).
+// World 1..5/Sign. Also the prefabs loaded by Resources path (Prefab, the host's Resources.PrefabProvider).
 using I2.Loc;
 using TMPro;
 using UnityEngine;

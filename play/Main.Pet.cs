@@ -3,7 +3,7 @@
 // UI/PetWindow/Treats (the treat shop: UI/PetWindow/TreatShop/Buy1..3, Close), UI/PetWindow/Bonuses/<Stat>/Upgrade
 // (tap or hold: 5 treats a step; stats TapTime, TreatChance, CrystalChance, TapMoney), UI/PetWindow/Avatars (the
 // avatars: UI/PetWindow/AvatarSelect/Avatar0..5/Buy and /Select, Close), and a donut on a bought building:
-// World<w>/Obiekt<n>/DonutHolder/Donut<id> (tap it; `show World1` tells where one is).
+// World <w>/Obiekt<n>/DonutHolder/Donut<id> (tap it; `show World 1` tells where one is).
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

@@ -37,8 +37,8 @@ public static partial class Scenes
     /// <summary>Runs after every area is built: the buttons are the ones the other areas made.</summary>
     private static void LinkTutorial()
     {
-        tutorial.tapButton = Engine.Find("World1/Tap1");
-        tutorial.upgradeButton = TutorialButton("World1/Obiekt1/Upgrade");
+        tutorial.tapButton = Engine.Find("World 1/TapHolder/Tap1");
+        tutorial.upgradeButton = TutorialButton("World 1/Obiekt1/Upgrade");
         tutorial.rewardsButton = gm.Achievements.GetComponent<Button>();
         tutorial.closeRewards = TutorialButton("UI/Achievements/Close");
         tutorial.optionsButton = TutorialButton("UI/OptionsButton");

@@ -1,7 +1,7 @@
 // The Main scene as the host builds it: the game manager, the five worlds with their tap spots, buildings,
 // buy fields and lock overlays, the particle pools, and every window of the game (each area in its own
-// Main.<Area>.cs). Paths that the typed commands use: World1/Tap1, World1/Buy1..Buy4 (buy fields), World1/Obiekt1
-// (the building, with Upgrade and UpgradeMilestone, Level, Time, Income), World2/Unlock2, UI/Top.
+// Main.<Area>.cs). Paths that the typed commands use: World 1/TapHolder/Tap1, World 1/Buy1..Buy4 (buy fields),
+// World 1/Obiekt1 (the building, with Upgrade and UpgradeMilestone, Level, Time, Income), World 2/Unlock2, UI/Top.
 using System.Collections.Generic;
 using ScottGarland;
 using TMPro;
@@ -76,11 +76,14 @@ public static partial class Scenes
         gm.budynki = new GameObject[20];
         for (int w = 1; w <= 5; w++)
         {
-            GameObject world = Obj("World" + w);
+            GameObject world = Obj("World " + w);
             world.transform.position = new Vector3((w - 1) * 10, 0, 0);
             Add<WorldControll>(world);
             gm.Worlds[w - 1] = world;
-            GameObject tapSpot = Obj("Tap" + w, world);
+            // Slots finds a world's tap spot as the first child of a holder tagged "A".
+            GameObject tapHolder = Obj("TapHolder", world);
+            tapHolder.tag = "A";
+            GameObject tapSpot = Obj("Tap" + w, tapHolder);
             tapSpot.AddComponent<BoxCollider2D>();
             TapController tap = Add<TapController>(tapSpot);
             tap.ID = w - 1;

@@ -37,8 +37,8 @@ public class BonusTests
         using (GameDriver game = NewGame())
         {
             GM.instance.AddMoney(new BigInteger(5));
-            game.Do("click World1/Buy1");
-            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
+            game.Do("click World 1/Buy1");
+            Assert.Equal("$5", game.Text("World 1/Obiekt1/Income").Trim());
             GM.instance.AddCrystals(100);
             game.Do("click UI/BonusButton");
             Assert.True(BonusController.instance.opened);
@@ -46,7 +46,7 @@ public class BonusTests
             Assert.Equal("", game.Do("click UI/Bonuses/Bonus1/Kup"));
             Assert.Equal(80, GM.instance.AllCrystals);
             Assert.Equal(2f, Obiekt_controll.moneyAmountBonus);
-            Assert.Equal("$10", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal("$10", game.Text("World 1/Obiekt1/Income").Trim());
             Assert.Equal("100%", game.Text("UI/Bonuses/Bonus1/Percent"));
             Assert.Equal("1/10", game.Text("UI/Bonuses/Bonus1/Level"));
             Assert.Equal("40", game.Text("UI/Bonuses/Bonus1/Kup/Price"));
@@ -99,7 +99,7 @@ public class BonusTests
         using (GameDriver game = NewGame())
         {
             GM.instance.AddMoney(new BigInteger(5));
-            game.Do("click World1/Buy1");
+            game.Do("click World 1/Buy1");
             game.Do("wait 1");
             BigInteger perSecond = GM.instance.CurrentMoneyPerSec();
             Assert.True(perSecond > 0);

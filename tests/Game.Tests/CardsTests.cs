@@ -34,10 +34,10 @@ public class CardsTests
     private static void PlayTheTutorialToItsCrate(GameDriver game)
     {
         BuyFirstBuilding(game);
-        game.Do("click World1/Obiekt1/Upgrade");
+        game.Do("click World 1/Obiekt1/Upgrade");
         for (int i = 0; i < 60 && TutorialScript.instance.tutorialID == "3"; i++)
         {
-            game.Do("tap World1/Tap1");
+            game.Do("tap World 1/TapHolder/Tap1");
         }
         foreach (string command in new[] { "wait 1", "click UI/AchievementsButton", "click UI/Achievements/Row0/Claim", "click UI/Achievements/Close",
             "click UI/CratesButton", "click UI/Crates/Free/Claim", "click UI/Crates/Open", "wait 1", "tap UI/Crates/Carousel/Left", "wait 1",
@@ -52,9 +52,9 @@ public class CardsTests
     {
         for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
         {
-            game.Do("tap World1/Tap1");
+            game.Do("tap World 1/TapHolder/Tap1");
         }
-        game.Do("click World1/Buy1");
+        game.Do("click World 1/Buy1");
         game.Do("wait 2");
     }
 
@@ -131,21 +131,21 @@ public class CardsTests
         using (GameDriver game = NewGame())
         {
             BuyFirstBuilding(game);
-            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal("$5", game.Text("World 1/Obiekt1/Income").Trim());
             KartyController.instance.GetCard(1);
             KartyController.instance.GetCard(25);
             game.Do("click UI/CardsButton");
             game.Do("tap UI/Cards/List/Karta1");
             game.Do("tap UI/Cards/Slot1");
             game.Do("click UI/Cards/Close");
-            Assert.Equal("$8", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal("$8", game.Text("World 1/Obiekt1/Income").Trim());
             Assert.Equal(1f, GM.instance.buildings[1].wiecejZlota);
             Assert.Equal(1f, GM.instance.buildings[4].wiecejZlota);
             game.Do("click UI/CardsButton");
             game.Do("tap UI/Cards/Slot1");
             game.Do("tap UI/Cards/List/Karta25");
             game.Do("click UI/Cards/Close");
-            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal("$5", game.Text("World 1/Obiekt1/Income").Trim());
             Assert.Equal(1.5f, GM.instance.buildings[11].wiecejZlota);
             NoErrorsOfMine();
         }
@@ -157,7 +157,7 @@ public class CardsTests
         using (GameDriver game = NewGame())
         {
             BuyFirstBuilding(game);
-            Assert.Equal("$6", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
+            Assert.Equal("$6", game.Text("World 1/Obiekt1/Upgrade/Text").Trim());
             foreach (int id in new[] { 100, 94, 45 }) KartyController.instance.GetCard(id);
             game.Do("click UI/CardsButton");
             for (int slot = 1; slot <= 3; slot++)
@@ -168,8 +168,8 @@ public class CardsTests
             Assert.Equal("Cycle 50% shorter", game.Text("UI/Cards/Slot1/opis"));
             game.Do("click UI/Cards/Close");
             // A 1 s cycle made twice as fast pays twice a cycle; the upgrade costs 30% less.
-            Assert.Equal("$10", game.Text("World1/Obiekt1/Income").Trim());
-            Assert.Equal("$4", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
+            Assert.Equal("$10", game.Text("World 1/Obiekt1/Income").Trim());
+            Assert.Equal("$4", game.Text("World 1/Obiekt1/Upgrade/Text").Trim());
             // A tap card of world 1 is for the tap spot of world 1 (TapController.ID 0) only.
             Assert.Equal(new[] { 2f, 1f, 1f, 1f, 1f }, Enumerable.Range(1, 5).Select(w => Tap(w).wiecejZlota));
             KartyController.instance.GetCard(89);
@@ -230,9 +230,9 @@ public class CardsTests
             game.Do("click UI/Cheats/Cards");
             game.Do("drag UI/Cards/List/Karta1 UI/Cards/Panel1");
             game.Do("wait 1");
-            game.Do("click World1/Obiekt1/Upgrade");
+            game.Do("click World 1/Obiekt1/Upgrade");
             game.Do("wait 2");
-            Assert.Equal("$15", game.Text("World1/Obiekt1/Income").Trim()); // level 2 ($10) x1.5
+            Assert.Equal("$15", game.Text("World 1/Obiekt1/Income").Trim()); // level 2 ($10) x1.5
             Assert.Equal("Karta1", GM.instance.AktywneKarty[0].name);
             Assert.Equal("1", Engine.Find("UI/Cards/ShowKarta1").GetComponent<Image>().sprite.name);
             Assert.Equal(1.5f, GM.instance.buildings[0].wiecejZlota);
@@ -242,6 +242,32 @@ public class CardsTests
             Assert.NotNull(Engine.Find("UI/Cards/List/Karta1"));
             Assert.Equal(1f, GM.instance.buildings[0].wiecejZlota);
             Assert.Equal(0.7f, GM.instance.buildings[0].taniejUlepsz);
+            NoErrorsOfMine();
+        }
+    }
+
+    [Fact]
+    public void Job5_AWorldCardOnADragPanelDoublesItsWorldsBuildingsAndTapAndTheListTakesItBack()
+    {
+        using (GameDriver game = GameDriver.NewGame())
+        {
+            PlayTheTutorialToItsCrate(game);
+            game.Do("click UI/Crates/Carousel/Reward/Close");
+            game.Do("click UI/Crates/Close");
+            game.Do("click UI/Cheats/Cards");
+            game.Do("drag UI/Cards/List/Karta56 UI/Cards/Panel2"); // world 3, all buildings: finds "World 3"
+            game.Do("drag UI/Cards/List/Karta0 UI/Cards/Panel1"); // "Więcej złota" x2, world 1, all buildings
+            game.Do("wait 1");
+            game.Do("click World 1/Obiekt1/Upgrade");
+            Assert.Equal("$30", game.Text("World 1/Obiekt1/Income").Trim()); // level 3 ($15) x2
+            Assert.Equal(2f, Tap(1).wiecejZlota);
+            game.Do("drag UI/Cards/Panel1/Karta0 UI/Cards");
+            game.Do("wait 1");
+            game.Do("click World 1/Obiekt1/Upgrade");
+            Assert.NotNull(Engine.Find("UI/Cards/List/Karta0"));
+            Assert.Null(GM.instance.AktywneKarty[0]);
+            Assert.Equal("$20", game.Text("World 1/Obiekt1/Income").Trim()); // level 4 ($20) x1
+            Assert.Equal(1f, Tap(1).wiecejZlota);
             NoErrorsOfMine();
         }
     }

@@ -75,7 +75,7 @@ public class CratesTests
         {
             game.Do("click UI/Cheats/TutorialOff");
             game.Do("click UI/Cheats/Money");
-            game.Do("click World1/Buy1");
+            game.Do("click World 1/Buy1");
             game.Do("wait 2");
             Assert.Equal(new BigInteger(5), GM.instance.moneyPerSec);
             game.Do("click UI/Cheats/Crystals");

@@ -37,7 +37,7 @@ public class EconomyTests
     {
         for (int i = 0; i < 30 && GM.instance.AllMoney < money; i++)
         {
-            game.Do("tap World1/Tap1");
+            game.Do("tap World 1/TapHolder/Tap1");
             game.Do("wait 0.1");
         }
     }
@@ -47,7 +47,7 @@ public class EconomyTests
     {
         GameDriver game = NewGame();
         TapUntil(game, 5);
-        Assert.Equal("", game.Do("click World1/Buy1"));
+        Assert.Equal("", game.Do("click World 1/Buy1"));
         return game;
     }
 
@@ -60,20 +60,20 @@ public class EconomyTests
             PetController.instance.petTapTime = 1000f;
             game.Do("wait 0.5");
             Assert.Equal(new BigInteger(0), GM.instance.AllMoney);
-            game.Do("tap World1/Tap1");
+            game.Do("tap World 1/TapHolder/Tap1");
             BigInteger paid = GM.instance.AllMoney;
             // $1 with no building yet, 25 times that on a critical.
             Assert.True(paid == 1 || paid == 25);
-            Assert.Contains("+ $" + paid, game.Do("show World1/Tap1"));
+            Assert.Contains("+ $" + paid, game.Do("show World 1/TapHolder/Tap1"));
             Assert.Equal("$" + paid, game.Text("UI/Top/Money").Trim());
 
             MonetyControll.Instance.PopUp();
             game.Do("wait 0.1");
-            game.Do("tap World1/Tap1");
+            game.Do("tap World 1/TapHolder/Tap1");
             Assert.Equal(paid, GM.instance.AllMoney);
             MonetyControll.Instance.Hide();
             game.Do("wait 0.1");
-            game.Do("tap World1/Tap1");
+            game.Do("tap World 1/TapHolder/Tap1");
             Assert.True(GM.instance.AllMoney > paid);
             NoErrorsOfMine();
         }
@@ -94,7 +94,7 @@ public class EconomyTests
             BigInteger criticals = (GM.instance.AllMoney - 1000) / 24;
             Assert.True(criticals > 0);
             Assert.Equal(GM.instance.AllMoney, 1000 + criticals * 24);
-            Assert.Contains("+ $25", game.Do("show World1/Tap1"));
+            Assert.Contains("+ $25", game.Do("show World 1/TapHolder/Tap1"));
             Assert.Contains(tap.krysztaly, k => k.activeSelf);
             Assert.Equal(0, GM.instance.AllCrystals);
             // A crystal gives 1 + ileKrysztalTap = 2 two seconds after it shows; a treat goes to the pet.
@@ -111,19 +111,19 @@ public class EconomyTests
     {
         using (GameDriver game = NewGame())
         {
-            Assert.Equal("World1/Buy1 is not interactable", game.Do("click World1/Buy1").Trim());
-            Engine.Find("World1/Buy1").GetComponent<KupPole>().Kup();
+            Assert.Equal("World 1/Buy1 is not interactable", game.Do("click World 1/Buy1").Trim());
+            Engine.Find("World 1/Buy1").GetComponent<KupPole>().Kup();
             Assert.False(Building(1).gameObject.activeSelf);
             Assert.Equal(new BigInteger(0), GM.instance.AllMoney);
 
             TapUntil(game, 5);
             BigInteger before = NotTapped();
-            Assert.Equal("", game.Do("click World1/Buy1"));
+            Assert.Equal("", game.Do("click World 1/Buy1"));
             Assert.Equal(before - 5, NotTapped());
             Assert.True(Building(1).gameObject.activeSelf);
-            Assert.Null(game.Text("World1/Buy1/Price"));
-            Assert.Equal("1 lvl", game.Text("World1/Obiekt1/Level"));
-            Assert.Equal("World1/Buy2 is not interactable", game.Do("click World1/Buy2").Trim());
+            Assert.Null(game.Text("World 1/Buy1/Price"));
+            Assert.Equal("1 lvl", game.Text("World 1/Obiekt1/Level"));
+            Assert.Equal("World 1/Buy2 is not interactable", game.Do("click World 1/Buy2").Trim());
             NoErrorsOfMine();
         }
     }
@@ -138,16 +138,16 @@ public class EconomyTests
             game.Do("wait 10");
             Assert.Equal(money + 50, NotTapped());
             Assert.Equal(new BigInteger(5), GM.instance.moneyPerSec);
-            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
-            Assert.Equal("1s", game.Text("World1/Obiekt1/Time"));
-            Assert.Equal("$5", game.Text("World1/Obiekt1/MoneyPop/Text").Trim());
+            Assert.Equal("$5", game.Text("World 1/Obiekt1/Income").Trim());
+            Assert.Equal("1s", game.Text("World 1/Obiekt1/Time"));
+            Assert.Equal("$5", game.Text("World 1/Obiekt1/MoneyPop/Text").Trim());
 
             GM.instance.AddMoney(new BigInteger(2000000));
             Assert.Equal("$2.00M", game.Text("UI/Top/Money"));
-            game.Do("click World1/Buy2");
+            game.Do("click World 1/Buy2");
             game.Do("wait 1.05");
-            Assert.Equal("2s", game.Text("World1/Obiekt2/Time"));
-            Assert.Equal("$66", game.Text("World1/Obiekt2/Income").Trim());
+            Assert.Equal("2s", game.Text("World 1/Obiekt2/Time"));
+            Assert.Equal("$66", game.Text("World 1/Obiekt2/Income").Trim());
             game.Do("wait 1");
             // $66 a 3 s cycle is $22 a second, with Obiekt1's $5.
             Assert.Equal(new BigInteger(27), GM.instance.moneyPerSec);
@@ -164,36 +164,36 @@ public class EconomyTests
             Obiekt_controll b = Building(1);
             GM.instance.SubtractMoney(GM.instance.AllMoney); // what the taps paid past $5
             game.Do("wait 0.05");
-            Assert.Equal("World1/Obiekt1/Upgrade is not interactable", game.Do("click World1/Obiekt1/Upgrade").Trim());
+            Assert.Equal("World 1/Obiekt1/Upgrade is not interactable", game.Do("click World 1/Obiekt1/Upgrade").Trim());
             b.Upgrade();
             Assert.Equal(1, b.lvl);
             game.Do("wait 1.5");
-            Assert.Equal("$6", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
+            Assert.Equal("$6", game.Text("World 1/Obiekt1/Upgrade/Text").Trim());
             BigInteger money = NotTapped();
-            Assert.Equal("", game.Do("click World1/Obiekt1/Upgrade"));
+            Assert.Equal("", game.Do("click World 1/Obiekt1/Upgrade"));
             Assert.Equal(money - 6, NotTapped());
-            Assert.Equal("2 lvl", game.Text("World1/Obiekt1/Level"));
-            Assert.Equal("$10", game.Text("World1/Obiekt1/Income").Trim());
-            Assert.Equal("$7", game.Text("World1/Obiekt1/Upgrade/Text").Trim());
+            Assert.Equal("2 lvl", game.Text("World 1/Obiekt1/Level"));
+            Assert.Equal("$10", game.Text("World 1/Obiekt1/Income").Trim());
+            Assert.Equal("$7", game.Text("World 1/Obiekt1/Upgrade/Text").Trim());
 
             GM.instance.AddMoney(new BigInteger(1000000));
-            game.Do("click World1/Buy2");
+            game.Do("click World 1/Buy2");
             Obiekt_controll b2 = Building(2);
             for (int i = 0; i < 23; i++)
             {
-                Assert.Equal("", game.Do("click World1/Obiekt2/Upgrade"));
+                Assert.Equal("", game.Do("click World 1/Obiekt2/Upgrade"));
             }
             Assert.Equal(24, b2.lvl);
-            Assert.Null(game.Text("World1/Obiekt2/Upgrade/Text"));
+            Assert.Null(game.Text("World 1/Obiekt2/Upgrade/Text"));
             BigInteger milestoneCost = b2.moneyForUpgradeInUse;
-            Assert.Equal(GM.instance.BigNumbers(milestoneCost), game.Text("World1/Obiekt2/UpgradeMilestone/Text"));
+            Assert.Equal(GM.instance.BigNumbers(milestoneCost), game.Text("World 1/Obiekt2/UpgradeMilestone/Text"));
             money = NotTapped();
-            game.Do("click World1/Obiekt2/UpgradeMilestone");
+            game.Do("click World 1/Obiekt2/UpgradeMilestone");
             Assert.Equal(25, b2.lvl);
             Assert.Equal(money - milestoneCost, NotTapped());
             // The 3 s cycle is a quarter now (0.75 s, shown as 1s).
             game.Do("wait 1.1");
-            Assert.Equal("1s", game.Text("World1/Obiekt2/Time"));
+            Assert.Equal("1s", game.Text("World 1/Obiekt2/Time"));
             NoErrorsOfMine();
         }
     }
@@ -207,17 +207,17 @@ public class EconomyTests
             // $100 covers some ten upgrades ($6, $7, ...): the hold stops there, short of what 3 s give.
             GM.instance.SubtractMoney(GM.instance.AllMoney);
             GM.instance.AddMoney(new BigInteger(100));
-            game.Do("hold World1/Obiekt1/Upgrade 3");
+            game.Do("hold World 1/Obiekt1/Upgrade 3");
             Assert.InRange(b.lvl, 8, 12);
-            Assert.Equal(b.lvl + " lvl", game.Text("World1/Obiekt1/Level"));
+            Assert.Equal(b.lvl + " lvl", game.Text("World 1/Obiekt1/Level"));
             int level = b.lvl;
             GM.instance.AddMoney(new BigInteger(1000000));
-            game.Do("hold World1/Obiekt1/Upgrade 3");
+            game.Do("hold World 1/Obiekt1/Upgrade 3");
             Assert.True(b.lvl >= level + 20);
             // A press too short to repeat is one upgrade: the click as the finger lifts.
             game.Do("wait 1");
             level = b.lvl;
-            game.Do("hold World1/Obiekt1/Upgrade 0.2");
+            game.Do("hold World 1/Obiekt1/Upgrade 0.2");
             Assert.Equal(level + 1, b.lvl);
             NoErrorsOfMine();
         }
@@ -227,34 +227,34 @@ public class EconomyTests
     public void WorldsUnlockAtTheirThresholdsAndStayUnlocked()
     {
         GameDriver first = NewGame();
-        Assert.Equal("World2/Unlock2 is not interactable", first.Do("click World2/Unlock2").Trim());
-        Assert.Equal("Unlock\n$1.50M", first.Text("World2/Unlock2/Text"));
-        Assert.False(Engine.Find("World2/Tap2").activeSelf);
+        Assert.Equal("World 2/Unlock2 is not interactable", first.Do("click World 2/Unlock2").Trim());
+        Assert.Equal("Unlock\n$1.50M", first.Text("World 2/Unlock2/Text"));
+        Assert.False(Engine.Find("World 2/TapHolder/Tap2").activeSelf);
         // Enough for worlds 2 and 3, not 4.
         GM.instance.AddMoney(BigIntegerVariables.moneyUnlockVariable[1]);
         first.Do("wait 1");
-        Assert.Equal("Unlock", first.Text("World2/Unlock2/Text"));
-        Assert.Equal("", first.Do("click World2/Unlock2"));
-        Assert.Equal("", first.Do("click World3/Unlock3"));
-        Assert.Equal("World4/Unlock4 is not interactable", first.Do("click World4/Unlock4").Trim());
-        Assert.True(Engine.Find("World2/Tap2").activeSelf);
+        Assert.Equal("Unlock", first.Text("World 2/Unlock2/Text"));
+        Assert.Equal("", first.Do("click World 2/Unlock2"));
+        Assert.Equal("", first.Do("click World 3/Unlock3"));
+        Assert.Equal("World 4/Unlock4 is not interactable", first.Do("click World 4/Unlock4").Trim());
+        Assert.True(Engine.Find("World 2/TapHolder/Tap2").activeSelf);
         Assert.True(PetController.instance.petHolders[0].activeSelf);
-        Assert.Null(first.Text("World2/Unlock2/Text"));
+        Assert.Null(first.Text("World 2/Unlock2/Text"));
         Assert.Equal("300", first.Text("UI/Top/Crystals"));
         // With three worlds open a tap on world 1 counts once (the tutorials, which hold taps, off).
         TutorialScript.instance.otherTutorials = false;
         first.Do("click UI/Cheats/TutorialOff");
         int taps = TapController.ileKlik;
-        first.Do("tap World1/Tap1");
+        first.Do("tap World 1/TapHolder/Tap1");
         Assert.Equal(taps + 1, TapController.ileKlik);
         NoErrorsOfMine();
 
         using (GameDriver again = first.Restart())
         {
-            Assert.True(Engine.Find("World3/Tap3").activeSelf);
-            Assert.False(Engine.Find("World4/Tap4").activeSelf);
-            Assert.Null(again.Text("World3/Unlock3/Text"));
-            Assert.NotNull(again.Text("World4/Unlock4/Text"));
+            Assert.True(Engine.Find("World 3/TapHolder/Tap3").activeSelf);
+            Assert.False(Engine.Find("World 4/TapHolder/Tap4").activeSelf);
+            Assert.Null(again.Text("World 3/Unlock3/Text"));
+            Assert.NotNull(again.Text("World 4/Unlock4/Text"));
         }
     }
 
@@ -275,7 +275,7 @@ public class EconomyTests
             Assert.Same(pet.tapObjectsForPets[1].transform, pet.pets.transform.parent);
             // World 2 is still locked: its lock shows, its pet holder stays hidden.
             Assert.False(pet.petHolders[0].activeSelf);
-            Assert.NotNull(game.Text("World2/Unlock2/Text"));
+            Assert.NotNull(game.Text("World 2/Unlock2/Text"));
             game.Do("click UI/CrystalsButton");
             game.Do("swipe left");
             Assert.Equal(2, GM.instance.activeWorld);

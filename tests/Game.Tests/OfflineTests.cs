@@ -17,10 +17,10 @@ public class OfflineTests
         GameDriver game = NewGame();
         for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
         {
-            game.Do("tap World1/Tap1");
+            game.Do("tap World 1/TapHolder/Tap1");
             game.Do("wait 0.1");
         }
-        game.Do("click World1/Buy1");
+        game.Do("click World 1/Buy1");
         game.Do("wait 2");
         Assert.Equal(new BigInteger(5), GM.instance.moneyPerSec);
         return game;

@@ -18,7 +18,7 @@ public class OtherTests
     {
         for (int i = 0; i < max && !done(); i++)
         {
-            Do(game, "tap World1/Tap1", "wait 0.1");
+            Do(game, "tap World 1/TapHolder/Tap1", "wait 0.1");
         }
     }
 
@@ -86,10 +86,10 @@ public class OtherTests
         Taps(game, () => tutorial.tutorialID == "2");
         Assert.Equal("2", tutorial.tutorialID);
         Assert.Equal("TutorialAnim2", tutorial.animTut.state);
-        game.Do("click World1/Buy1");
+        game.Do("click World 1/Buy1");
         Taps(game, () => tutorial.tutorialID == "3");
         Assert.Equal("3", tutorial.tutorialID);
-        Do(game, "wait 3", "click World1/Obiekt1/Upgrade");
+        Do(game, "wait 3", "click World 1/Obiekt1/Upgrade");
         Taps(game, () => tutorial.tutorialID == "4");
         Assert.Equal("4", tutorial.tutorialID);
         Do(game, "wait 1.5", "click UI/AchievementsButton", "click UI/Achievements/Row0/Claim", "click UI/Achievements/Close");
@@ -102,13 +102,13 @@ public class OtherTests
 
         // The later ones, each when the money comes: hold an upgrade, piñatas, swipe to a new world, prestige.
         Assert.Equal("TutorialUpgradeAnim", tutorial.animTut.state);
-        Do(game, "hold World1/Obiekt1/Upgrade 3", "click UI/Cheats/Money100m", "wait 2");
+        Do(game, "hold World 1/Obiekt1/Upgrade 3", "click UI/Cheats/Money100m", "wait 2");
         Assert.Equal("TutorialAnimPiniat", tutorial.animTut.state);
         Do(game, "click UI/PiniatsButton", "click UI/Piniats/BuyGold", "click UI/Piniats/Close", "wait 1");
         Assert.Equal("TutorialAnimNewWorld", tutorial.animTut.state);
         Do(game, "swipe left", "wait 0.5");
         Assert.Equal("TutorialAnimNewWorldUnlock", tutorial.animTut.state);
-        Do(game, "click World2/Unlock2", "swipe right", "click UI/Cheats/Money1e21", "wait 1");
+        Do(game, "click World 2/Unlock2", "swipe right", "click UI/Cheats/Money1e21", "wait 1");
         Assert.Equal("TutorialAnimPrestige", tutorial.animTut.state);
         Do(game, "click UI/PrestigeButton", "click UI/Prestige/Window/Get/Prestige");
         Assert.False(tutorial.otherTutorials);
@@ -165,12 +165,12 @@ public class OtherTests
     {
         using GameDriver game = GameDriver.NewGame();
         Do(game, "click UI/OptionsButton", "click UI/Options/Languages/Polish");
-        Assert.Equal("Kup\n$5", game.Text("World1/Buy1/Price").Trim());
+        Assert.Equal("Kup\n$5", game.Text("World 1/Buy1/Price").Trim());
         using GameDriver again = game.Restart();
-        Assert.Equal("Kup\n$5", again.Text("World1/Buy1/Price").Trim());
+        Assert.Equal("Kup\n$5", again.Text("World 1/Buy1/Price").Trim());
         Assert.Equal("Czas zarobku offline: 1h", again.Text("UI/Piniats/Hours"));
         Do(again, "click UI/OptionsButton", "click UI/Options/Languages/English");
-        Assert.Equal("Buy\n$5", again.Text("World1/Buy1/Price").Trim());
+        Assert.Equal("Buy\n$5", again.Text("World 1/Buy1/Price").Trim());
         Assert.Equal("Offline earnings time: 1h", again.Text("UI/Piniats/Hours"));
     }
 
@@ -197,7 +197,7 @@ public class OtherTests
         Assert.Equal(new[] { "ShowLeaderboardUI", "ShowAchievementsUI" }, Social.Requests);
         // A land's row turns claimable once the land is unlocked, pays once and closes; its platform
         // achievement is kept for a report once someone is signed in, also on the next start.
-        Do(game, "click UI/Achievements/Close", "click UI/Cheats/Money", "wait 1.5", "click World2/Unlock2", "wait 2.5");
+        Do(game, "click UI/Achievements/Close", "click UI/Cheats/Money", "wait 1.5", "click World 2/Unlock2", "wait 2.5");
         Assert.Equal("$1 /$1 ", game.Text("UI/Achievements/Row11/Progress"));
         int crystals = GM.instance.AllCrystals;
         Do(game, "click UI/Achievements/Row11/Claim", "wait 1.5");

@@ -27,7 +27,7 @@ public class PetTests
             // A third of the taps drop one (the player's, until the tutorial stops them, and the pet's).
             for (int i = 0; i < 1000 && treat == null; i++)
             {
-                game.Do("tap World1/Tap1");
+                game.Do("tap World 1/TapHolder/Tap1");
                 game.Do("wait 0.1");
                 treat = tap.treats.Find(t => t.activeSelf);
             }
@@ -67,10 +67,10 @@ public class PetTests
             PetController pet = PetController.instance;
             TapController tap = GM.instance.taps[0];
             GM.instance.AddMoney(new BigInteger(1000000));
-            game.Do("click World1/Buy1");
-            game.Do("click World1/Buy2");
-            game.Do("click World1/Buy3");
-            game.Do("click World1/Buy4");
+            game.Do("click World 1/Buy1");
+            game.Do("click World 1/Buy2");
+            game.Do("click World 1/Buy3");
+            game.Do("click World 1/Buy4");
             game.Do("wait 2");
             BigInteger before = tap.moneyTapAmount;
             pet.AddTreats(50 - pet.treatsCount);
@@ -126,29 +126,29 @@ public class PetTests
             Assert.Equal(1, pet.activePet);
             Assert.Equal("Selected", game.Text("UI/PetWindow/AvatarSelect/Avatar1/Active"));
             Assert.NotNull(game.Text("UI/PetWindow/AvatarSelect/Avatar0/Select/Text"));
-            Assert.True(Engine.Find("World1/PetHolder/Pets/Pet1").activeSelf);
-            Assert.False(Engine.Find("World1/PetHolder/Pets/Pet0").activeSelf);
+            Assert.True(Engine.Find("World 1/PetHolder/Pets/Pet1").activeSelf);
+            Assert.False(Engine.Find("World 1/PetHolder/Pets/Pet0").activeSelf);
             game.Do("click UI/PetWindow/AvatarSelect/Close");
             game.Do("click UI/PetWindow/Close");
 
             int taps = pet.currentTaps;
             game.Do("wait 4");
             Assert.True(pet.currentTaps > taps);
-            Assert.Contains("Tap", Engine.Find("World1/PetHolder/Pets/Pet1").GetComponent<Animator>().Triggers);
+            Assert.Contains("Tap", Engine.Find("World 1/PetHolder/Pets/Pet1").GetComponent<Animator>().Triggers);
 
             // On land 2, still locked, the pet goes to its hidden holder and taps nothing.
             GM.instance.swipeAble = true;
             game.Do("swipe left");
             Assert.Equal(2, GM.instance.activeWorld);
-            Assert.False(Engine.Find("World2/PetHolder").activeSelf);
+            Assert.False(Engine.Find("World 2/PetHolder").activeSelf);
             taps = pet.currentTaps;
             game.Do("wait 5");
             Assert.Equal(taps, pet.currentTaps);
             // Unlocked, the land shows the holder and the pet taps there.
             GM.instance.AddMoney(new BigInteger(10000000));
             game.Do("wait 1.5");
-            game.Do("click World2/Unlock2");
-            Assert.True(Engine.Find("World2/PetHolder").activeSelf);
+            game.Do("click World 2/Unlock2");
+            Assert.True(Engine.Find("World 2/PetHolder").activeSelf);
             game.Do("wait 4");
             Assert.True(pet.currentTaps > taps);
             NoPetErrors();
@@ -164,9 +164,9 @@ public class PetTests
             game.Do("wait 35");
             Assert.DoesNotContain(donuts.DonutsHolders, h => h.activeSelf);
             GM.instance.AddMoney(new BigInteger(5));
-            game.Do("click World1/Buy1");
+            game.Do("click World 1/Buy1");
             game.Do("wait 31");
-            GameObject holder = Engine.Find("World1/Obiekt1/DonutHolder");
+            GameObject holder = Engine.Find("World 1/Obiekt1/DonutHolder");
             Assert.True(holder.activeSelf);
             // Left alone, it goes after 30 s; the next comes 20-30 s later.
             game.Do("wait 30");
@@ -176,7 +176,7 @@ public class PetTests
             game.Do("wait 31");
             Assert.True(holder.activeSelf);
             DonutScript donut = holder.transform.GetChild(0).GetComponent<DonutScript>();
-            string path = "World1/Obiekt1/DonutHolder/" + donut.name;
+            string path = "World 1/Obiekt1/DonutHolder/" + donut.name;
 
             // Not while a window is open.
             game.Do("tap UI/PetButton");
@@ -226,7 +226,7 @@ public class PetTests
                 again.Do("tap UI/PetButton");
                 Assert.Equal(treats.ToString(), again.Text("UI/PetWindow/TreatsCount"));
                 Assert.Equal("5/15", again.Text("UI/PetWindow/Bonuses/TreatChance/Progress"));
-                Assert.True(Engine.Find("World1/PetHolder/Pets/Pet3").activeSelf);
+                Assert.True(Engine.Find("World 1/PetHolder/Pets/Pet3").activeSelf);
                 NoPetErrors();
             }
         }

@@ -29,9 +29,9 @@ public class PrestigeTests
     {
         for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
         {
-            game.Do("tap World1/Tap1");
+            game.Do("tap World 1/TapHolder/Tap1");
         }
-        game.Do("click World1/Buy1");
+        game.Do("click World 1/Buy1");
         game.Do("wait 2");
     }
 
@@ -85,7 +85,7 @@ public class PrestigeTests
             BuyTheFirstBuilding(game);
             GM.instance.AddMoney(new BigInteger(1500000)); // stands in for a long play
             game.Do("wait 1.5");
-            game.Do("click World2/Unlock2");
+            game.Do("click World 2/Unlock2");
             GM.instance.zarobionaKasa = MoneyFor(10);
             int crystals = GM.instance.AllCrystals;
             SaveLoad before = SaveLoad.instance;
@@ -94,9 +94,9 @@ public class PrestigeTests
             Assert.NotSame(before, SaveLoad.instance);
             Assert.True(SaveLoad.instance.loaded);
             Assert.Equal("$0", game.Text("UI/Top/Money").Trim());
-            Assert.NotNull(game.Text("World1/Buy1/Price"));
-            Assert.False(Engine.Find("World2/Tap2").activeSelf);
-            Assert.True(Engine.Find("World2/Unlock2").activeSelf);
+            Assert.NotNull(game.Text("World 1/Buy1/Price"));
+            Assert.False(Engine.Find("World 2/TapHolder/Tap2").activeSelf);
+            Assert.True(Engine.Find("World 2/Unlock2").activeSelf);
             Assert.Equal(new BigInteger(11), GM.instance.posiadanePrestize);
             Assert.True(GM.instance.zarobionaKasa >= MoneyFor(10));
             Assert.Equal(crystals, GM.instance.AllCrystals);
@@ -108,7 +108,7 @@ public class PrestigeTests
             // The run goes on from nothing, and income is not scaled away by the prestige factor.
             BuyTheFirstBuilding(game);
             Assert.Equal(new BigInteger(5), GM.instance.buildings[0].CurrentMoneyAmount);
-            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal("$5", game.Text("World 1/Obiekt1/Income").Trim());
             NoPrestigeErrors();
         }
     }
@@ -141,7 +141,7 @@ public class PrestigeTests
 
             GM.instance.AddMoney(new BigInteger(1500000)); // stands in for a long play: world 2 gives 100 crystals
             game.Do("wait 1.5");
-            game.Do("click World2/Unlock2");
+            game.Do("click World 2/Unlock2");
             GM.instance.zarobionaKasa = MoneyFor(12);
             int crystals = GM.instance.AllCrystals;
             BigInteger money = GM.instance.AllMoney;
@@ -149,7 +149,7 @@ public class PrestigeTests
             Assert.Equal(crystals - 100, GM.instance.AllCrystals);
             Assert.Equal(new BigInteger(13), GM.instance.posiadanePrestize);
             Assert.True(GM.instance.AllMoney >= money);
-            Assert.True(Engine.Find("World2/Tap2").activeSelf);
+            Assert.True(Engine.Find("World 2/TapHolder/Tap2").activeSelf);
             NoPrestigeErrors();
         }
     }
@@ -160,7 +160,7 @@ public class PrestigeTests
         using (GameDriver game = NewGameAfterTutorial())
         {
             BuyTheFirstBuilding(game);
-            Assert.Equal("$5", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal("$5", game.Text("World 1/Obiekt1/Income").Trim());
             game.Do("click UI/PrestigeButton");
             game.Do("wait 1");
             // A world's upgrade waits for that world.
@@ -172,7 +172,7 @@ public class PrestigeTests
             Assert.Equal("0", Points(game, Window + "Points"));
             Assert.Equal("75%", game.Text(Window + "Upgrades/Upgrade10/Bonus"));
             Assert.Equal("2", game.Text(Window + "Upgrades/Upgrade10/Buy/Price").Trim());
-            Assert.Equal("$9", game.Text("World1/Obiekt1/Income").Trim());
+            Assert.Equal("$9", game.Text("World 1/Obiekt1/Income").Trim());
             Assert.Contains("not interactable", game.Do("click " + Window + "Upgrades/Upgrade10/Buy"));
 
             Obiekt_controll.moneyAmountPrestiz = 0; // as a new process starts, before the upgrades are applied
@@ -182,7 +182,7 @@ public class PrestigeTests
                 Assert.Equal("75%", again.Text(Window + "Upgrades/Upgrade10/Bonus"));
                 Assert.Equal(new BigInteger(2), PrestizController.instance.ilosc_uzyc_prestiz[10].price);
                 Assert.Equal(1.75f, Obiekt_controll.moneyAmountPrestiz);
-                Assert.Equal("$9", again.Text("World1/Obiekt1/Income").Trim());
+                Assert.Equal("$9", again.Text("World 1/Obiekt1/Income").Trim());
                 NoPrestigeErrors();
             }
         }
@@ -195,7 +195,7 @@ public class PrestigeTests
         {
             BuyTheFirstBuilding(game);
             GM.instance.AddMoney(new BigInteger(2000000)); // stands in for a long play
-            game.Do("click World1/Buy2");
+            game.Do("click World 1/Buy2");
             game.Do("wait 1.5");
             TapController tap = GM.instance.Tapowania[0].GetComponent<TapController>();
             BigInteger plain = tap.moneyTapAmount;
@@ -206,7 +206,7 @@ public class PrestigeTests
             BigInteger paid = tap.moneyTapAmount;
             Assert.True(paid > plain);
 
-            Assert.Equal("", game.Do("click World2/Unlock2"));
+            Assert.Equal("", game.Do("click World 2/Unlock2"));
             game.Do("wait 1.5");
             Assert.Equal(paid, tap.moneyTapAmount);
             NoPrestigeErrors();

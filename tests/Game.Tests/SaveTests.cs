@@ -18,12 +18,12 @@ public class SaveTests
     {
         for (int i = 0; i < 40 && GM.instance.AllMoney < 5; i++)
         {
-            game.Do("tap World1/Tap1");
+            game.Do("tap World 1/TapHolder/Tap1");
         }
-        game.Do("click World1/Buy1");
+        game.Do("click World 1/Buy1");
         game.Do("wait 10");
-        game.Do("click World1/Obiekt1/Upgrade");
-        game.Do("click World1/Obiekt1/Upgrade");
+        game.Do("click World 1/Obiekt1/Upgrade");
+        game.Do("click World 1/Obiekt1/Upgrade");
     }
 
     [Fact]
@@ -34,9 +34,9 @@ public class SaveTests
             BuyAndUpgradeTheFirstBuilding(game);
             GM.instance.AddMoney(new BigInteger(1500000)); // stands in for a long play
             game.Do("wait 1.5");
-            Assert.Equal("", game.Do("click World2/Unlock2"));
-            Assert.Equal("3 lvl", game.Text("World1/Obiekt1/Level"));
-            Assert.True(Engine.Find("World2/Tap2").activeSelf);
+            Assert.Equal("", game.Do("click World 2/Unlock2"));
+            Assert.Equal("3 lvl", game.Text("World 1/Obiekt1/Level"));
+            Assert.True(Engine.Find("World 2/TapHolder/Tap2").activeSelf);
             int crystals = GM.instance.AllCrystals;
             Assert.True(crystals >= 100);
             BigInteger money = GM.instance.AllMoney;
@@ -45,11 +45,11 @@ public class SaveTests
             {
                 Assert.True(GM.instance.AllMoney >= money);
                 Assert.True(GM.instance.zarobionaKasa >= lifetime);
-                Assert.Equal("3 lvl", again.Text("World1/Obiekt1/Level"));
-                Assert.Null(again.Text("World1/Buy1/Price"));
-                Assert.NotNull(again.Text("World1/Buy2/Price"));
-                Assert.True(Engine.Find("World2/Tap2").activeSelf);
-                Assert.False(Engine.Find("World2/Unlock2").activeSelf);
+                Assert.Equal("3 lvl", again.Text("World 1/Obiekt1/Level"));
+                Assert.Null(again.Text("World 1/Buy1/Price"));
+                Assert.NotNull(again.Text("World 1/Buy2/Price"));
+                Assert.True(Engine.Find("World 2/TapHolder/Tap2").activeSelf);
+                Assert.False(Engine.Find("World 2/Unlock2").activeSelf);
                 Assert.True(GM.instance.Worlds[1].GetComponent<WorldControll>().tapButtonUnlocked);
                 Assert.Equal(crystals, GM.instance.AllCrystals);
                 Assert.Equal(crystals.ToString(), again.Text("UI/Top/Crystals"));
@@ -74,9 +74,9 @@ public class SaveTests
             Assert.Equal("Main", SceneManager.GetActiveScene().name);
             Assert.NotSame(before, SaveLoad.instance);
             Assert.True(GM.instance.zarobionaKasa < 100);
-            Assert.NotNull(game.Text("World1/Buy1/Price"));
+            Assert.NotNull(game.Text("World 1/Buy1/Price"));
             // The old scene's tutorial listeners are skipped: the new tutorial's first step ends with a tap.
-            game.Do("tap World1/Tap1");
+            game.Do("tap World 1/TapHolder/Tap1");
             Assert.Empty(Engine.Errors);
             Assert.Equal(button == "ResetGame" ? 1 : 0, PlayerPrefs.GetInt("ResetSaveFinal"));
             // Killed before the new game's first save: the old run must not come back.
@@ -89,7 +89,7 @@ public class SaveTests
                 again.Do("wait 3");
                 Assert.Equal("Main", SceneManager.GetActiveScene().name);
                 Assert.True(GM.instance.zarobionaKasa < 100);
-                Assert.NotNull(again.Text("World1/Buy1/Price"));
+                Assert.NotNull(again.Text("World 1/Buy1/Price"));
                 NoSaveErrors();
             }
         }
@@ -111,13 +111,13 @@ public class SaveTests
             {
                 game.Do("wait 21");
             }
-            string level = game.Text("World1/Obiekt1/Level");
+            string level = game.Text("World 1/Obiekt1/Level");
             Assert.NotNull(level);
             // Killed: the next start comes without a quit.
             using (GameDriver again = new GameDriver(game.SaveFolder))
             {
                 again.Do("wait 3");
-                Assert.Equal(level, again.Text("World1/Obiekt1/Level"));
+                Assert.Equal(level, again.Text("World 1/Obiekt1/Level"));
                 NoSaveErrors();
             }
         }
@@ -149,7 +149,7 @@ public class SaveTests
             Assert.Equal("Main", SceneManager.GetActiveScene().name);
             Assert.True(SaveLoad.instance.loaded);
             Assert.True(GM.instance.zarobionaKasa < 100);
-            Assert.NotNull(again.Text("World1/Buy1/Price"));
+            Assert.NotNull(again.Text("World 1/Buy1/Price"));
             // The unreadable save is only logged, as Unity's console would show it.
             Assert.Equal(damaged == null ? 0 : 1, Engine.Errors.FindAll(e => e.Contains("SaveGame.")).Count);
             NoSaveErrors();

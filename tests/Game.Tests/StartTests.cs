@@ -15,7 +15,7 @@ public class StartTests
             game.Do("wait 3");
             Assert.Equal("Main", SceneManager.GetActiveScene().name);
             Assert.Equal("$0", game.Text("UI/Top/Money").Trim());
-            Assert.Equal("Buy\n$5", game.Text("World1/Buy1/Price").Trim());
+            Assert.Equal("Buy\n$5", game.Text("World 1/Buy1/Price").Trim());
             Assert.Equal(1, PlayerPrefs.GetInt("NotFirstGameLaunch"));
         }
     }
