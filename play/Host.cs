@@ -54,7 +54,7 @@ public class Host
             return "";
         }
         string arg = words.Length > 1 ? words[1] : null;
-        // click, tap and show take the rest of the line as the path (the worlds' names hold a space); hold its last word as the seconds
+        // click, tap and show take the rest of the line as the path (the worlds' names hold a space); hold its last word, when a number, as the seconds
         bool timed = words[0] == "hold" && words.Length > 2 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
         string path = words.Length > 1 ? string.Join(" ", words, 1, words.Length - (timed ? 2 : 1)) : null;
         GameObject target = path == null ? null : Engine.Find(path);
