@@ -70,6 +70,7 @@ public class PiniatOfflineController : MonoBehaviour
     {
         // Pays the doubled sum only once the ad callback has set adWatched; otherwise the base
         // offline sum is paid.
+        Take.interactable = false;
         if(!adWatched)
             StartCoroutine(PiniatBurstAndHide(moneyEarnedOffline));
         else

@@ -63,6 +63,7 @@ public class OfflineTests
             Assert.StartsWith("2 : 00 : 0", game.Text("UI/Offline/Time"));
             Assert.Equal("$18 000", game.Text("UI/Offline/Money").Trim()); // the free hour: 3600 s * $5
             Assert.InRange(Paid(game, "click UI/Offline/Take"), 18000, 18005);
+            Assert.Contains("not interactable", game.Do("click UI/Offline/Take"));
             game.Do("wait 3");
             Assert.Equal("", game.Do("show UI/Offline"));
             Assert.InRange(Paid(game, "wait 1"), 0, 10);
