@@ -258,10 +258,9 @@ public class DailyLogin : MonoBehaviour
         {
             // The date is saved before comparing, so a second check on the same day returns 0.
             SaveLastLoginDate(currentDate);
-            // Gives 1 for any later day, never more, so the reset branch in CheckLogin is
-            // unreachable from here.
-            var isOneDayLater = lastLoginDate.Day < currentDate.Day || lastLoginDate.Month < currentDate.Month || lastLoginDate.Year < currentDate.Year;
-            if (isOneDayLater) return 1;
+            // Whole days since the last login: 1 goes on with the streak, more resets it in CheckLogin.
+            var daysPassed = (currentDate - lastLoginDate).Days;
+            if (daysPassed > 0) return daysPassed;
             else return 0;
         }
     }

@@ -178,6 +178,11 @@ public class CratesTests
                     Assert.Equal("", day3.Do("click UI/DailyLogin/Day2/Odbierz"));
                     Assert.Equal(money + 1000000, GM.instance.AllMoney); // no income yet: the floor only
                     NoErrorsHere();
+                    using (GameDriver later = day3.Restart(h => h.TimeServer.Clock = () => DateTime.UtcNow.AddDays(5)))
+                    {
+                        Until(later, () => DailyLogin.instance.canvasDaily.enabled);
+                        Assert.Equal(1, DailyLogin.instance.numberOfSequentialDailyLogins); // days were skipped: the streak starts again
+                    }
                 }
             }
         }
