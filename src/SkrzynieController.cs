@@ -350,6 +350,7 @@ public class SkrzynieController : MonoBehaviour
             timeLog = 0;
             crateNotTaken = false;
             freeCrateAnim.Play(0);
+            freeCratesCount++;
             AnalyticsController.CrateFreeEvent(freeCratesCount);
         }
     }

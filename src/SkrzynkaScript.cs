@@ -110,7 +110,7 @@ public class SkrzynkaScript : MonoBehaviour
         else
         {
             //Coins
-            var ileCoins = Random.Range(money_MIN_min, money_MAX_min);
+            var ileCoins = Random.Range(money_MIN_min, money_MAX_min + 1);
             // With no income yet, a flat 200 stands in, since a multiple of 0 per second would pay
             // nothing.
             if (GM.instance.moneyPerSec == 0)
@@ -140,8 +140,7 @@ public class SkrzynkaScript : MonoBehaviour
             {
                 GM.instance.AddCrystals((int) (ileCrystals * BonusController.instance.moreCrystals));
                 crystalsReward.SetActive(true);
-                // The text shows the base count while the bonus-scaled amount is what gets added.
-                crystalsRewardText.text = ileCrystals.ToString();
+                crystalsRewardText.text = ((int) (ileCrystals * BonusController.instance.moreCrystals)).ToString();
                 AnalyticsController.CrystalsGainEvent("Chest", (int) (ileCrystals * BonusController.instance.moreCrystals));
             }
             else
