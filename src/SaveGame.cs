@@ -383,7 +383,7 @@ public class SaveGame : Singleton<SaveGame>
                 _gameLoaded = true;
                 _previousGameSessionTimePlayed = Get("timePlayed", new TimeSpan());
             }
-            catch (SerializationException e) {
+            catch (Exception e) {
                 _gameLoaded = true;
                 Debug.LogException(e);
             }

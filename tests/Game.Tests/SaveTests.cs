@@ -150,8 +150,8 @@ public class SaveTests
             Assert.True(SaveLoad.instance.loaded);
             Assert.True(GM.instance.zarobionaKasa < 100);
             Assert.NotNull(again.Text("World 1/Buy1/Price"));
-            // The unreadable save is only logged, as Unity's console would show it.
-            Assert.Equal(damaged == null ? 0 : 1, Engine.Errors.FindAll(e => e.Contains("SaveGame.")).Count);
+            // The unreadable save is only logged by SaveGame: no exception leaves it.
+            Assert.DoesNotContain(Engine.Errors, e => e.Contains("SaveGame."));
             NoSaveErrors();
         }
     }
