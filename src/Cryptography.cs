@@ -47,14 +47,15 @@ public static class Cryptography
         {
             using (var cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
             {
-                // The buffer is as long as the ciphertext, so the result keeps zero bytes after
-                // the plaintext. A single Read may return fewer bytes, so it reads until the end.
+                // The buffer is as long as the ciphertext, longer than the plaintext. A single Read
+                // may return fewer bytes, so it reads until the end and keeps only the bytes read.
                 var plainTextBytes = new byte[cipherTextBytes.Length];
                 int read = 0, n;
                 while ((n = cryptoStream.Read(plainTextBytes, read, plainTextBytes.Length - read)) > 0)
                 {
                     read += n;
                 }
+                System.Array.Resize(ref plainTextBytes, read);
                 return plainTextBytes;
             }
         }
