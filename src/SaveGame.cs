@@ -389,8 +389,9 @@ public class SaveGame : Singleton<SaveGame>
             }
         }
         else {
-            // A save cleared in this run (Reset) leaves no old values to be committed again.
+            // A save cleared in this run (Reset) leaves no old values or play time to be committed again.
             _saveGameData = new SaveGameData();
+            _previousGameSessionTimePlayed = new TimeSpan();
             _gameLoaded = true;
         }
         

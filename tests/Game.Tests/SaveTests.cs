@@ -63,14 +63,18 @@ public class SaveTests
     [InlineData("ResetGame")]
     public void ResetStartsAFreshGameNowAndOnTheNextStart(string button)
     {
-        using (GameDriver game = GameDriver.NewGame())
+        using (GameDriver first = GameDriver.NewGame())
+        using (GameDriver game = first.Restart())
         {
             BuyAndUpgradeTheFirstBuilding(game);
             game.Do("wait 20");
             Assert.True(SaveLoad.instance.SaveGameFileExists());
             SaveLoad before = SaveLoad.instance;
+            System.DateTime clicked = System.DateTime.UtcNow;
             game.Do("click UI/Reset/" + button);
             game.Do("wait 8");
+            // The play time starts again too: the time of the loaded save is not carried over.
+            Assert.True(SaveGame.GetTimePlayed() <= System.DateTime.UtcNow - clicked);
             Assert.Equal("Main", SceneManager.GetActiveScene().name);
             Assert.NotSame(before, SaveLoad.instance);
             Assert.True(GM.instance.zarobionaKasa < 100);
