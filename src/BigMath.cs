@@ -55,7 +55,7 @@ public static class BigMath
     /// </summary>
     public static string BigNumber(decimal number, int minNumberOfZeros = 6, string sign = "$")
     {
-        string numberText = number.ToString();
+        string numberText = number.ToString(System.Globalization.CultureInfo.InvariantCulture);
         string finalSigns = RoundString(numberText);
 
         string toShow = null;
