@@ -14,7 +14,7 @@ internal class BigIntegerVariables : MonoBehaviour
         new BigInteger(115),
         new BigInteger(2645),
         new BigInteger(60835),
-        new BigInteger(1339205),
+        new BigInteger(1399205),
         new BigInteger(32181715),
         new BigInteger(740179445),
         new BigInteger(17024127235),

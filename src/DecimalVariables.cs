@@ -11,7 +11,7 @@ public static class DecimalVariables
     /// <summary>
     /// Each building's buy cost is about 23 times the one before: 5, 115, 2645.
     /// </summary>
-    private static readonly decimal[] _buyObjectField = {  5, 115, 2645, 60835, 1339205, 32181715, 740179445,
+    private static readonly decimal[] _buyObjectField = {  5, 115, 2645, 60835, 1399205, 32181715, 740179445,
         17024127235, 391554926405, 9005763307315, 207132556068245, 4764048789569640, 109573122160102000, 2520181809682340000,
         57964181622693800000M,
         1333176177321960000000M,
