@@ -286,11 +286,11 @@ public static class BigMath
         BigInteger t;
         float temp = 0;
 
-        // Small values go through float with rounding. Larger values or percents use truncated
+        // Small values go through double with rounding. Larger values or percents use truncated
         // four-decimal fixed point, so 1.5 becomes 15000/10000.
         if (number < MAX_NUMBER_FOR_ROUNDING && percent <= MAX_PERCENT_FOR_ROUNDING)
         {
-            float resultFloatNumber = float.Parse(number.ToString());
+            double resultFloatNumber = double.Parse(number.ToString());
             double resultOfPercent = resultFloatNumber * percent;
             numberForBigInteger = System.Math.Round(resultOfPercent).ToString();
             t = new BigInteger(numberForBigInteger);
