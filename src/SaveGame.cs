@@ -181,7 +181,7 @@ public class SaveGame : Singleton<SaveGame>
             return defaultValue;
         }
         catch (InvalidCastException) {
-            Type expected = defaultValue.GetType();
+            Type expected = typeof(T);
             Type got = Instance._saveGameData.dictionary[key].GetType();
             throw new Exception(string.Format(_WRONG_VALUE_TYPE, expected, got));
         }
