@@ -181,7 +181,7 @@ public class SaveGame : Singleton<SaveGame>
             return defaultValue;
         }
         catch (InvalidCastException) {
-            Type expected = defaultValue.GetType();
+            Type expected = typeof(T);
             Type got = Instance._saveGameData.dictionary[key].GetType();
             throw new Exception(string.Format(_WRONG_VALUE_TYPE, expected, got));
         }
@@ -383,14 +383,15 @@ public class SaveGame : Singleton<SaveGame>
                 _gameLoaded = true;
                 _previousGameSessionTimePlayed = Get("timePlayed", new TimeSpan());
             }
-            catch (SerializationException e) {
+            catch (Exception e) {
                 _gameLoaded = true;
                 Debug.LogException(e);
             }
         }
         else {
-            // A save cleared in this run (Reset) leaves no old values to be committed again.
+            // A save cleared in this run (Reset) leaves no old values or play time to be committed again.
             _saveGameData = new SaveGameData();
+            _previousGameSessionTimePlayed = new TimeSpan();
             _gameLoaded = true;
         }
         
