@@ -805,9 +805,6 @@ public class Obiekt_controll : MonoBehaviour
                 tutorialUpgradeCounter += 1;
             }
         }
-        // This runs before lvl is incremented, so it tests the level the building had before this
-        // upgrade.
-        Check10lvlUpgrade();
         if (TutorialScript.instance.tutorial)
         {
             if(TutorialScript.instance.tutorialID == "3")
@@ -835,6 +832,9 @@ public class Obiekt_controll : MonoBehaviour
                 barAmount += fillLvl;
                 GM.instance.SubtractMoney(moneyForUpgradeInUse);
                 IleUlepszen += 1;
+                // This runs before lvl is incremented, so it tests the level the building had
+                // before this upgrade.
+                Check10lvlUpgrade();
                 lvl += 1;
                 // The new level sits just below a multiple of 25. The current normal cost is saved
                 // in upgradeBeforeMilestone so that the upgrade after the milestone can resume
@@ -864,19 +864,23 @@ public class Obiekt_controll : MonoBehaviour
         else
         {
             ParticleMileBurst();
-            // This must run while lvl is still 24, 49, and so on, before MileStoneUpgrade
-            // increments it.
-            ChangeMilestoneMultiplier();
-            // Each milestone multiplies the base cycle length by 0.25. For example, 60s becomes
-            // 15s, then 3.75s after the next milestone.
-            currentTimeAfterMilestone = currentTimeAfterMilestone * 0.25f;
-            UpdateTimeInUse();
-            ChangeMoneyAmountMilestone();
-            // This resets the level-bar step so the bar restarts after barAmount is cleared in
-            // MileStoneUpgrade.
-            fillLvl = 0.04f;
-            MileStoneUpgrade();
-            milestone = false;
+            // As above, a tap with too little money changes no level or cost.
+            if (moneyForUpgradeInUse <= GM.instance.AllMoney)
+            {
+                // This must run while lvl is still 24, 49, and so on, before MileStoneUpgrade
+                // increments it.
+                ChangeMilestoneMultiplier();
+                // Each milestone multiplies the base cycle length by 0.25. For example, 60s becomes
+                // 15s, then 3.75s after the next milestone.
+                currentTimeAfterMilestone = currentTimeAfterMilestone * 0.25f;
+                UpdateTimeInUse();
+                ChangeMoneyAmountMilestone();
+                // This resets the level-bar step so the bar restarts after barAmount is cleared in
+                // MileStoneUpgrade.
+                fillLvl = 0.04f;
+                MileStoneUpgrade();
+                milestone = false;
+            }
         }
         poziom_text.text = lvl + " lvl";
         bar_Lvl_Image.fillAmount = barAmount + fillLvl;

@@ -17,7 +17,7 @@ public class Odblokuj : MonoBehaviour {
     public int worldType;
     public BigInteger value;
     public bool odblokowane = false;
-    public static float tanszeOdblokowanie;
+    public static float tanszeOdblokowanie = 1f;
     BigInteger moneyToUnlock;
     Text odblokujText;
     Button odblokujButton;
@@ -68,9 +68,9 @@ public class Odblokuj : MonoBehaviour {
                 gameObject.SetActive(!odblokowane);
             }
             // AllMoney is compared through its string form because it is turned into this
-            // BigInteger type by parsing. The check is against the full value, not the discounted
-            // moneyToUnlock.
-            if (new BigInteger(GM.instance.AllMoney.ToString())>= value) {
+            // BigInteger type by parsing. The check is against the discounted moneyToUnlock that
+            // the label shows.
+            if (new BigInteger(GM.instance.AllMoney.ToString())>= moneyToUnlock) {
                 odblokujButton.interactable = true;
                 odblokujText.text = unlockLocalize;
             }

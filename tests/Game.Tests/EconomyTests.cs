@@ -187,6 +187,13 @@ public class EconomyTests
             Assert.Null(game.Text("World 1/Obiekt2/Upgrade/Text"));
             BigInteger milestoneCost = b2.moneyForUpgradeInUse;
             Assert.Equal(GM.instance.BigNumbers(milestoneCost), game.Text("World 1/Obiekt2/UpgradeMilestone/Text"));
+            // The button's handler with too little money (a button not refreshed yet) grants no milestone.
+            BigInteger all = GM.instance.AllMoney;
+            GM.instance.SubtractMoney(all);
+            b2.Upgrade();
+            Assert.Equal(24, b2.lvl);
+            Assert.Equal(new BigInteger(0), GM.instance.AllMoney);
+            GM.instance.AddMoney(all);
             money = NotTapped();
             game.Do("click World 1/Obiekt2/UpgradeMilestone");
             Assert.Equal(25, b2.lvl);
@@ -194,6 +201,14 @@ public class EconomyTests
             // The 3 s cycle is a quarter now (0.75 s, shown as 1s).
             game.Do("wait 1.1");
             Assert.Equal("1s", game.Text("World 1/Obiekt2/Time"));
+
+            // Only a paid upgrade from level 10 raises the tap bonus; a tap with too little money does not.
+            for (int i = 0; i < 8; i++) game.Do("click World 1/Obiekt1/Upgrade");
+            Assert.Equal(10, b.lvl);
+            BigInteger plus = b.tapButtonFirstWorld.tapMoneyPlus;
+            GM.instance.SubtractMoney(GM.instance.AllMoney);
+            b.Upgrade();
+            Assert.Equal(plus, b.tapButtonFirstWorld.tapMoneyPlus);
             NoErrorsOfMine();
         }
     }
@@ -255,6 +270,24 @@ public class EconomyTests
             Assert.False(Engine.Find("World 4/TapHolder/Tap4").activeSelf);
             Assert.Null(again.Text("World 3/Unlock3/Text"));
             Assert.NotNull(again.Text("World 4/Unlock4/Text"));
+        }
+    }
+
+    [Fact]
+    public void TheWorldUnlockBonusUnlocksAtTheLoweredAmountItShows()
+    {
+        using (GameDriver game = NewGame())
+        {
+            game.Do("click UI/Cheats/TutorialOff");
+            GM.instance.AddCrystals(1000);
+            game.Do("click UI/BonusButton");
+            game.Do("wait 1");
+            Assert.Equal("", game.Do("click UI/Bonuses/Bonus8/Kup"));
+            game.Do("click UI/Bonuses/Close");
+            GM.instance.AddMoney(new BigInteger(1480000));
+            game.Do("wait 1");
+            Assert.Equal("", game.Do("click World 2/Unlock2"));
+            Assert.True(Engine.Find("World 2/TapHolder/Tap2").activeSelf);
         }
     }
 
