@@ -92,7 +92,10 @@ public class Slots : MonoBehaviour, IDropHandler
                         if (transform.tag == "A" && transform.GetChild(0).gameObject.activeSelf && karta.name_ == "Więcej złota")
                         {
                             transform.GetComponentInChildren<TapController>().wiecejZlota = (int)karta.multiplier;
-                            lastTap = transform.GetChild(0).gameObject;
+                            if (!tapObiekts.Contains(transform.GetChild(0).gameObject))
+                            {
+                                tapObiekts.Add(transform.GetChild(0).gameObject);
+                            }
                         }
                     }
                 }
@@ -127,17 +130,22 @@ public class Slots : MonoBehaviour, IDropHandler
         if (name == panel)
         {
             // Removing a card sets its active-card entry to null and sets the changed objects back
-            // to 1.
+            // to 1, once.
             GM.instance.AktywneKarty[i] = null;
             if (lastObiekt != null)
             {
                 lastObiekt.GetComponent<Obiekt_controll>().wiecejZlota = 1;
+                lastObiekt.GetComponent<Obiekt_controll>().fasterEarningsFromCardsBonus = 1;
+                lastObiekt.GetComponent<Obiekt_controll>().taniejUlepsz = 1;
+                lastObiekt = null;
             }
             else if (lastObiekt == null && lastObiekts != null)
             {
                 foreach (var obiekt in lastObiekts)
                 {
                     obiekt.GetComponent<Obiekt_controll>().wiecejZlota = 1;
+                    obiekt.GetComponent<Obiekt_controll>().fasterEarningsFromCardsBonus = 1;
+                    obiekt.GetComponent<Obiekt_controll>().taniejUlepsz = 1;
                 }
 
                 lastObiekts.Clear();

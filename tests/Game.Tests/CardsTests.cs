@@ -242,6 +242,10 @@ public class CardsTests
             Assert.NotNull(Engine.Find("UI/Cards/List/Karta1"));
             Assert.Equal(1f, GM.instance.buildings[0].wiecejZlota);
             Assert.Equal(0.7f, GM.instance.buildings[0].taniejUlepsz);
+            // Taken off, the discount card gives the buildings their full price back.
+            game.Do("drag UI/Cards/Panel1/Karta94 UI/Cards");
+            game.Do("wait 1");
+            Assert.Equal(1f, GM.instance.buildings[0].taniejUlepsz);
             NoErrorsOfMine();
         }
     }
