@@ -106,9 +106,10 @@ class PetBonusButtonScript : TouchController
     IEnumerator HoldPress()
     {
         pressingWorking = true;
-        // The loop ends on release because NoTouching clears pressed; it stops early as soon as an
-        // upgrade leaves the button inactive.
-        while (pressed)
+        // The loop ends on release because NoTouching clears pressed and pressingWorking (a new
+        // press sets only pressed again); it stops early as soon as an upgrade leaves the button
+        // inactive.
+        while (pressed && pressingWorking)
         {
             if (!inactive)
                 PressButton();
@@ -156,10 +157,14 @@ class PetBonusButtonScript : TouchController
         currentTime = 0f;
         pressingWorking = false;
 
-        // An inactive button keeps its greyed-out sprite instead of going back to the default one.
+        // An inactive button goes back to its greyed-out sprite instead of the default one.
         if (!inactive)
         {
             buttonImage.sprite = defaultState;
+        }
+        else
+        {
+            buttonImage.sprite = inactiveState;
         }
     }
 }

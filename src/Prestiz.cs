@@ -78,6 +78,7 @@ public class Prestiz : MonoBehaviour {
 
     private void OnEnable()
     {
+        LocalizationManager.OnLocalizeEvent -= OnLocalizePrestige;
         LocalizationManager.OnLocalizeEvent += OnLocalizePrestige;
     }
 

@@ -80,6 +80,8 @@ public class SlotController : TouchController
     private void OnEnable()
     {
         // Refreshes the slot description whenever the language changes; OnDestroy unsubscribes.
+        // Removing first keeps a re-enabled slot to one subscription.
+        LocalizationManager.OnLocalizeEvent -= OnLocalizeSlots;
         LocalizationManager.OnLocalizeEvent += OnLocalizeSlots;
     }
 

@@ -105,8 +105,10 @@ public class TouchDrag : TouchController {
     }
     void NoTouching()
     {
-        // Reset only while untouched, so a drift keeps the whole touch from selecting.
+        // Reset only while untouched, so a drift keeps the whole touch from selecting. A touch that
+        // ended off the card or was canceled stops the press timer here.
         moved = false;
+        pressed = false;
         if (selected == true)
         {
             transform.localScale = new Vector2(1.1f,1.1f);
