@@ -711,7 +711,9 @@ public class Obiekt_controll : MonoBehaviour
     private IEnumerator FastUpgrade()
     {
         fastUpgradWorking = true;
-        while (pressing)
+        // StopPressing clears fastUpgradWorking too, so a loop released and pressed again before its
+        // next tick ends instead of running beside the new press's loop.
+        while (pressing && fastUpgradWorking)
         {
             // The hold keeps going only while money is strictly greater than the cost, one upgrade
             // every 0.1s. Running out ends the coroutine without counting a hold.
