@@ -1,4 +1,4 @@
-// Issue 10: the bonus window, instant money, the reminders, the crystal shop (billing answers unpaid) and the profile.
+// The bonus window, instant money, the reminders, the crystal shop (billing answers unpaid) and the profile.
 using System.Linq;
 using ScottGarland;
 using UnityEngine;

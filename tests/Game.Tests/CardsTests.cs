@@ -1,4 +1,4 @@
-// The cards (issue 6): getting a card, putting it in a slot, its bonus on the buildings and taps, and the older
+// The cards: getting a card, putting it in a slot, its bonus on the buildings and taps, and the older
 // two-chest shop and drag-and-drop slots on the same data.
 using System.Collections.Generic;
 using System.Linq;
@@ -64,7 +64,7 @@ public class CardsTests
     }
 
     [Fact]
-    public void Job1_TheTutorialCrateGivesCardZeroShownWithItsDescriptionAndIcons()
+    public void TheTutorialCrateGivesCardZeroShownWithItsDescriptionAndIcons()
     {
         using (GameDriver game = GameDriver.NewGame())
         {
@@ -89,7 +89,7 @@ public class CardsTests
     }
 
     [Fact]
-    public void Job2_ATappedCardGoesInTheTappedSlotSwapsWithTheOneThereAndStaysAfterARestart()
+    public void ATappedCardGoesInTheTappedSlotSwapsWithTheOneThereAndStaysAfterARestart()
     {
         using (GameDriver game = GameDriver.NewGame())
         {
@@ -126,7 +126,7 @@ public class CardsTests
     }
 
     [Fact]
-    public void Job3_ASlottedCardRaisesTheBuildingsOfItsWorldAndTypeAndTakingItOutRestoresThem()
+    public void ASlottedCardRaisesTheBuildingsOfItsWorldAndTypeAndTakingItOutRestoresThem()
     {
         using (GameDriver game = NewGame())
         {
@@ -212,7 +212,7 @@ public class CardsTests
     }
 
     [Fact]
-    public void Job4_TheOldShopGivesACardOfTheDataAndTheDragSlotsApplyAndSwapIt()
+    public void TheOldShopGivesACardOfTheDataAndTheDragSlotsApplyAndSwapIt()
     {
         using (GameDriver game = NewGame())
         {
@@ -251,7 +251,7 @@ public class CardsTests
     }
 
     [Fact]
-    public void Job5_AWorldCardOnADragPanelDoublesItsWorldsBuildingsAndTapAndTheListTakesItBack()
+    public void AWorldCardOnADragPanelDoublesItsWorldsBuildingsAndTapAndTheListTakesItBack()
     {
         using (GameDriver game = GameDriver.NewGame())
         {

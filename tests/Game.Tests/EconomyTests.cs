@@ -1,4 +1,4 @@
-// Issue 3: tapping for money, buying, upgrading and the income of buildings, unlocking and switching worlds,
+// Tapping for money, buying, upgrading and the income of buildings, unlocking and switching worlds,
 // the crystal balance. Each test starts a new game the program's way, with the first-run tutorial running.
 using ScottGarland;
 using UnityEngine;
