@@ -64,7 +64,6 @@ public class InternetConnectionChecker : Singleton<InternetConnectionChecker>
         _callbacks.Add(callback);
     }
 
-    private static UnityAction<bool> fm;
 
     private IEnumerator PeriodicConnectionCheck(int periodSec)
     {

@@ -8,11 +8,6 @@ internal class PetPopUpScript : TouchController
 {
 	private BoxCollider2D box;
 
-	public PetPopUpScript()
-		: base()
-	{
-	}
-
 	private void OnFirstTouchBegan()
 	{
 		PetController.instance.PopUp();
@@ -25,6 +20,6 @@ internal class PetPopUpScript : TouchController
 
 	private void Update()
 	{
-		base.TouchInput(box);
+		TouchInput(box);
 	}
 }

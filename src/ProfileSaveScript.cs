@@ -11,11 +11,11 @@ internal class ProfileSaveScript : MonoBehaviour
 
     public void SaveGame()
     {
-        Save.SetActive(value: true);
+        Save.SetActive(true);
     }
 
     public void LoadGame()
     {
-        Load.SetActive(value: true);
+        Load.SetActive(true);
     }
 }

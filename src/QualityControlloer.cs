@@ -9,19 +9,19 @@ internal class QualityControlloer : MonoBehaviour
         QualitySettings.SetQualityLevel(index);
     }
 
-    public void SetDPI(float index)
+    public void SetDPI(float dpiFactor)
     {
         // Unity applies this factor only while resolution scaling uses fixed DPI.
-        QualitySettings.resolutionScalingFixedDPIFactor = index;
+        QualitySettings.resolutionScalingFixedDPIFactor = dpiFactor;
     }
 
     public void OpenQuality()
     {
-        gameObject.SetActive(value: true);
+        gameObject.SetActive(true);
     }
 
     public void CloseQuality()
     {
-        gameObject.SetActive(value: false);
+        gameObject.SetActive(false);
     }
 }

@@ -140,13 +140,13 @@ internal class RemindersController : MonoBehaviour
     private void Awake()
     {
         // The first instance wins; any later copy destroys its whole GameObject.
-        if ((UnityEngine.Object)instance == (UnityEngine.Object)null)
+        if (instance == null)
         {
             instance = this;
         }
         else
         {
-            UnityEngine.Object.Destroy(base.gameObject);
+            Destroy(gameObject);
         }
     }
 
@@ -156,7 +156,7 @@ internal class RemindersController : MonoBehaviour
         pauseCheapUpgrades = true;
         pausePromoCrystals = true;
         BonusMoreEarningsPopUp.SetTrigger("PopUp");
-        BonusMoreEarningsPopUpChild.SetActive(value: true);
+        BonusMoreEarningsPopUpChild.SetActive(true);
     }
 
     public void HideBonusMoreEarnings(bool offTime = true)
@@ -169,7 +169,7 @@ internal class RemindersController : MonoBehaviour
         pausePromoCrystals = false;
         BonusMoreErningsActive = false;
         BonusMoreEarningsPopUp.SetTrigger("Hide");
-        BonusMoreEarningsPopUpChild.SetActive(value: false);
+        BonusMoreEarningsPopUpChild.SetActive(false);
         // With offTime false, the popup timed out or ran out of uses, so the bonus panel is not
         // opened.
         if (offTime)
@@ -190,7 +190,7 @@ internal class RemindersController : MonoBehaviour
         pauseMoreErningns = true;
         pausePromoCrystals = true;
         CheapUpgradesPopUp.SetTrigger("PopUp");
-        CheapUpgradesPopUpChild.SetActive(value: true);
+        CheapUpgradesPopUpChild.SetActive(true);
     }
 
     public void HideCheapUpgrades(bool offTime = true)
@@ -201,7 +201,7 @@ internal class RemindersController : MonoBehaviour
         pausePromoCrystals = false;
         CheapUpgradesActive = false;
         CheapUpgradesPopUp.SetTrigger("Hide");
-        CheapUpgradesPopUpChild.SetActive(value: false);
+        CheapUpgradesPopUpChild.SetActive(false);
         if (offTime)
         {
             promoShow = true;
@@ -216,7 +216,7 @@ internal class RemindersController : MonoBehaviour
     private void ShowBonusPromoCrystals()
     {
         PromoCrystalsPopUp.SetTrigger("PopUp");
-        PromoCrystalsPopUpChild.SetActive(value: true);
+        PromoCrystalsPopUpChild.SetActive(true);
         // The guard stops a second countdown coroutine when the player reopens the sale from the
         // crystal tap.
         if (!PromoCrystalsActiveShow)
@@ -231,21 +231,21 @@ internal class RemindersController : MonoBehaviour
     public void HideAndPop()
     {
         PromoCrystalsPopUp.SetTrigger("Hide");
-        PromoCrystalsPopUpChild.SetActive(value: false);
-        CrystalTap.SetActive(value: true);
+        PromoCrystalsPopUpChild.SetActive(false);
+        CrystalTap.SetActive(true);
         BuyCrystalsCanvas.enabled = true;
         MonetyControll.Instance.PopUp();
     }
 
     public void ShowPromo()
     {
-        CrystalTap.SetActive(value: false);
+        CrystalTap.SetActive(false);
         ShowBonusPromoCrystals();
     }
 
     private IEnumerator TimePromoCrystals()
     {
-        time.gameObject.SetActive(value: true);
+        time.gameObject.SetActive(true);
         // The pause flags are set again on every tick, because hiding another popup clears them.
         while (PromoCrystalsActive)
         {
@@ -254,13 +254,13 @@ internal class RemindersController : MonoBehaviour
             yield return new WaitForSeconds(1f);
             // After the full 14400 seconds, the sale ends and waits three days (259200 seconds) of
             // reminder time before it can return.
-            if (timePromoLeft >= (double)PromoCrystalsLength)
+            if (timePromoLeft >= PromoCrystalsLength)
             {
                 PromoCrystalsActive = false;
                 PromoCrystalsWaitingTime = ReminderTimeCount + PromoCrystalsDelay;
-                time.gameObject.SetActive(value: false);
-                CrystalTap.SetActive(value: false);
-                PromoCrystalsPopUpChild.SetActive(value: false);
+                time.gameObject.SetActive(false);
+                CrystalTap.SetActive(false);
+                PromoCrystalsPopUpChild.SetActive(false);
                 PromoCrystalsPopUp.SetTrigger("Hide");
                 pauseMoreErningns = false;
                 pauseCheapUpgrades = false;
@@ -274,9 +274,9 @@ internal class RemindersController : MonoBehaviour
                 timePromoLeft += 1.0;
                 // The remaining seconds are split into h:m:s. For example, with 100 seconds
                 // elapsed, 14300 remaining shows as 03:58:20.
-                int hour = (int)((double)PromoCrystalsLength - timePromoLeft) / 3600;
-                int minute = (int)((double)(PromoCrystalsLength - timePromoLeft) - (double)hour * 3600.0) / 60;
-                int seconds = (int)((double)PromoCrystalsLength - timePromoLeft - (double)hour * 3600.0 - (double)minute * 60.0);
+                int hour = (int)(PromoCrystalsLength - timePromoLeft) / 3600;
+                int minute = (int)(PromoCrystalsLength - timePromoLeft - hour * 3600.0) / 60;
+                int seconds = (int)(PromoCrystalsLength - timePromoLeft - hour * 3600.0 - minute * 60.0);
                 timeTextBuffer.Clear();
                 timeTextBuffer.Append($"{hour:00}:{minute:00}:{seconds:00}");
                 time.text = timeTextBuffer.ToString();
@@ -341,13 +341,13 @@ internal class RemindersController : MonoBehaviour
                 currentTimeMoreEarnings += 0.1f;
                 // The first pass only arms the offer after enough play time; the offer then shows
                 // after a further 120 seconds of counting.
-                if (SaveLoad.instance.gameSeconds >= (double)BonusMoreErningsFirstTime && !BonusMoreErningsFirst)
+                if (SaveLoad.instance.gameSeconds >= BonusMoreErningsFirstTime && !BonusMoreErningsFirst)
                 {
                     BonusMoreErningsFirst = true;
                     moreEarningsWait = false;
                     currentTimeMoreEarnings = 0f;
                 }
-                else if ((double)currentTimeMoreEarnings >= BonusMoreErningsTime && BonusMoreErningsFirst)
+                else if (currentTimeMoreEarnings >= BonusMoreErningsTime && BonusMoreErningsFirst)
                 {
                     BonusMoreErningsActive = true;
                     ShowBonusMoreEarnings();
@@ -376,13 +376,13 @@ internal class RemindersController : MonoBehaviour
             if (!CheapUpgradesActive && !pauseCheapUpgrades && !cheapUpgradesWait)
             {
                 currentTimeCheapUpgrades += 0.1f;
-                if (SaveLoad.instance.gameSeconds >= (double)CheapUpgradesFirstTime && !CheapUpgradesFirst)
+                if (SaveLoad.instance.gameSeconds >= CheapUpgradesFirstTime && !CheapUpgradesFirst)
                 {
                     CheapUpgradesFirst = true;
                     cheapUpgradesWait = false;
                     currentTimeCheapUpgrades = 0f;
                 }
-                else if ((double)currentTimeCheapUpgrades >= CheapUpgradesTime && CheapUpgradesFirst)
+                else if (currentTimeCheapUpgrades >= CheapUpgradesTime && CheapUpgradesFirst)
                 {
                     CheapUpgradesActive = true;
                     ShowBonusCheapUpgrades();
@@ -412,12 +412,12 @@ internal class RemindersController : MonoBehaviour
             if (!PromoCrystalsActive && !pausePromoCrystals && !promoWait)
             {
                 currentTimePromoCrystals += 0.1f;
-                if (SaveLoad.instance.gameSeconds >= (double)PromoCrystalsFirstTime && !PromoCrystalsFirst)
+                if (SaveLoad.instance.gameSeconds >= PromoCrystalsFirstTime && !PromoCrystalsFirst)
                 {
                     PromoCrystalsFirst = true;
                     currentTimePromoCrystals = 0f;
                 }
-                else if ((double)currentTimePromoCrystals >= PromoCrystalsTime && PromoCrystalsFirst)
+                else if (currentTimePromoCrystals >= PromoCrystalsTime && PromoCrystalsFirst)
                 {
                     PromoCrystalsActive = true;
                     ShowBonusPromoCrystals();

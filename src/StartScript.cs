@@ -38,7 +38,7 @@ public class StartScript : MonoBehaviour
 
     void Start()
     {
-        text.GetComponent<Text>().text = string.Empty + Screen.currentResolution + string.Empty;
+        text.GetComponent<Text>().text = Screen.currentResolution.ToString();
     }
 
     private IEnumerator LoadSceneAutomatic()
@@ -52,7 +52,7 @@ public class StartScript : MonoBehaviour
                 SceneManager.LoadScene("Loading");
                 yield break;
             }
-            yield return new WaitForSeconds(0.1f);; 
+            yield return new WaitForSeconds(0.1f);
         }
     }
 

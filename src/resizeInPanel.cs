@@ -6,11 +6,11 @@ public class resizeInPanel : MonoBehaviour
     {
         // Every frame, every child is forced to this scale; setting z to zero flattens children on
         // that axis.
-        if (base.transform.childCount > 0)
+        if (transform.childCount > 0)
         {
-            for (int i = 0; i < base.transform.childCount; i++)
+            for (int i = 0; i < transform.childCount; i++)
             {
-                base.transform.GetChild(i).localScale = new Vector3(1.3f, 1.4f, 0f);
+                transform.GetChild(i).localScale = new Vector3(1.3f, 1.4f, 0f);
             }
         }
     }
