@@ -108,7 +108,7 @@ class PetBonusScript : MonoBehaviour
     public void ShowProgress()
     {
         // price must not be zero, or the fill becomes NaN or infinite.
-        progress.fillAmount = (float)currentPrice / (float)price;
+        progress.fillAmount = (float)currentPrice / price;
         progressText.text = currentPrice + "/" + price;
     }
 

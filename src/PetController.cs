@@ -235,7 +235,7 @@ class PetController : MonoBehaviour
     public void ShowTapForLevel()
     {
         tapForLevel.text = currentTaps + "/" + tapsForLvl;
-        levelProgress.fillAmount = (float)currentTaps / (float)tapsForLvl;
+        levelProgress.fillAmount = (float)currentTaps / tapsForLvl;
     }
 
     public void ShowTreats()
@@ -382,10 +382,10 @@ class PetController : MonoBehaviour
         switch(id)
         {
             case 0:
-                if (petTapTime <= 1f)
+                if (petTapTime <= petTapTimeMax)
                 {
                     BonusMaxed(petBonuses[id]);
-                    petTapTime = 1f;
+                    petTapTime = petTapTimeMax;
                 }
                 else
                 {
@@ -393,10 +393,10 @@ class PetController : MonoBehaviour
                 }
                 break;
             case 1:
-                if (petTreatChance >= 1f)
+                if (petTreatChance >= petTreatChanceMax)
                 {
                     BonusMaxed(petBonuses[id]);
-                    petTreatChance = 1f;
+                    petTreatChance = petTreatChanceMax;
                 }
                 else
                 {
@@ -422,7 +422,7 @@ class PetController : MonoBehaviour
                 if (petMoreTapMoney + 1f >= petMoreTapMoneyMax)
                 {
                     BonusMaxed(petBonuses[id]);
-                    petMoreTapMoney = 2f;
+                    petMoreTapMoney = petMoreTapMoneyMax;
                 }
                 else
                 {
