@@ -238,9 +238,8 @@ public static class BigMath
         }
         else
         {
-            BigInteger big = main * 100;
-            string percentPerSec = (big / divide).ToString();
-            float percent = float.Parse(percentPerSec);
+            string percentText = (main * 100 / divide).ToString();
+            float percent = float.Parse(percentText);
             number = percent / 100;
         }
 
@@ -255,17 +254,14 @@ public static class BigMath
         int floattoint =
             (int)(10000 /
                   (timeMultiplier * 10000));
-        BigInteger t = new BigInteger(floattoint);
-        return t;
+        return new BigInteger(floattoint);
     }
 
     public static BigInteger BigTimeMultiplyToInt(float timeMultiplier)
     {
         long floattoint =
             (long)(10000 / (timeMultiplier * 10000));
-        string t = floattoint.ToString();
-        BigInteger d = new BigInteger(t);
-        return d;
+        return new BigInteger(floattoint.ToString());
     }
 
     /// <summary>
@@ -275,10 +271,8 @@ public static class BigMath
     public static BigInteger BigFloatDivide(BigInteger number, float divide)
     {
         float multiply = 10000 / (divide * 10000);
-        float temp = Mathf.Round(multiply * 10000);
-        int multint = (int)temp;
-        BigInteger sst = new BigInteger((number * multint / 10000).ToString());
-        return sst;
+        int multint = (int)Mathf.Round(multiply * 10000);
+        return new BigInteger((number * multint / 10000).ToString());
     }
 
     public static BigInteger BigPercentFromNumber(BigInteger number, float percent)
@@ -347,10 +341,9 @@ public static class BigMath
 
     public static BigInteger BigFloorString(string number)
     {
-        string s = number;
         string t = null;
 
-        foreach (char c in s)
+        foreach (char c in number)
         {
             if (c == '.')
             {

@@ -95,7 +95,7 @@ public class Bonus : MonoBehaviour
     /// </summary>
     private void InstantMoney(int numberOfSeconds, int price)
     {
-        BigInteger instantMoneyNumber = new BigInteger(((BigInteger)numberOfSeconds * GM.instance.CurrentMoneyPerSec()).ToString());
+        BigInteger instantMoneyNumber = (BigInteger)numberOfSeconds * GM.instance.CurrentMoneyPerSec();
         GM.instance.AddMoney(instantMoneyNumber);
         instantMoney.text = GM.instance.BigNumbers(instantMoneyNumber, 6, "$");
         instantMoney.GetComponent<Animator>().Play(0);

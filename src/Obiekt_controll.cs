@@ -894,16 +894,14 @@ public class Obiekt_controll : MonoBehaviour
         CheckMileStone(lvl);
         moneyForUpgradeInUse = moneyForUpgrade;
         upgrade_text.text = GM.instance.BigNumbers(moneyForUpgradeInUse, 6, "$");
-        ScottGarland.BigInteger tmp = moneyForUpgrade;
-        upgrade_text.text = GM.instance.BigNumbers(tmp, 6, "$");
+        upgrade_text.text = GM.instance.BigNumbers(moneyForUpgrade, 6, "$");
         bar_Lvl_Image.fillAmount = barAmount;
         StartCoroutine(CheckUpgradeButtonInteractable());
     }
 
     void InitializeBuildingValue()
     {
-        var kasa = moneyAmount;
-        kasa_text.text = GM.instance.BigNumbers(kasa, 6, "$");
+        kasa_text.text = GM.instance.BigNumbers(moneyAmount, 6, "$");
         StartCoroutine(CheckUpgradeButtonInteractable());
     }
 

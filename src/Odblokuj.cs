@@ -67,10 +67,8 @@ public class Odblokuj : MonoBehaviour {
                 Tap.SetActive(odblokowane);
                 gameObject.SetActive(!odblokowane);
             }
-            // AllMoney is compared through its string form because it is turned into this
-            // BigInteger type by parsing. The check is against the discounted moneyToUnlock that
-            // the label shows.
-            if (new BigInteger(GM.instance.AllMoney.ToString())>= moneyToUnlock) {
+            // The check is against the discounted moneyToUnlock that the label shows.
+            if (GM.instance.AllMoney >= moneyToUnlock) {
                 odblokujButton.interactable = true;
                 odblokujText.text = unlockLocalize;
             }

@@ -262,9 +262,7 @@ public class PrestizController : MonoBehaviour
     public static BigInteger BigSqrt(BigInteger n)
     {
         string str = n.ToString();
-        int length = str.Length;
-
-        return BigGuess(n, new BigInteger(str.Substring(0, length >> 1)), 0);
+        return BigGuess(n, new BigInteger(str.Substring(0, str.Length >> 1)), 0);
     }
 
     public static BigInteger BigGuess(BigInteger n, BigInteger g, BigInteger last)

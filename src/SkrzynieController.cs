@@ -91,8 +91,7 @@ public class SkrzynieController : MonoBehaviour
 
             for (int i = 0; i < skrzynkiBazowe.Count; i++)
             {
-                SkrzynkaScript skrzynkaScript = skrzynkiBazowe[i].GetComponent<SkrzynkaScript>();
-                skrzynkaScript.popUp = true;
+                skrzynkiBazowe[i].GetComponent<SkrzynkaScript>().popUp = true;
             }
             
             // Opening the pop-up counts as seeing the new crate, so the icon highlight is cleared
@@ -169,18 +168,18 @@ public class SkrzynieController : MonoBehaviour
     {
         // Assumes skrzynkiBazowe and prefabsSkrzynie each hold exactly three types, indexed 0..2
         // in the same order.
-        int i1 = skrzynkiBazowe[0].GetComponent<SkrzynkaScript>().count;
-        int i2 = skrzynkiBazowe[1].GetComponent<SkrzynkaScript>().count;
-        int i3 = skrzynkiBazowe[2].GetComponent<SkrzynkaScript>().count;
+        int count0 = skrzynkiBazowe[0].GetComponent<SkrzynkaScript>().count;
+        int count1 = skrzynkiBazowe[1].GetComponent<SkrzynkaScript>().count;
+        int count2 = skrzynkiBazowe[2].GetComponent<SkrzynkaScript>().count;
         
-        for (int i = 0; i < i1; i++)
+        for (int i = 0; i < count0; i++)
         {
             GameObject g = Instantiate(prefabsSkrzynie[0], parentList);
             skrzynki0.Add(g);
             g.GetComponent<SkrzynkaTap>().id = 0;
             g.name = "Skrzynka0" + i;
         }
-        for (int i = 0; i < i2; i++)
+        for (int i = 0; i < count1; i++)
         {
             GameObject g = Instantiate(prefabsSkrzynie[1], parentList);
             skrzynki1.Add(g);
@@ -188,7 +187,7 @@ public class SkrzynieController : MonoBehaviour
             g.name = "Skrzynka1" + i;
         }
         
-        for (int i = 0; i < i3; i++)
+        for (int i = 0; i < count2; i++)
         {
             GameObject g = Instantiate(prefabsSkrzynie[2], parentList);
             skrzynki2.Add(g);
@@ -275,7 +274,7 @@ public class SkrzynieController : MonoBehaviour
             timeLog++;
             // Remaining time split into h/m/s; with timeLog 100 the rest is 43100 s, giving 11 h,
             // 58 min, 20 s.
-            hour = (int) ((double) (timeLogowanie - timeLog) / 3600);
+            hour = (int) ((timeLogowanie - timeLog) / 3600);
             minute = (int) (timeLogowanie - timeLog - hour * 3600) / 60;
             seconds = (int) timeLogowanie - timeLog - hour * 3600 - minute * 60;
 

@@ -84,8 +84,7 @@ public class SkrzynkaScript : MonoBehaviour
             
             // Tutorial opens are fixed: 1000 money, 15 crystals and card 0, with no random roll.
             GM.instance.AddMoney(1000);
-            var bigCoin = 1000;
-            moneyRewardText.text = GM.instance.BigNumbers(bigCoin, 6, "$");
+            moneyRewardText.text = GM.instance.BigNumbers(1000, 6, "$");
 
             //Krysztaly
             var krysztal = 15;
@@ -122,9 +121,7 @@ public class SkrzynkaScript : MonoBehaviour
             {
                 // ileCoins is in minutes of income: 5 minutes at 10/s gives 10 × 300 = 3000 before
                 // the gold bonus.
-                var ilePrzedzialGosci = GM.instance.moneyPerSec * (ileCoins * 60);
-                
-                var wynik = BigMath.BigPercentFromNumber(ilePrzedzialGosci, BonusController.instance.moreGold);
+                var wynik = BigMath.BigPercentFromNumber(GM.instance.moneyPerSec * (ileCoins * 60), BonusController.instance.moreGold);
 
                 GM.instance.AddMoney(wynik);
                 moneyRewardText.text =
@@ -132,11 +129,11 @@ public class SkrzynkaScript : MonoBehaviour
             }
             
             //Krysztaly
-            float random = Random.value;
+            float crystalRoll = Random.value;
             // The +1 makes krysztal_max reachable; the count is rolled whether or not the chance
             // succeeds.
             var ileCrystals = Random.Range(krysztal_min, krysztal_max + 1);
-            if (random <= krysztal_chance)
+            if (crystalRoll <= krysztal_chance)
             {
                 GM.instance.AddCrystals((int) (ileCrystals * BonusController.instance.moreCrystals));
                 crystalsReward.SetActive(true);
@@ -149,29 +146,29 @@ public class SkrzynkaScript : MonoBehaviour
             }
             
             //Karta
-            float random2 = Random.value;
+            float cardRoll = Random.value;
             
-            if(random2 <= karta_chance)
+            if(cardRoll <= karta_chance)
             {
-                float random3 = Random.value;
+                float qualityRoll = Random.value;
                 
                 // A single roll is tested against the thresholds from rarest up, so cardChance4 ≤
                 // cardChance3 ≤ cardChance2 is needed for each tier to get its own band.
-                if (random3 <= BonusController.instance.cardChance4)
+                if (qualityRoll <= BonusController.instance.cardChance4)
                 {
                     KartyController.instance.GetCardQualityRandom(4);
                     // Only the 3- and 4-quality tiers set the special flag.
                     GM.instance.special = true;
                     KartyController.instance.CardCounter(4);
                 }
-                else if (random3 <= BonusController.instance.cardChance3)
+                else if (qualityRoll <= BonusController.instance.cardChance3)
                 {
                     KartyController.instance.GetCardQualityRandom(3);
                     GM.instance.special = true;
                     
                     KartyController.instance.CardCounter(3);
                 }
-                else if (random3 <= BonusController.instance.cardChance2)
+                else if (qualityRoll <= BonusController.instance.cardChance2)
                 {
                     KartyController.instance.GetCardQualityRandom(2);
                     KartyController.instance.CardCounter(2);

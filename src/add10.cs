@@ -14,7 +14,7 @@ public class add10 : MonoBehaviour {
 
     public void add100b()
     {
-        GM.instance.AddMoney((ScottGarland.BigInteger) 1000000000);
+        GM.instance.AddMoney(1000000000);
     }
     public void add100()
     {
@@ -54,7 +54,7 @@ public class add10 : MonoBehaviour {
 
     public void add100m()
     {
-        GM.instance.AddMoney((ScottGarland.BigInteger)100000000);
+        GM.instance.AddMoney(100000000);
     }
     public void add1000000()
     {
@@ -63,16 +63,16 @@ public class add10 : MonoBehaviour {
     }
     public void add100ac()
     {
-        GM.instance.AddMoney((ScottGarland.BigInteger)1000000000000000L);
+        GM.instance.AddMoney(1000000000000000L);
     }
     public void add100ad()
     {
-        GM.instance.AddMoney((ScottGarland.BigInteger)1000000000000000000L);
+        GM.instance.AddMoney(1000000000000000000L);
     }
     public void addover9000()
     {
         // Adds 18,446,744,073,709,551,615; the warning panel shown by Uwaga is hidden afterwards.
-        GM.instance.AddMoney((ScottGarland.BigInteger)ulong.MaxValue);
+        GM.instance.AddMoney(ulong.MaxValue);
         uwaga.SetActive(false);
     }
     public void addKarta()
