@@ -77,11 +77,11 @@ class CratesMoveController : TouchController
                             break;
                         case 0:
                             // individualCrate must be a valid index into crates.
-                            var cr = crates[SkrzynieController.instance.individualCrate];
+                            var crate = crates[SkrzynieController.instance.individualCrate];
 
-                            if (GM.instance.blockRay && !GM.instance.openSkrzynka && cr.active && cr.visible)
+                            if (GM.instance.blockRay && !GM.instance.openSkrzynka && crate.active && crate.visible)
                             {
-                                cr.OpenCrate();
+                                crate.OpenCrate();
                             }
                             break;
                         case 2:

@@ -22,8 +22,8 @@ public class DragHandler : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndD
     {
         
         // Reads the first touch directly, so this drag needs a touch; mouse input is not used.
-        Vector3 mousePosition = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y);
-        transform.position = Camera.main.ScreenToWorldPoint(mousePosition);
+        Vector3 touchPosition = new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y);
+        transform.position = Camera.main.ScreenToWorldPoint(touchPosition);
         transform.SetParent(mainParent.parent);
     }
 

@@ -143,7 +143,7 @@ using ScottGarland;
             get
             {
                 string decryptedString = CaesarCipher.Decrypt(EncryptedValue);
-                // Parses with the current culture, unlike the invariant-culture write above.
+                // Parses with the current culture, unlike the invariant-culture write in the setter.
                 return int.Parse(decryptedString);
             }
 

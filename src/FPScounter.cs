@@ -7,7 +7,7 @@ using UnityEngine.UI;
         public GameObject fpsPlaceholder;
 
         string text;
-        Text gt;
+        Text fpsText;
 
         float fps = 0.0f;
 
@@ -40,7 +40,7 @@ using UnityEngine.UI;
                 else
                     text = string.Format("{0:0.0} fps", fps);
 
-                gt.text = text;
+                fpsText.text = text;
             }
 
             
@@ -48,6 +48,6 @@ using UnityEngine.UI;
 
         void Start()
         {
-            gt = fpsPlaceholder.GetComponent<Text>();
+            fpsText = fpsPlaceholder.GetComponent<Text>();
         }
     }

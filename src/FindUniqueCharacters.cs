@@ -86,7 +86,7 @@ internal class FindUniqueCharacters : MonoBehaviour
         };
         // final stays null when every character is listed, so an empty file is written.
         string final = null;
-        int i = 0;
+        int matchCount = 0;
 
         foreach (char charFromDupe in dupeString)
         {
@@ -94,16 +94,16 @@ internal class FindUniqueCharacters : MonoBehaviour
             {
                 if (charFromDupe == charFromList)
                 {
-                    i = i + 1;
+                    matchCount = matchCount + 1;
                 }
             }
-            if (i == 0)
+            if (matchCount == 0)
             {
                 final = final + charFromDupe;
             }
             else
             {
-                i = 0;
+                matchCount = 0;
             }
 
         }

@@ -16,7 +16,7 @@ public static class OfflineTimeCalculator {
             return TimeSpan.Zero;
         }
 
-        DateTime temp = GM.instance.lastOnlineDateTime;
+        DateTime exitTime = GM.instance.lastOnlineDateTime;
         // The stored exit time is cleared and saved before returning. This way the same offline
         // span is counted once only, even if the difference is not used.
         GM.instance.lastOnlineDateTime = default(DateTime);
@@ -24,11 +24,11 @@ public static class OfflineTimeCalculator {
         SaveLoad.instance.SaveGameLocally(false);
 
         //Sprawdzanie czy data z wyjścia jest pustą wartością
-        if (temp == default(DateTime)) {
+        if (exitTime == default(DateTime)) {
             return TimeSpan.Zero;
         }
 
         //Zwraca różnicę czasu
-        return internetTime - temp;
+        return internetTime - exitTime;
     }
 }

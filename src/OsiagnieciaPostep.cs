@@ -35,10 +35,6 @@ public class OsiagnieciaPostep : MonoBehaviour
 
     public bool achievementGPGsShowed = false;
 
-    /// <summary>
-    /// Used only in Start, after the tier goals have been loaded.
-    /// </summary>
-    private static Dictionary<string, int> fk;
 
     private string ShortNumberPoziom(BigInteger leftSide, BigInteger rightSide)
     {
@@ -106,28 +102,28 @@ public class OsiagnieciaPostep : MonoBehaviour
     }
 
     /// <summary>
-    /// tmp is the counter's text form. Progress is measured from the sum of the tiers already
+    /// counterText is the counter's text form. Progress is measured from the sum of the tiers already
     /// claimed.
     /// </summary>
-    void Progress(string tmp)
+    void Progress(string counterText)
     {
 
         // Example: goals 10 and 50 with 30 taps after claiming the first tier gives 30 - 10 = 20
         // of 50.
-        BigInteger temp = new BigInteger(tmp) - new BigInteger(lastPoziom.ToString());
+        BigInteger progress = new BigInteger(counterText) - lastPoziom;
         // Level 5 means all five tiers are claimed, so the row closes showing the last goal.
         if (level != 5)
         {
-            if (temp < achievementLevels[level])
+            if (progress < achievementLevels[level])
             {
                 odbierzImage.enabled = false;
                 Odbierz.enabled = false;
                 Odbierz.interactable = false;
-                float procentPostepu = BigMath.BigFloatPercent(temp, achievementLevels[level]);
+                float procentPostepu = BigMath.BigFloatPercent(progress, achievementLevels[level]);
                 Postep.fillAmount = procentPostepu;
-                IlePostep.text = ShortNumberPoziom(temp, achievementLevels[level]);
+                IlePostep.text = ShortNumberPoziom(progress, achievementLevels[level]);
             }
-            else if (temp >= achievementLevels[level])
+            else if (progress >= achievementLevels[level])
             {
                 // Only one achievement at a time starts the shared "Active" animation. unlocked
                 // stops this row from starting it again each second.

@@ -187,7 +187,7 @@ public class SaveGame : Singleton<SaveGame>
         }
     }
 
-    public static BigInteger GetBig<BigInteger>(string key, BigInteger defaultValue = default(BigInteger))
+    public static T GetBig<T>(string key, T defaultValue = default(T))
     {
         if (!Instance._gameLoaded)
         {
@@ -197,7 +197,7 @@ public class SaveGame : Singleton<SaveGame>
 
         try
         {
-            return (BigInteger)Instance._saveGameData.dictionary[key];
+            return (T)Instance._saveGameData.dictionary[key];
         }
         catch (KeyNotFoundException)
         {
@@ -205,7 +205,7 @@ public class SaveGame : Singleton<SaveGame>
         }
         catch (InvalidCastException)
         {
-            BigInteger expected = defaultValue;
+            T expected = defaultValue;
             Type got = Instance._saveGameData.dictionary[key].GetType();
 
             throw new Exception(string.Format(_WRONG_VALUE_TYPE, expected, got));

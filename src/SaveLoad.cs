@@ -389,28 +389,28 @@ public class SaveLoad : MonoBehaviour
     /// </summary>
     void SyncBuildings()
     {
-        List<Obiekt_controll> b = Of<Obiekt_controll>(obiekts);
+        List<Obiekt_controll> buildings = Of<Obiekt_controll>(obiekts);
         // A new game has none bought, whatever the scene shows.
-        bought = b.ConvertAll(o => saving && o.gameObject.activeSelf);
+        bought = buildings.ConvertAll(o => saving && o.gameObject.activeSelf);
         Sync(SaveKeyName.BULDING_FIELD_IS_BOUGHT, ref bought);
-        Each(SaveKeyName.BULDING_LVL, b, o => o.lvl, (o, v) => o.lvl = v, bought);
-        Each(SaveKeyName.BULDING_MONEY_AMOUNT, b, o => o.moneyAmount, (o, v) => o.moneyAmount = v, bought);
-        Each(SaveKeyName.BULDING_MONEY_TO_EARN, b, o => o.moneyToEarn, (o, v) => o.moneyToEarn = v, bought);
-        Each(SaveKeyName.BULDING_MONEY_EARN_MULTIPLIER, b, o => o.moneyEarnMutliplier, (o, v) => o.moneyEarnMutliplier = v, bought);
-        Each(SaveKeyName.BULDING_MONEY_FOR_UPGRADE, b, o => o.moneyForUpgrade, (o, v) => o.moneyForUpgrade = v, bought);
-        Each(SaveKeyName.BULDING_UPGRADE_MULTIPLIER, b, o => o.upgradeMultiplier, (o, v) => o.upgradeMultiplier = v, bought);
-        Each(SaveKeyName.TIME_AFTER_MILESTONE, b, o => o.currentTimeAfterMilestone, (o, v) => o.currentTimeAfterMilestone = v, bought);
-        Each(SaveKeyName.OBJECT_OLD_TIME, b, o => o.oldTime, (o, v) => o.oldTime = v, bought);
-        Each(SaveKeyName.BULDING_CURRENT_TIME, b, o => o.currentTime, (o, v) => o.currentTime = v, bought);
-        Each(SaveKeyName.BULDING_CURRENT_SEC, b, o => o.currentSecs, (o, v) => o.currentSecs = v, bought);
-        Each(SaveKeyName.BULDING_FILL_AMOUNT, b, o => o.fillAmount, (o, v) => o.fillAmount = v, bought);
-        Each(SaveKeyName.BULDING_BAR_AMOUNT, b, o => o.barAmount, (o, v) => o.barAmount = v, bought);
-        Each(SaveKeyName.BULDING_ACTIVE, b, o => o.buildingActive, (o, v) => o.buildingActive = v, bought);
-        Each(SaveKeyName.BULDING_MILESTONE, b, o => o.milestone, (o, v) => o.milestone = v, bought);
-        Each(SaveKeyName.MILESTONE_UPGRADE_COUNT, b, o => o.milestoneUpgradesCount, (o, v) => o.milestoneUpgradesCount = v, bought);
-        Each(SaveKeyName.MILESTONE_MULTIPLIER, b, o => o.milestoneMultiplier, (o, v) => o.milestoneMultiplier = v, bought);
-        Each(SaveKeyName.MONEY_BEFORE_MILESTONE, b, o => o.moneyBeforeMilestone, (o, v) => o.moneyBeforeMilestone = v, bought);
-        Each(SaveKeyName.UPGRADE_BEFORE_MILESTONE, b, o => o.upgradeBeforeMilestone, (o, v) => o.upgradeBeforeMilestone = v, bought);
+        Each(SaveKeyName.BULDING_LVL, buildings, o => o.lvl, (o, v) => o.lvl = v, bought);
+        Each(SaveKeyName.BULDING_MONEY_AMOUNT, buildings, o => o.moneyAmount, (o, v) => o.moneyAmount = v, bought);
+        Each(SaveKeyName.BULDING_MONEY_TO_EARN, buildings, o => o.moneyToEarn, (o, v) => o.moneyToEarn = v, bought);
+        Each(SaveKeyName.BULDING_MONEY_EARN_MULTIPLIER, buildings, o => o.moneyEarnMutliplier, (o, v) => o.moneyEarnMutliplier = v, bought);
+        Each(SaveKeyName.BULDING_MONEY_FOR_UPGRADE, buildings, o => o.moneyForUpgrade, (o, v) => o.moneyForUpgrade = v, bought);
+        Each(SaveKeyName.BULDING_UPGRADE_MULTIPLIER, buildings, o => o.upgradeMultiplier, (o, v) => o.upgradeMultiplier = v, bought);
+        Each(SaveKeyName.TIME_AFTER_MILESTONE, buildings, o => o.currentTimeAfterMilestone, (o, v) => o.currentTimeAfterMilestone = v, bought);
+        Each(SaveKeyName.OBJECT_OLD_TIME, buildings, o => o.oldTime, (o, v) => o.oldTime = v, bought);
+        Each(SaveKeyName.BULDING_CURRENT_TIME, buildings, o => o.currentTime, (o, v) => o.currentTime = v, bought);
+        Each(SaveKeyName.BULDING_CURRENT_SEC, buildings, o => o.currentSecs, (o, v) => o.currentSecs = v, bought);
+        Each(SaveKeyName.BULDING_FILL_AMOUNT, buildings, o => o.fillAmount, (o, v) => o.fillAmount = v, bought);
+        Each(SaveKeyName.BULDING_BAR_AMOUNT, buildings, o => o.barAmount, (o, v) => o.barAmount = v, bought);
+        Each(SaveKeyName.BULDING_ACTIVE, buildings, o => o.buildingActive, (o, v) => o.buildingActive = v, bought);
+        Each(SaveKeyName.BULDING_MILESTONE, buildings, o => o.milestone, (o, v) => o.milestone = v, bought);
+        Each(SaveKeyName.MILESTONE_UPGRADE_COUNT, buildings, o => o.milestoneUpgradesCount, (o, v) => o.milestoneUpgradesCount = v, bought);
+        Each(SaveKeyName.MILESTONE_MULTIPLIER, buildings, o => o.milestoneMultiplier, (o, v) => o.milestoneMultiplier = v, bought);
+        Each(SaveKeyName.MONEY_BEFORE_MILESTONE, buildings, o => o.moneyBeforeMilestone, (o, v) => o.moneyBeforeMilestone = v, bought);
+        Each(SaveKeyName.UPGRADE_BEFORE_MILESTONE, buildings, o => o.upgradeBeforeMilestone, (o, v) => o.upgradeBeforeMilestone = v, bought);
     }
 
     /// <summary>

@@ -119,7 +119,7 @@ public class TapController : MonoBehaviour
     /// </summary>
     public void UpdateTapAmount()
     {
-        tapMoneyAmount = 0;
+        worldIncome = 0;
         buildCount = 0;
 
         List<Obiekt_controll> buildings = GM.instance.buildings;
@@ -129,19 +129,19 @@ public class TapController : MonoBehaviour
         {
             if (buildings[i].gameObject.activeSelf && buildings[i].currentWorld == GM.instance.activeWorld)
             {
-                tapMoneyAmount += buildings[i].IncomePerSecond;
+                worldIncome += buildings[i].IncomePerSecond;
                 buildCount++;
             }
         }
         if (buildCount == 0)
             moneyTapAmount = 1;
-        else if (tapMoneyAmount <= 10)
+        else if (worldIncome <= 10)
             moneyTapAmount = 1;
         else
         {
             // The multiplier product is scaled by 0.05; with every multiplier at 1 the percentage
             // is 0.05 of the income sum, as BigPercentFromNumber interprets it.
-            moneyTapAmount = BigMath.BigPercentFromNumber(tapMoneyAmount, (float)((PetController.instance.petMoreTapMoney) * (DonutController.instance.moreEarningsFromTap) * (DonutController.instance.moreEarningsDonut) * wiecejZlota * mocniejszeTapowanie * wiekszeTapowaniePrestiz * wiekszeTapowaniePrestizWorld * 0.05)) + tapMoneyPlus;
+            moneyTapAmount = BigMath.BigPercentFromNumber(worldIncome, (float)((PetController.instance.petMoreTapMoney) * (DonutController.instance.moreEarningsFromTap) * (DonutController.instance.moreEarningsDonut) * wiecejZlota * mocniejszeTapowanie * wiekszeTapowaniePrestiz * wiekszeTapowaniePrestizWorld * 0.05)) + tapMoneyPlus;
         }
     }
     void InitializeMoneyFloat()
@@ -271,9 +271,9 @@ public class TapController : MonoBehaviour
     }
     void LeafPop()
     {
-        // i holds the list count and j walks it; the first inactive leaf particle is reset to
+        // count holds the list count and j walks it; the first inactive leaf particle is reset to
         // particleHolder and shown.
-        for (int i = GM.instance.leafParticles.Count, j = 0; j < i; j++)
+        for (int count = GM.instance.leafParticles.Count, j = 0; j < count; j++)
         {
 
             if (GM.instance.leafParticles[j].activeInHierarchy == false)
@@ -423,7 +423,7 @@ public class TapController : MonoBehaviour
 
     public Transform particleHolder;
 
-    BigInteger tapMoneyAmount;
+    BigInteger worldIncome;
 
     int buildCount;
 

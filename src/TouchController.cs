@@ -56,11 +56,11 @@ public class TouchController : MonoBehaviour
     /// Same as the other overload, but only colliders in the layer mask count toward the overlap
     /// test.
     /// </summary>
-    public void TouchInput(Collider2D collider, int layer)
+    public void TouchInput(Collider2D collider, int layerMask)
     {
         if (Input.touchCount > 0)
         {
-            if (collider == Physics2D.OverlapPoint(GM.instance.cameraMain.ScreenToWorldPoint(Input.GetTouch(0).position), layer))
+            if (collider == Physics2D.OverlapPoint(GM.instance.cameraMain.ScreenToWorldPoint(Input.GetTouch(0).position), layerMask))
             {
                 switch (Input.GetTouch(0).phase)
                 {
