@@ -261,7 +261,7 @@ public static class BigMath
     {
         long floattoint =
             (long)(10000 / (timeMultiplier * 10000));
-        return new BigInteger(floattoint.ToString());
+        return new BigInteger(floattoint);
     }
 
     /// <summary>

@@ -77,9 +77,8 @@ public class DailyLogin : MonoBehaviour
 
     public void NagrodaKasa(int multiplier)
     {
-        // The multiplier is converted through its string form into a BigInteger: day 2 pays income
-        // * 240 + 1,000,000.
-        GM.instance.AddMoney(_lastBuildingsIncome * new BigInteger(multiplier.ToString()) + MIN_DAILY_MONEY);
+        // Day 2 pays income * 240 + 1,000,000.
+        GM.instance.AddMoney(_lastBuildingsIncome * new BigInteger(multiplier) + MIN_DAILY_MONEY);
     }
 
     void MarkDailyReward(int i, bool state)
